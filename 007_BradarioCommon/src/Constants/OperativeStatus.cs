@@ -1,0 +1,19 @@
+using Bradario.Common.Enumerations;
+using Bradario.Common.Extensions;
+using Bradario.Common.Extensions.Collections;
+
+namespace Bradario.Common.Constants
+{
+    /// <summary>
+    /// Waiting is the default value zero for a new status.
+    /// </summary>
+    public enum OperativeStatus
+    {
+        Waiting,
+        Running,
+        Paused,
+        Stopped,
+        Interrupted
+    }
+
+}

@@ -1,0 +1,16 @@
+using Bradario.Common.Enumerations;
+using Bradario.Common.Extensions;
+using Bradario.Common.Extensions.Collections;
+
+namespace Bradario.Common.Constants
+{
+    /// <summary>
+    /// None is the default value zero, meaning no orientation.
+    /// </summary>
+    public enum Orientation
+    {
+        None,
+        Horizontal,
+        Vertical
+    }
+}

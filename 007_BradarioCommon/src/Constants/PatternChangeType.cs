@@ -1,0 +1,16 @@
+using Bradario.Common.Enumerations;
+using Bradario.Common.Extensions;
+using Bradario.Common.Extensions.Collections;
+
+namespace Bradario.Common.Constants
+{
+    /// <summary>
+    /// Repeating is the default value zero.
+    /// </summary>
+    public enum PatternChangeType
+    {
+        Repeating,
+        Growing,
+        Shrinking
+    }
+}

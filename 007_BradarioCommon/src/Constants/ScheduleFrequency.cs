@@ -1,0 +1,20 @@
+using Bradario.Common.Enumerations;
+using Bradario.Common.Extensions;
+using Bradario.Common.Extensions.Collections;
+
+namespace Bradario.Common.Constants
+{
+    /// <summary>
+    /// None is zero, so an unset frequency means no schedule.
+    /// </summary>
+    public enum ScheduleFrequency
+    {
+        None,
+        Hourly,
+        Daily,
+        Weekly,
+        Monthly,
+        Quarterly,
+        Yearly
+    }
+}
