@@ -58,7 +58,7 @@ namespace Bradario.Fentedex.Editor
         private void ClassSelected(Object sender, EventArgs e)
         {
             Game.ActiveViews.Add(new ClassObjectEditor(Bounds, World.Classes[Menu.SelectedIndex],
-                (Model.Class c) => {
+                (Bradario.Fentedex.Model.Class c) => {
                     World.Classes[((int)Menu.SelectedIndex)] = c;
                     Menu = BuildMenuFromWorld(World);
                 }));
@@ -75,7 +75,7 @@ namespace Bradario.Fentedex.Editor
             // A new class is only added to the world if the editor saves it; cancel leaves the
             // world unchanged.
             Game.ActiveViews.Add(new ClassObjectEditor(Bounds, Bradario.Fentedex.Model.Class.Empty,
-                (Model.Class c) =>
+                (Bradario.Fentedex.Model.Class c) =>
                 {
                     World.Classes.Add(c);
                     Menu = BuildMenuFromWorld(World);

@@ -47,9 +47,6 @@ public class LoadMapView : SelectionView
     {
         this.LoadedMaps = new List<Map>();
         this.SelectedMapIndex = null;
-
-        this.ControlScheme[Key.CreateNewMap] = KeyType.CreateMap;
-        this.ControlScheme[Key.CheckRequirements] = KeyType.CheckRequirements;
     }
 
     private MiniMapView MiniMapView { get; set; }

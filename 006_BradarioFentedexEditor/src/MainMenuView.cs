@@ -58,7 +58,7 @@ namespace Bradario.Fentedex.Editor
 
         ViewMapView ContainingView { get; set; }
 
-        Model.World World { get { return ContainingView.World; } }
+        Bradario.Fentedex.Model.World World { get { return ContainingView.World; } }
         Action CloseMainViewAction { get; set; }
 
         /// <summary>

@@ -4,6 +4,7 @@ using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Fentedex.Adapters;
 using Bradario.Fentedex.Model;
+using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 
 namespace Bradario.Fentedex.Editor
@@ -63,8 +64,8 @@ namespace Bradario.Fentedex.Editor
             // first entry that can be picked.
             this.Menu.SelectedIndex = 1;
 
-            this.ControlScheme[Constants.Key.B] = Constants.KeyType.SingleKeyUp;
-            this.ControlScheme[Constants.Key.N] = Constants.KeyType.SingleKeyDown;
+            this.ControlScheme[Key.B] = KeyType.SingleKeyUp;
+            this.ControlScheme[Key.N] = KeyType.SingleKeyDown;
             // Back does not close this view; leaving goes through one of the close entries, which
             // open LoadMapView first.
             this.CloseOnBack = false;
@@ -207,7 +208,7 @@ namespace Bradario.Fentedex.Editor
             this.SelectedWorld.Map.WalkingSpeed = walkingSpeed;
             // The fill tile is replaced by a new Tile built from the name; it is not changed in
             // place.
-            this.SelectedWorld.Map.FillTile = new Model.Tile(fillTileName);
+            this.SelectedWorld.Map.FillTile = new Bradario.Fentedex.Model.Tile(fillTileName);
         }
 
         protected void Menu_ReloadMapObjectsSelected(object sender, EventArgs e)
@@ -285,8 +286,8 @@ namespace Bradario.Fentedex.Editor
             // Options sit side by side, but the menu still moves with the same B/N keys as the
             // main menu.
             saveFoldersView.Orientation = Orientation.Horizontal;
-            saveFoldersView.ControlScheme[Constants.Key.B] = Constants.KeyType.SingleKeyUp;
-            saveFoldersView.ControlScheme[Constants.Key.N] = Constants.KeyType.SingleKeyDown;
+            saveFoldersView.ControlScheme[Key.B] = KeyType.SingleKeyUp;
+            saveFoldersView.ControlScheme[Key.N] = KeyType.SingleKeyDown;
 
             this.Game.ActiveViews.Add(saveFoldersView);
         }
@@ -338,7 +339,7 @@ namespace Bradario.Fentedex.Editor
         }
 
 
-        public override void Update(GameTime gameTime, IList<Constants.KeyType> pressedKeys, IList<Constants.KeyType> releasedKey1s)
+        public override void Update(GameTime gameTime, IList<KeyType> pressedKeys, IList<KeyType> releasedKey1s)
         {
             base.Update(gameTime, pressedKeys, releasedKey1s);
         }

@@ -174,7 +174,7 @@ namespace Bradario.Fentedex.Editor
                             {
                                 CloseOnBack = true,
                                 CloseOnSelect = true,
-                                Orientation = Orientation.Left
+                                Orientation = Orientation.Vertical
                             };
 
                         windowedSelectionView.ControlScheme[Key.A] = KeyType.MenuSelect;

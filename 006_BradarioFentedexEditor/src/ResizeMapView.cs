@@ -31,10 +31,10 @@ namespace Bradario.Fentedex.Editor
 
 
             MenuOptions menuOptions = MenuOptions.Empty;
-            menuOptions.Add(new MenuOption(string.Empty, selectable: true));
-            menuOptions.Add(new MenuOption(string.Empty, selectable: true));
-            menuOptions.Add(new MenuOption("SAVE", selectable: true, Menu_SaveSelected));
-            menuOptions.Add(new MenuOption("CANCEL", selectable: true, Menu_CloseSelected));
+            menuOptions.Add(new MenuOption(string.Empty, isSelectable: true));
+            menuOptions.Add(new MenuOption(string.Empty, isSelectable: true));
+            menuOptions.Add(new MenuOption("SAVE", isSelectable: true, Menu_SaveSelected));
+            menuOptions.Add(new MenuOption("CANCEL", isSelectable: true, Menu_CloseSelected));
 
             Menu = new Menu(menuOptions)
             {
@@ -115,7 +115,7 @@ namespace Bradario.Fentedex.Editor
                 Defaults.TextColor,
                 Defaults.SelectedTextColor, true, true)
             {
-                Orientation = Orientation.Left
+                Orientation = Orientation.Vertical
             };
 
             view.ControlScheme[Key.A] = KeyType.MenuSelect;

@@ -2,6 +2,7 @@ using System.Text.Json;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Controls;
+using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 
 namespace Bradario.Fentedex.Editor
@@ -36,8 +37,8 @@ namespace Bradario.Fentedex.Editor
             this.Menu.Options[0].IsSelected = true;
 
             // B moves up and N moves down, the same binding used by the map menu.
-            this.ControlScheme[Constants.Key.B] = Constants.KeyType.SingleKeyUp;
-            this.ControlScheme[Constants.Key.N] = Constants.KeyType.SingleKeyDown;
+            this.ControlScheme[Key.B] = KeyType.SingleKeyUp;
+            this.ControlScheme[Key.N] = KeyType.SingleKeyDown;
             this.Rand = new Random();
 
             // Back is ignored, so this screen only closes through one of its two choices.
@@ -108,7 +109,7 @@ namespace Bradario.Fentedex.Editor
             base.Activate();
         }
 
-        public override void Update(GameTime gameTime, IList<Constants.KeyType> pressedKeys, IList<Constants.KeyType> releasedKeys)
+        public override void Update(GameTime gameTime, IList<KeyType> pressedKeys, IList<KeyType> releasedKeys)
         {
             base.Update(gameTime, pressedKeys, releasedKeys);
         }

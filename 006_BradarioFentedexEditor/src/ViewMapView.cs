@@ -401,13 +401,13 @@ namespace Bradario.Fentedex.Editor
                 }
                 if (pressedKeys.Contains(KeyType.Rotate))
                 {
-                    if (selectedTile.RotationAmount == Rotation.Deg270)
+                    if (selectedTile.RotationAmount == Rotation.ThreeQuarters)
                     {
                         selectedTile.RotationAmount = Rotation.None;
                     }
                     else
                     {
-                        // Steps to the next Rotation value and wraps from Deg270 back to None.
+                        // Steps to the next Rotation value and wraps from ThreeQuarters back to None.
                         // This assumes the values are consecutive integers. RotationAmount must
                         // not be null.
                         selectedTile.RotationAmount = selectedTile.RotationAmount.Value + 1;

@@ -36,40 +36,40 @@ namespace Bradario.Fentedex.Game
 
             DefaultControlScheme.Add(Key.Tilde, KeyType.Menu); //VK_OEM_3 (0xC0) - http://msdn.microsoft.com/en-us/library/dd375731(VS.85).aspx
             DefaultControlScheme.Add(Key.Escape, KeyType.Cancel); //VK_ESCAPE http://msdn.microsoft.com/en-us/library/dd375731(VS.85).aspx
-            DefaultControlScheme.Add(Key.Back, KeyType.Backspace); //VK_BACK http://msdn.microsoft.com/en-us/library/dd375731(VS.85).aspx
+            DefaultControlScheme.Add(Key.Backspace, KeyType.Backspace); //VK_BACK http://msdn.microsoft.com/en-us/library/dd375731(VS.85).aspx
             DefaultControlScheme.Add(Key.Enter, KeyType.Confirm);
 
-            DefaultControlScheme.Add(Key.GamePadA, KeyType.Confirm);
-            DefaultControlScheme.Add(Key.GamePadStart, KeyType.Menu);
-            DefaultControlScheme.Add(Key.GamePadB, KeyType.Cancel);
-            DefaultControlScheme.Add(Key.GamePadBack, KeyType.Backspace);
+            DefaultControlScheme.Add(Key.ButtonA, KeyType.Confirm);
+            DefaultControlScheme.Add(Key.ButtonSelect, KeyType.Menu);
+            DefaultControlScheme.Add(Key.ButtonB, KeyType.Cancel);
+            DefaultControlScheme.Add(Key.ButtonBack, KeyType.Backspace);
 
-            DefaultControlScheme.Add(Key.GamePadLeftTrigger, KeyType.Shift);
-            DefaultControlScheme.Add(Key.GamePadRightTrigger, KeyType.Control);
-            DefaultControlScheme.Add(Key.LeftShift, KeyType.Shift);
-            DefaultControlScheme.Add(Key.LeftControl, KeyType.Control);
+            DefaultControlScheme.Add(Key.ButtonLeftTrigger, KeyType.Shift);
+            DefaultControlScheme.Add(Key.ButtonRightTrigger, KeyType.Control);
+            DefaultControlScheme.Add(Key.Shift, KeyType.Shift);
+            DefaultControlScheme.Add(Key.Control, KeyType.Control);
 
             DefaultControlScheme.Add(Key.Z, KeyType.Special1);
             DefaultControlScheme.Add(Key.X, KeyType.Special2);
-            DefaultControlScheme.Add(Key.GamePadX, KeyType.Special1);
-            DefaultControlScheme.Add(Key.GamePadY, KeyType.Special2);
+            DefaultControlScheme.Add(Key.ButtonX, KeyType.Special1);
+            DefaultControlScheme.Add(Key.ButtonY, KeyType.Special2);
 
             DefaultControlScheme.Add(Key.Up, KeyType.Up);
             DefaultControlScheme.Add(Key.Down, KeyType.Down);
             DefaultControlScheme.Add(Key.Left, KeyType.Left);
             DefaultControlScheme.Add(Key.Right, KeyType.Right);
-            DefaultControlScheme.Add(Key.GamePadUp, KeyType.Up);
-            DefaultControlScheme.Add(Key.GamePadDown, KeyType.Down);
-            DefaultControlScheme.Add(Key.GamePadLeft, KeyType.Left);
-            DefaultControlScheme.Add(Key.GamePadRight, KeyType.Right);
+            DefaultControlScheme.Add(Key.DPadUp, KeyType.Up);
+            DefaultControlScheme.Add(Key.DPadDown, KeyType.Down);
+            DefaultControlScheme.Add(Key.DPadLeft, KeyType.Left);
+            DefaultControlScheme.Add(Key.DPadRight, KeyType.Right);
 
-            DefaultControlScheme.Add(Key.GamePadLeftShoulder, KeyType.PageLeft);
-            DefaultControlScheme.Add(Key.GamePadRightShoulder, KeyType.PageRight);
+            DefaultControlScheme.Add(Key.ButtonLeftShoulder, KeyType.PageLeft);
+            DefaultControlScheme.Add(Key.ButtonRightShoulder, KeyType.PageRight);
             DefaultControlScheme.Add(Key.A, KeyType.PageLeft);
             DefaultControlScheme.Add(Key.S, KeyType.PageRight);
 
-            DefaultControlScheme.Add(Key.GamePadLeftStick, KeyType.Previous);
-            DefaultControlScheme.Add(Key.GamePadRightStick, KeyType.Next);
+            DefaultControlScheme.Add(Key.ButtonLeftStick, KeyType.Previous);
+            DefaultControlScheme.Add(Key.ButtonRightStick, KeyType.Next);
             DefaultControlScheme.Add(Key.Q, KeyType.Previous);
             DefaultControlScheme.Add(Key.W, KeyType.Next);
 

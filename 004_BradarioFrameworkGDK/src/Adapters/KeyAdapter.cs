@@ -181,6 +181,9 @@ namespace Bradario.Framework.GDK.Adapters
                 case Keys.Escape:
                     convertedKey = Key.Escape;
                     break;
+                case Keys.OemTilde:
+                    convertedKey = Key.Tilde;
+                    break;
                 case Keys.NumPad0:
                     convertedKey = Key.NumPad0;
                     break;

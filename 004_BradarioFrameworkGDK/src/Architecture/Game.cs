@@ -665,6 +665,14 @@ ScreenHeight));
     #region ScreenSize
 
     /// <summary>
+    /// The window and the logical drawing space take the same size, so nothing is scaled.
+    /// </summary>
+    public void SetScreenSize(int screenWidth, int screenHeight)
+    {
+        SetScreenSize(screenWidth, screenHeight, screenWidth, screenHeight);
+    }
+
+    /// <summary>
     /// The real sizes set the window's back buffer. The screen sizes are the logical drawing space
     /// that Bounds and ClearScreen use.
     /// </summary>

@@ -12,7 +12,7 @@ namespace Bradario.Framework.GDK.Constants
         Tab, CapsLock, Shift, Control, Alt,
         Backspace, Enter,
         Up, Down, Left, Right,
-        Space, Escape,
+        Space, Escape, Tilde,
         NumPad0, NumPad1, NumPad2, NumPad3, NumPad4, NumPad5, NumPad6, NumPad7, NumPad8, NumPad9,
         /// <summary>
         /// Controller buttons have no keyboard counterpart, so KeyAdapter.ToKeys returns Keys.None

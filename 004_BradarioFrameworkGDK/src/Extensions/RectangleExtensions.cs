@@ -9,6 +9,8 @@ namespace Bradario.Framework.GDK.Extensions
 
         public static Point GetLocation(this Rectangle r) => new(r.X, r.Y);
 
+        public static Size GetSize(this Rectangle r) => new(r.Width, r.Height);
+
         /// <summary>
         /// The rectangle it is called on is ignored; the result comes only from location and size.
         /// </summary>

@@ -87,7 +87,7 @@ namespace Bradario.Fentedex.Adapters
                 FloorTextureName = tile?.FloorTextureName ?? "grass1",
                 Requirements = tile?.WalkableRequirements.Select(r => Requirement.FromRequirement(r)).ToList() ?? [],
                 TileActions = ToTileActionsDTO(tile?.TileActions ?? []),
-                RotationAmount = tile?.RotationAmount ?? Framework.GDK.Constants.Rotation.Zero
+                RotationAmount = tile?.RotationAmount ?? Framework.GDK.Constants.Rotation.None
             };
             return tileDTO;
         }
@@ -228,7 +228,7 @@ namespace Bradario.Fentedex.Adapters
                     ObjectTextureName = tileDTO.ObjectTextureName,
                     WalkableRequirements = new Requirements(tileDTO.Requirements.Select(r => Requirement.FromRequirement(r))),
                     TileActions = ToTileActions(tileDTO.TileActions, textScripts),
-                    RotationAmount = tileDTO.RotationAmount ?? Framework.GDK.Constants.Rotation.Zero
+                    RotationAmount = tileDTO.RotationAmount ?? Framework.GDK.Constants.Rotation.None
                 };
             }
 
@@ -254,7 +254,7 @@ namespace Bradario.Fentedex.Adapters
                     case Constants.TileActionType.Move:
                         result = new MoveTileAction
                         {
-                            Direction = StringAdapter.ToEnum<Common.Constants.Direction>(dto.Parameters[0]),
+                            Direction = StringAdapter.ToEnum<Bradario.Common.Constants.Direction>(dto.Parameters[0]),
                             Amount = StringAdapter.ToInt(dto.Parameters[1])
                         };
                         break;

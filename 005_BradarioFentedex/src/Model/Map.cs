@@ -1,3 +1,5 @@
+using Microsoft.Xna.Framework;
+
 namespace Bradario.Fentedex.Model;
 
 /// <summary>
@@ -6,7 +8,7 @@ namespace Bradario.Fentedex.Model;
 /// </summary>
 public class Map
 {
-    private Map() { }
+    public Map() { }
 
     private Map(Tile fillTile)
     {
@@ -17,6 +19,16 @@ public class Map
     public Map(World world) : this(world.FillTile)
     {
         World = world;
+    }
+
+    /// <summary>
+    /// A height by width map of clones of the fill tile; with no fill tile, of empty tiles.
+    /// </summary>
+    public Map(int height, int width, Tile fillTile)
+    {
+        FillTile = fillTile ?? Tile.Empty;
+        Tiles = new List<List<Tile>>();
+        Fill(height, width, FillTile);
     }
 
     /// <summary>
@@ -63,6 +75,16 @@ public class Map
     }
 
     public List<List<Tile>> Tiles { get; set; }
+
+    public List<TextScript> TextScripts { get; set; }
+
+    public Point StartingPoint { get; set; }
+
+    public Tile FillTile { get; set; }
+
+    public bool IsSmoothScrolling { get; set; }
+
+    public int WalkingSpeed { get; set; }
 
     private void ResizeRows(int rowCountModification)
     {

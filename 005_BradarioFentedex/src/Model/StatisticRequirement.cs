@@ -93,10 +93,10 @@ namespace Bradario.Fentedex.Model
             // Comparisons are strict: LessThan 5 fails for exactly 5.
             switch (Equality)
             {
-                case EqualityType.Equals:
+                case EqualityType.EqualTo:
                     retVal = mobValue == Limit;
                     break;
-                case EqualityType.NotEqual:
+                case EqualityType.NotEqualTo:
                     retVal = mobValue != Limit;
                     break;
                 case EqualityType.LessThan:

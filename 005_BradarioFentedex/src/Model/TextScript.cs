@@ -1,5 +1,4 @@
 using System;
-using Bradario.Common.Utilities;
 
 namespace Bradario.Fentedex.Model
 {

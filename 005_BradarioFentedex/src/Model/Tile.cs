@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Bradario.Fentedex.Constants;
-using Bradario.Common.Utilities;
 using Bradario.Fentedex.Interfaces;
 using Bradario.Framework.GDK.Constants;
 
@@ -22,7 +21,7 @@ namespace Bradario.Fentedex.Model
 			FloorTextureName = String.Empty;
 			WalkableRequirements = Requirements.Empty;
             TileActions = new List<TileAction>();
-            RotationAmount = Rotation.Front;
+            RotationAmount = Rotation.None;
         }
 
 		public Tile(String floorTextureName)

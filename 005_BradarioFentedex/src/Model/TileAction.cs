@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Bradario.Fentedex.Constants;
 using Bradario.Common.Adapters;
-using Bradario.Common.Utilities;
 using Direction = Bradario.Common.Constants.Direction;
 
 namespace Bradario.Fentedex.Model

@@ -54,6 +54,11 @@ namespace Bradario.Fentedex.Model
 
 		public List<Map> Maps { get; set; }
 
+		/// <summary>
+		/// The map being played or edited: the first of Maps.
+		/// </summary>
+		public Map Map { get { return Maps[0]; } set { Maps[0] = value; } }
+
 		public List<Race> Races { get; set; }
 
 		public Classes Classes { get; set; }

@@ -8,7 +8,6 @@ using Bradario.Fentedex.Editor.Components;
 using Bradario.Fentedex.Model;
 using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
-using Bradario.Framework.GDK.Controls.Adapters;
 using Bradario.Framework.GDK.Controls.Views;
 using Bradario.Framework.GDK.Extensions;
 using Bradario.Framework.GDK.Model;
@@ -41,7 +40,7 @@ public class ActionManagementView : WindowedSelectionView {
 		// entries.
 		CloseOnBack = false;
 		CloseOnSelect = false;
-		Orientation = Orientation.BottomToTop;
+		Orientation = Orientation.Vertical;
 
 		// The type list skips the first enum member, so a picked index is one lower than the enum
 		// value; ActionSelected adds the one back.

@@ -11,7 +11,7 @@ namespace Bradario.Common.Adapters
         /// Collects public static const fields whose value is exactly of type T. Readonly statics,
         /// base-class constants and subtype values are left out.
         /// </summary>
-        public static List<T> ProperitesToList<T>(Type sourceType)
+        public static List<T> ProperitesToList<T>(this Type sourceType)
         {
             var exp = sourceType
                 .GetFields(BindingFlags.Public | BindingFlags.Static)

@@ -39,7 +39,7 @@ namespace Bradario.Common.Adapters
         /// </summary>
         /// <param name="value"> Enum Types</param>
         /// <returns> Description or String Representation of the Enum </returns>
-        public static string ToDescription(Enum value)
+        public static string ToDescription(this Enum value)
         {
             string output = null;
 

@@ -53,7 +53,7 @@ namespace Bradario.Common.Adapters
     /// </summary>
     /// <param name="value">Is an value to convert to an integer.</param>
     /// <returns>Returns an integer.</returns>
-    public static int ToInt(Object value)
+    public static int ToInt(this Object value)
     {
       // A null value throws NullReferenceException on ToString rather than the FormatException
       // below.
@@ -195,7 +195,7 @@ namespace Bradario.Common.Adapters
     /// Matching ignores case, and numeric text such as "3" is accepted even when no member has that
     /// value.
     /// </summary>
-    public static T ToEnum<T>(object value) where T : struct
+    public static T ToEnum<T>(this object value) where T : struct
     {
       return (T)Enum.Parse(typeof(T), value.ToString(), true);
     }

@@ -281,7 +281,7 @@ namespace Bradario.Common.Adapters
     /// </summary>
     /// <param name="value">Is a string.</param>
     /// <returns>Returns an integer.</returns>
-    public static int ToInt(string value)
+    public static int ToInt(this string value)
     {
       // The parameterless default is int.MinValue, so a result of 0 does mean the text was "0".
       return StringAdapter.ToInt(value, int.MinValue);
@@ -464,7 +464,7 @@ namespace Bradario.Common.Adapters
     /// </summary>
     /// <param name="value">Is a string.</param>
     /// <returns>Returns a Enum T.</returns>
-    public static T ToEnum<T>(string value) where T : struct
+    public static T ToEnum<T>(this string value) where T : struct
     {
       // Case is ignored; null throws ArgumentNullException and unknown names throw
       // ArgumentException.
@@ -515,7 +515,7 @@ namespace Bradario.Common.Adapters
     /// </summary>
     /// <param name="value">Is a string</param>
     /// <returns>Return a Guid.</returns>
-    public static Guid ToGuid(string value)
+    public static Guid ToGuid(this string value)
     {
       // Null throws ArgumentNullException; malformed text throws FormatException.
       return Guid.Parse(value);

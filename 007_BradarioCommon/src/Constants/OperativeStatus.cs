@@ -1,6 +1,5 @@
 using Bradario.Common.Enumerations;
 using Bradario.Common.Extensions;
-using Bradario.Common.Extensions.Collections;
 
 namespace Bradario.Common.Constants
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using Bradario.Common.Enumerations;
 using Bradario.Common.Extensions;
-using Bradario.Common.Extensions.Collections;
 
 namespace Bradario.Common.Constants
 {

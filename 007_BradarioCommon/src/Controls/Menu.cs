@@ -17,6 +17,18 @@ namespace Bradario.Common.Controls
             Options = MenuOptions.Empty;
         }
 
+        public Menu(MenuOptions options)
+            : this(string.Empty, options, null)
+        {
+
+        }
+
+        public Menu(string title, MenuOptions options)
+            : this(title, options, null)
+        {
+
+        }
+
         public Menu(MenuOptions options, EventHandler closeEventHandler)
             : this(string.Empty, options, closeEventHandler)
         {

@@ -1,7 +1,6 @@
 using Bradario.Common.Constants;
 using Bradario.Common.Enumerations;
 using Bradario.Common.Extensions;
-using Bradario.Common.Extensions.Collections;
 namespace Bradario.Common.Logging
 {
     /// <summary>

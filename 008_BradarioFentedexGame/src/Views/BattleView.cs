@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using Bradario.Common.Helpers;
 using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls;
@@ -37,6 +36,10 @@ namespace Bradario.Fentedex.Game.Views
         /// Nothing is drawn yet; the view renders blank while active.
         /// </summary>
         public override void Draw(SpriteBatch spriteBatch)
+        {
+        }
+
+        public override void Update(GameTime gameTime, IList<KeyType> pressedKeys, IList<KeyType> releasedKeys)
         {
         }
 

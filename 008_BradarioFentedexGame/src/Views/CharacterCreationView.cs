@@ -21,6 +21,16 @@ namespace Bradario.Fentedex.Game.Views
             public static readonly Color SelectedTextColor = Color.Blue;
         }
 
+        /// <summary>
+        /// Edits a name and a race of the world; the one action, CONFIRM, runs onConfirm.
+        /// </summary>
+        public CharacterCreationView(string title, World world, Action onConfirm)
+            : base(Defaults.Bounds, Defaults.BorderColor, Defaults.BackgroundColor, GlobalObjects.Fonts["MenuFont"], Defaults.TextColor,
+                  Defaults.SelectedTextColor, title, GetPropertyDefinitions(world), new List<EditorViewAction> { new EditorViewAction("CONFIRM", onConfirm) })
+        {
+            World = world;
+        }
+
         public World World { get; set; }
 
         /// <summary>

@@ -287,7 +287,7 @@ namespace Bradario.Fentedex.Game.Views
                 {
                     // The party menu is given the position inside the current section, not the
                     // global one, so it can place itself relative to the screen.
-                    this.Game.ActiveViews.Add(new PartyMenuView(this.CurrentLocation, this.World.TileSize));
+                    this.Game.ActiveViews.Add(new PartyMenuView(Party.Empty, this.CurrentLocation, this.World.TileSize));
                 }
                 // Global coordinates split back into a map section and a tile within it, for
                 // example MapSize 15 and global (37, 20) give section (2, 1) and local (7, 5).

@@ -149,35 +149,35 @@ namespace Bradario.Fentedex.Game.Views
             }
             if (pressedKeys.Contains(KeyType.Right))
             {
-                this.CurrentlyHeldDirection |= Direction.East;
+                this.CurrentlyHeldDirection |= Direction.Right;
             }
             if (pressedKeys.Contains(KeyType.Left))
             {
-                this.CurrentlyHeldDirection |= Direction.West;
+                this.CurrentlyHeldDirection |= Direction.Left;
             }
             if (pressedKeys.Contains(KeyType.Up))
             {
-                this.CurrentlyHeldDirection |= Direction.North;
+                this.CurrentlyHeldDirection |= Direction.Up;
             }
             if (pressedKeys.Contains(KeyType.Down))
             {
-                this.CurrentlyHeldDirection |= Direction.South;
+                this.CurrentlyHeldDirection |= Direction.Down;
             }
             if (releasedKeys.Contains(KeyType.Right))
             {
-                this.CurrentlyHeldDirection &= ~Direction.East;
+                this.CurrentlyHeldDirection &= ~Direction.Right;
             }
             if (releasedKeys.Contains(KeyType.Left))
             {
-                this.CurrentlyHeldDirection &= ~Direction.West;
+                this.CurrentlyHeldDirection &= ~Direction.Left;
             }
             if (releasedKeys.Contains(KeyType.Up))
             {
-                this.CurrentlyHeldDirection &= ~Direction.North;
+                this.CurrentlyHeldDirection &= ~Direction.Up;
             }
             if (releasedKeys.Contains(KeyType.Down))
             {
-                this.CurrentlyHeldDirection &= ~Direction.South;
+                this.CurrentlyHeldDirection &= ~Direction.Down;
             }
             // When no direction is held, the view is deactivated and the centre option still runs,
             // since both offsets stay 0.
@@ -189,19 +189,19 @@ namespace Bradario.Fentedex.Game.Views
                 if (this.CurrentlyHeldDirection != Direction.None)
                 {
                     //Calculate the current selected direction.
-                    if (this.CurrentlyHeldDirection.Contains(Direction.West))
+                    if (this.CurrentlyHeldDirection.Contains(Direction.Left))
                     {
                         eastWestOffset = -1;
                     }
-                    else if (this.CurrentlyHeldDirection.Contains(Direction.East))
+                    else if (this.CurrentlyHeldDirection.Contains(Direction.Right))
                     {
                         eastWestOffset = 1;
                     }
-                    if (this.CurrentlyHeldDirection.Contains(Direction.North))
+                    if (this.CurrentlyHeldDirection.Contains(Direction.Up))
                     {
                         northSouthOffset = -1;
                     }
-                    else if (this.CurrentlyHeldDirection.Contains(Direction.South))
+                    else if (this.CurrentlyHeldDirection.Contains(Direction.Down))
                     {
                         northSouthOffset = 1;
                     }
@@ -228,19 +228,19 @@ namespace Bradario.Fentedex.Game.Views
             if (this.CurrentlyHeldDirection != Direction.None)
             {
                 //Calculate the current selected direction.
-                if (this.CurrentlyHeldDirection.Contains(Direction.West))
+                if (this.CurrentlyHeldDirection.Contains(Direction.Left))
                 {
                     eastWestOffset = -1;
                 }
-                else if (this.CurrentlyHeldDirection.Contains(Direction.East))
+                else if (this.CurrentlyHeldDirection.Contains(Direction.Right))
                 {
                     eastWestOffset = 1;
                 }
-                if (this.CurrentlyHeldDirection.Contains(Direction.North))
+                if (this.CurrentlyHeldDirection.Contains(Direction.Up))
                 {
                     northSouthOffset = -1;
                 }
-                else if (this.CurrentlyHeldDirection.Contains(Direction.South))
+                else if (this.CurrentlyHeldDirection.Contains(Direction.Down))
                 {
                     northSouthOffset = 1;
                 }

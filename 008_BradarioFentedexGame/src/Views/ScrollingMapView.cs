@@ -94,39 +94,39 @@ namespace Bradario.Fentedex.Game.Views
             var heldDirection = this.HeldDirection;
             if (pressedKeys.Contains(KeyType.Up))
             {
-                heldDirection |= Direction.North;
-                heldDirection &= ~Direction.South;
+                heldDirection |= Direction.Up;
+                heldDirection &= ~Direction.Down;
             }
             else if (pressedKeys.Contains(KeyType.Down))
             {
-                heldDirection |= Direction.South;
-                heldDirection &= ~Direction.North;
+                heldDirection |= Direction.Down;
+                heldDirection &= ~Direction.Up;
             }
             if (pressedKeys.Contains(KeyType.Left))
             {
-                heldDirection |= Direction.West;
-                heldDirection &= ~Direction.East;
+                heldDirection |= Direction.Left;
+                heldDirection &= ~Direction.Right;
             }
             else if (pressedKeys.Contains(KeyType.Right))
             {
-                heldDirection |= Direction.East;
-                heldDirection &= ~Direction.West;
+                heldDirection |= Direction.Right;
+                heldDirection &= ~Direction.Left;
             }
             if (releasedKeys.Contains(KeyType.Up))
             {
-                heldDirection &= ~Direction.North;
+                heldDirection &= ~Direction.Up;
             }
             if (releasedKeys.Contains(KeyType.Down))
             {
-                heldDirection &= ~Direction.South;
+                heldDirection &= ~Direction.Down;
             }
             if (releasedKeys.Contains(KeyType.Left))
             {
-                heldDirection &= ~Direction.West;
+                heldDirection &= ~Direction.Left;
             }
             if (releasedKeys.Contains(KeyType.Right))
             {
-                heldDirection &= ~Direction.East;
+                heldDirection &= ~Direction.Right;
             }
             this.HeldDirection = heldDirection;
         }
@@ -165,19 +165,19 @@ namespace Bradario.Fentedex.Game.Views
 
                     var horizontalOffset = 0;
                     var verticalOffset = 0;
-                    if (HeldDirection.HasFlag(Direction.West))
+                    if (HeldDirection.HasFlag(Direction.Left))
                     {
                         horizontalOffset -= 1;
                     }
-                    if (HeldDirection.HasFlag(Direction.East))
+                    if (HeldDirection.HasFlag(Direction.Right))
                     {
                         horizontalOffset += 1;
                     }
-                    if (HeldDirection.HasFlag(Direction.North))
+                    if (HeldDirection.HasFlag(Direction.Up))
                     {
                         verticalOffset -= 1;
                     }
-                    if (HeldDirection.HasFlag(Direction.South))
+                    if (HeldDirection.HasFlag(Direction.Down))
                     {
                         verticalOffset += 1;
                     }
@@ -210,21 +210,21 @@ namespace Bradario.Fentedex.Game.Views
                         // in between without a check.
                         if (IsFlying || newTile.IsWalkable(PartyMember.Empty))
                         {
-                            if (HeldDirection.HasFlag(Direction.West))
+                            if (HeldDirection.HasFlag(Direction.Left))
                             {
-                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.West });
+                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.Left });
                             }
-                            if (HeldDirection.HasFlag(Direction.East))
+                            if (HeldDirection.HasFlag(Direction.Right))
                             {
-                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.East });
+                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.Right });
                             }
-                            if (HeldDirection.HasFlag(Direction.North))
+                            if (HeldDirection.HasFlag(Direction.Up))
                             {
-                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.North });
+                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.Up });
                             }
-                            if (HeldDirection.HasFlag(Direction.South))
+                            if (HeldDirection.HasFlag(Direction.Down))
                             {
-                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.South });
+                                QueuedActions.Enqueue(new StepTileAction { Direction = Direction.Down });
                             }
                         }
 
@@ -247,23 +247,23 @@ namespace Bradario.Fentedex.Game.Views
                     var tileAction = QueuedActions.Dequeue();
                     switch (tileAction.Type)
                     {
-                        case TileActionType.MoveTile:
+                        case TileActionType.Move:
                             {
                                 var moveTileAction = (MoveTileAction)tileAction;
                                 var newPosition = CurrentLocation;
                                 switch (moveTileAction.Direction)
                                 {
-                                    case Direction.North:
+                                    case Direction.Up:
                                         newPosition.Y -= moveTileAction.Amount;
                                         break;
-                                    case Direction.South:
+                                    case Direction.Down:
                                         newPosition.Y += moveTileAction.Amount;
                                         break;
-                                    case Direction.West:
+                                    case Direction.Left:
                                         PartyTexture = GlobalObjects.CharacterTextures["FighterLeft"];
                                         newPosition.X -= moveTileAction.Amount;
                                         break;
-                                    case Direction.East:
+                                    case Direction.Right:
                                         PartyTexture = GlobalObjects.CharacterTextures["FighterRight"];
                                         newPosition.X += moveTileAction.Amount;
                                         break;
@@ -289,7 +289,7 @@ namespace Bradario.Fentedex.Game.Views
                                 CurrentLocation = newPosition;
                             }
                             break;
-                        case TileActionType.MoveToTile:
+                        case TileActionType.MoveTo:
                             {
                                 var moveTileAction = (MoveToTileAction)tileAction;
                                 var newPosition = new Point();
@@ -344,17 +344,17 @@ namespace Bradario.Fentedex.Game.Views
                                 var newPosition = CurrentLocation;
                                 switch (stepTileAction.Direction)
                                 {
-                                    case Direction.North:
+                                    case Direction.Up:
                                         newPosition.Y--;
                                         break;
-                                    case Direction.South:
+                                    case Direction.Down:
                                         newPosition.Y++;
                                         break;
-                                    case Direction.West:
+                                    case Direction.Left:
                                         PartyTexture = GlobalObjects.CharacterTextures["FighterLeft"];
                                         newPosition.X--;
                                         break;
-                                    case Direction.East:
+                                    case Direction.Right:
                                         PartyTexture = GlobalObjects.CharacterTextures["FighterRight"];
                                         newPosition.X++;
                                         break;
@@ -416,7 +416,7 @@ namespace Bradario.Fentedex.Game.Views
             var middle = textureOffset * 2;
             // North or West steps shift tiles up or left, so one extra row or column is drawn to
             // cover the far edge.
-            var boundaryExtension = (WalkingDirection.HasFlag(Direction.North) || WalkingDirection.HasFlag(Direction.West)) ? 1 : 0;
+            var boundaryExtension = (WalkingDirection.HasFlag(Direction.Up) || WalkingDirection.HasFlag(Direction.Left)) ? 1 : 0;
             var upperBound = middle + boundaryExtension;
 
             for (var verticalIndex = 0; verticalIndex < upperBound; verticalIndex++)
@@ -430,7 +430,7 @@ namespace Bradario.Fentedex.Game.Views
                 {
                     inSpriteVerticalIndex -= CurrentMap.Tiles.Count;
                 }
-                var vertical = (verticalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.South) ? offset : (WalkingDirection.HasFlag(Direction.North) ? -offset : 0));
+                var vertical = (verticalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.Down) ? offset : (WalkingDirection.HasFlag(Direction.Up) ? -offset : 0));
 
                 for (var horizontalIndex = 0; horizontalIndex < upperBound; horizontalIndex++)
                 {
@@ -443,7 +443,7 @@ namespace Bradario.Fentedex.Game.Views
                     {
                         inSpriteHorizontalIndex -= CurrentMap.Tiles[inSpriteVerticalIndex].Count;
                     }
-                    var horizontal = (horizontalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.East) ? offset : (WalkingDirection.HasFlag(Direction.West) ? -offset : 0));
+                    var horizontal = (horizontalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.Right) ? offset : (WalkingDirection.HasFlag(Direction.Left) ? -offset : 0));
                     var tile = CurrentMap.Tiles[inSpriteVerticalIndex][inSpriteHorizontalIndex];
                     // The tile is drawn at its centre with a centre origin, so rotation turns it
                     // in place; the destination is moved by half a tile to match.

@@ -11,7 +11,6 @@ using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 
-using static Bradario.Fentedex.CommonGlobalObjects;
 
 namespace Bradario.Fentedex.Game.Views
 {

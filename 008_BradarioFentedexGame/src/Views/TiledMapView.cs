@@ -11,7 +11,6 @@ using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 
-using static Bradario.Fentedex.CommonGlobalObjects;
 
 namespace Bradario.Fentedex.Game.Views
 {
@@ -99,33 +98,33 @@ namespace Bradario.Fentedex.Game.Views
             this.IsFlying = false;
           }
 
-          Common.Constants.Direction dir = Common.Constants.Direction.None;
+          Bradario.Common.Constants.Direction dir = Bradario.Common.Constants.Direction.None;
           int testX = newLocation.X;
           int testY = newLocation.Y;
 
           if (pressedKeys.Contains(KeyType.Left))
           {
-            dir |= Common.Constants.Direction.Left;
+            dir |= Bradario.Common.Constants.Direction.Left;
             testX--;
           }
           if (pressedKeys.Contains(KeyType.Right))
           {
-            dir |= Common.Constants.Direction.Right;
+            dir |= Bradario.Common.Constants.Direction.Right;
             testX++;
           }
           if (pressedKeys.Contains(KeyType.Up))
           {
-            dir |= Common.Constants.Direction.Up;
+            dir |= Bradario.Common.Constants.Direction.Up;
             testY--;
           }
           if (pressedKeys.Contains(KeyType.Down))
           {
-            dir |= Common.Constants.Direction.Down;
+            dir |= Bradario.Common.Constants.Direction.Down;
             testY++;
           }
 
           // Added an extra check here to prevent accessing tiles that don't exist
-          if (dir != Common.Constants.Direction.None && this.CurrentMap.Tiles != null && testY >= 0 && this.CurrentMap.Tiles.Count > testY && this.CurrentMap.Tiles[testY] != null && testX >= 0 && this.CurrentMap.Tiles[testY].Count > testX)
+          if (dir != Bradario.Common.Constants.Direction.None && this.CurrentMap.Tiles != null && testY >= 0 && this.CurrentMap.Tiles.Count > testY && this.CurrentMap.Tiles[testY] != null && testX >= 0 && this.CurrentMap.Tiles[testY].Count > testX)
           {
             Tile testTile = this.CurrentMap.Tiles[testY][testX];
             // Walkability is tested against an empty party member, not the actual party.
@@ -134,21 +133,21 @@ namespace Bradario.Fentedex.Game.Views
             {
               #region Queue Move Action
               // The order left, right, up, down is the order the moves are applied.
-              if (dir.HasFlag(Common.Constants.Direction.Left))
+              if (dir.HasFlag(Bradario.Common.Constants.Direction.Left))
               {
-                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Common.Constants.Direction.Left, Amount = 1 });
+                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Bradario.Common.Constants.Direction.Left, Amount = 1 });
               }
-              if (dir.HasFlag(Common.Constants.Direction.Right))
+              if (dir.HasFlag(Bradario.Common.Constants.Direction.Right))
               {
-                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Common.Constants.Direction.Right, Amount = 1 });
+                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Bradario.Common.Constants.Direction.Right, Amount = 1 });
               }
-              if (dir.HasFlag(Common.Constants.Direction.Up))
+              if (dir.HasFlag(Bradario.Common.Constants.Direction.Up))
               {
-                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Common.Constants.Direction.Up, Amount = 1 });
+                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Bradario.Common.Constants.Direction.Up, Amount = 1 });
               }
-              if (dir.HasFlag(Common.Constants.Direction.Down))
+              if (dir.HasFlag(Bradario.Common.Constants.Direction.Down))
               {
-                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Common.Constants.Direction.Down, Amount = 1 });
+                this.QueuedActions.Enqueue(new MoveTileAction { Direction = Bradario.Common.Constants.Direction.Down, Amount = 1 });
               }
               #endregion
             }
@@ -179,17 +178,17 @@ namespace Bradario.Fentedex.Game.Views
               //Prepare Update by modifying based on move direction
               switch (moveAction.Direction)
               {
-                case Common.Constants.Direction.Up:
+                case Bradario.Common.Constants.Direction.Up:
                   updateLocation.Y -= moveAction.Amount;
                   break;
-                case Common.Constants.Direction.Down:
+                case Bradario.Common.Constants.Direction.Down:
                   updateLocation.Y += moveAction.Amount;
                   break;
-                case Common.Constants.Direction.Left:
+                case Bradario.Common.Constants.Direction.Left:
                   PartyTexture = GlobalObjects.CharacterTextures["FighterLeft"];
                   updateLocation.X -= moveAction.Amount;
                   break;
-                case Common.Constants.Direction.Right:
+                case Bradario.Common.Constants.Direction.Right:
                   PartyTexture = GlobalObjects.CharacterTextures["FighterRight"];
                   updateLocation.X += moveAction.Amount;
                   break;

@@ -7,7 +7,6 @@ using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
-using Bradario.Framework.GDK.Content.Providers;
 
 namespace Bradario.Framework.GDK.Controls.Views;
 

@@ -5,7 +5,6 @@ using Bradario.Common.Constants;
 using Bradario.Common.Extensions;
 using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
-using Bradario.Framework.GDK.Content.Providers;
 using System.Collections.Generic;
 
 namespace Bradario.Framework.GDK.Controls.Views;
@@ -70,14 +69,14 @@ public class ToastView : View
 
             Destination = new Point
             {
-                X = MoveInDirection.Contains(Direction.East)
+                X = MoveInDirection.Contains(Direction.Right)
                     ? Game.ScreenWidth - Contents.Bounds.Width
-                    : MoveInDirection.Contains(Direction.West)
+                    : MoveInDirection.Contains(Direction.Left)
                         ? 0
                         : xBase,
-                Y = MoveInDirection.Contains(Direction.North)
+                Y = MoveInDirection.Contains(Direction.Up)
                     ? Game.ScreenHeight - Contents.Bounds.Height
-                    : MoveInDirection.Contains(Direction.South)
+                    : MoveInDirection.Contains(Direction.Down)
                         ? 0
                         : yBase
             };
@@ -89,14 +88,14 @@ public class ToastView : View
 
         Start = new Point
         {
-            X = MoveInDirection.Contains(Direction.East)
+            X = MoveInDirection.Contains(Direction.Right)
                 ? Game.ScreenWidth
-                : MoveInDirection.Contains(Direction.West)
+                : MoveInDirection.Contains(Direction.Left)
                     ? 0 - Contents.Bounds.Width
                     : Destination.X,
-            Y = MoveInDirection.Contains(Direction.North)
+            Y = MoveInDirection.Contains(Direction.Up)
                 ? Game.ScreenHeight
-                : MoveInDirection.Contains(Direction.South)
+                : MoveInDirection.Contains(Direction.Down)
                     ? 0 - Contents.Bounds.Height
                     : Destination.Y
         };
@@ -158,8 +157,8 @@ public class ToastView : View
 
         // Delta is taken so it is positive along the travel direction. For East, a destination of
         // 1000 minus a start of 1280 gives -280, and the toast moves left.
-        deltaX = MoveInDirection.Contains(Direction.East) ? Destination.X - Start.X : Start.X - Destination.X;
-        deltaY = MoveInDirection.Contains(Direction.North) ? Destination.Y - Start.Y : Start.Y - Destination.Y;
+        deltaX = MoveInDirection.Contains(Direction.Right) ? Destination.X - Start.X : Start.X - Destination.X;
+        deltaY = MoveInDirection.Contains(Direction.Up) ? Destination.Y - Start.Y : Start.Y - Destination.Y;
 
         // Rounding away from zero keeps a half-pixel step from landing on alternating pixels in
         // opposite directions.
@@ -168,14 +167,14 @@ public class ToastView : View
 
         Location = new Point
         {
-            X = MoveInDirection.Contains(Direction.West)
+            X = MoveInDirection.Contains(Direction.Left)
                 ? Destination.X - offsetX - Contents.Bounds.Width
-                : MoveInDirection.Contains(Direction.East)
+                : MoveInDirection.Contains(Direction.Right)
                     ? Start.X + offsetX
                     : Start.X,
-            Y = MoveInDirection.Contains(Direction.South)
+            Y = MoveInDirection.Contains(Direction.Down)
                 ? Destination.Y - offsetY - Contents.Bounds.Height
-                : MoveInDirection.Contains(Direction.North)
+                : MoveInDirection.Contains(Direction.Up)
                     ? Start.Y + offsetY
                     : Start.Y
         };

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Bradario.Framework.GDK.Animation;
 using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
-using Bradario.Framework.GDK.Content.Providers;
 using System.Collections.Generic;
 
 namespace Bradario.Framework.GDK.Controls.Views;

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Framework.GDK.Constants;
-using Bradario.Framework.GDK.Content.Providers;
 using Bradario.Framework.GDK.Extensions;
 
 namespace Bradario.Framework.GDK.Controls.Views;
@@ -85,6 +84,11 @@ public class WindowedSelectionView : WindowView
     public SpriteFont Font { get; set; }
     public Color TextColor { get; set; }
     public Color SelectedTextColor { get; set; }
+
+    /// <summary>
+    /// Drawn beside the selected option, one line high; none is drawn while it is null.
+    /// </summary>
+    public Texture2D PointerTexture { get; set; }
     public bool CloseOnSelect { get; set; }
     public SoundEffect MenuChangeSound { get; set; }
     public SoundEffect MenuSelectedSound { get; set; }
@@ -264,6 +268,10 @@ public class WindowedSelectionView : WindowView
             }
             // Unselectable options use the faded variant of their colour so they read as disabled.
             spriteBatch.DrawString(Font, option.Text, optionPosition, option.IsSelectable ? optionColor : optionColor.GetFadedColor());
+            if (option.IsSelected && PointerTexture != null)
+            {
+                spriteBatch.Draw(PointerTexture, new Rectangle((int)optionPosition.X - Font.LineSpacing, (int)optionPosition.Y, Font.LineSpacing, Font.LineSpacing), Color.White);
+            }
         }
     }
 
