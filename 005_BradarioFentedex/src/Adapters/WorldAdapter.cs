@@ -22,16 +22,15 @@ namespace Bradario.Fentedex.Adapters
 		/// </summary>
 		private static WorldDTO ToWorldDTO(World world, bool onlyMetadata= false)
 		{
-			TileDTO? fillTileDTO = null;
+			TileDTO? fillTileDTO = WorldAdapter.ToTileDTO(world.FillTile);
 			List<MapDTO>? mapsDTO = null;
             List<ClassDTO>? classesDTO = null;
             List<RaceDTO>? racesDTO = null;
             List<TextScriptDTO>? textScriptsDTO = null;
-            // In metadata-only mode the fill tile, maps, classes, races and scripts are left null,
-            // so they are left out of the JSON.
+            // In metadata-only mode the maps, classes, races and scripts are left null, so they
+            // are left out of the JSON.
             if (!onlyMetadata)
 			{
-                fillTileDTO = WorldAdapter.ToTileDTO(world.FillTile);
                 mapsDTO = WorldAdapter.ToMapsDTO(world.Maps);
                 classesDTO = WorldAdapter.ToClassesDTO(world.Classes);
                 racesDTO = WorldAdapter.ToRacesDTO(world.Races);
@@ -147,7 +146,7 @@ namespace Bradario.Fentedex.Adapters
                 Name = c.Name,
                 Description = c.Description,
                 ParentClassName = c.ParentClass?.Name ?? string.Empty,
-                Requirements = c.Requirements.Select(r => r.Clone()).ToList(),
+                Requirements = c.Requirements.Select(r => Requirement.FromRequirement(r)).ToList(),
                 HP = c.HP,
                 MP = c.MP,
                 Statistics = c.Statistics.Values.Select(s => s.Value).ToArray()
@@ -191,8 +190,8 @@ namespace Bradario.Fentedex.Adapters
                 Races = ToRaces(world.Races),
             };
             // Maps are built after the world exists, because each map is constructed with its
-            // world and reads world.TextScripts.
-            resultant.Maps = ToMaps(world.Maps, resultant);
+            // world and reads world.TextScripts. A metadata-only DTO has no maps.
+            resultant.Maps = ToMaps(world.Maps ?? [], resultant);
             return resultant;
         }
         private static List<Map> ToMaps(List<MapDTO> maps, World world)
@@ -597,9 +596,7 @@ namespace Bradario.Fentedex.Adapters
 
             // The simple file
             var filePath = System.IO.Path.Combine(worldBasePath, "metadata.json");
-            // ToWorldDTO is called here without the metadata-only flag, so this file also carries
-            // the full maps, classes, races and scripts.
-            var json = JsonSerializer.Serialize(WorldAdapter.ToWorldDTO(inputWorld));
+            var json = JsonSerializer.Serialize(WorldAdapter.ToWorldDTO(inputWorld, true));
             using (var sw = new System.IO.StreamWriter(storage.OpenFile(filePath, FileMode.Create, FileAccess.ReadWrite)))
             {
                 sw.Write(json);
@@ -635,10 +632,9 @@ namespace Bradario.Fentedex.Adapters
                 var filePath = System.IO.Path.Combine(worldBasePath, "metadata.json");
                 using (var sr = new System.IO.StreamReader(storage.OpenFile(filePath, FileMode.Open, FileAccess.Read)))
                 {
-                    // metadata.json is read straight into World, not WorldDTO. Text scripts, races
-                    // and classes are then added from their own folders, and they are added to
-                    // whatever lists this deserialization produced.
-                    result = JsonSerializer.Deserialize<World>(sr.ReadToEnd());
+                    // metadata.json holds the settings and fill tile; text scripts, maps, races and
+                    // classes are then added from their own folders.
+                    result = WorldAdapter.ToWorld(JsonSerializer.Deserialize<WorldDTO>(sr.ReadToEnd()));
                 }
 
                 // The text scripts
@@ -652,6 +648,17 @@ namespace Bradario.Fentedex.Adapters
                         // TextScriptDTO; the read only works while the two shapes serialize the
                         // same way.
                         result.TextScripts.Add(JsonSerializer.Deserialize<TextScript>(sr.ReadToEnd()));
+                    }
+                }
+
+                // The maps, in the order of their numbered files and after the text scripts that
+                // their ShowText actions refer to
+                var mapsFiles = storage.GetFilesInFolder(Path.Combine(worldBasePath, "Maps")).OrderBy(file => StringAdapter.ToInt(Path.GetFileNameWithoutExtension(file)));
+                foreach (var file in mapsFiles)
+                {
+                    using (var sr = new System.IO.StreamReader(storage.OpenFile(file, FileMode.Open, FileAccess.Read)))
+                    {
+                        result.Maps.Add(WorldAdapter.ToMap(JsonSerializer.Deserialize<MapDTO>(sr.ReadToEnd()), result));
                     }
                 }
 
@@ -719,9 +726,8 @@ namespace Bradario.Fentedex.Adapters
 					}
 				}
 			}
-            // The file is read straight into World, not WorldDTO. If the opened stream is null,
-            // json stays null and Deserialize throws.
-            return JsonSerializer.Deserialize<World>(json);
+            // If the opened stream is null, json stays null and FromJSON throws.
+            return WorldAdapter.FromJSON(json);
         }
         #endregion
     }

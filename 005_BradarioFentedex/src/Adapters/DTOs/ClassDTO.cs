@@ -4,7 +4,7 @@ namespace Bradario.Fentedex.Adapters.DTOs
 
 	using Constants;
 
-	using Interfaces;
+	using Model;
 
 	/// <summary>
 	/// Save-file shape of a character class; the constructor starts Requirements as an empty list
@@ -14,7 +14,7 @@ namespace Bradario.Fentedex.Adapters.DTOs
 	{
 		public ClassDTO()
 		{
-			Requirements = new List<IRequirement>();
+			Requirements = new List<Requirement>();
 		}
 
 		/// <summary>
@@ -35,6 +35,6 @@ namespace Bradario.Fentedex.Adapters.DTOs
 
 		public int[]       Statistics       { get; set; }
 
-		public List<IRequirement> Requirements { get; set; }
+		public List<Requirement> Requirements { get; set; }
 	}
 }

@@ -25,9 +25,6 @@ namespace Bradario.Fentedex.Adapters.DTOs
 
 		public string              FloorTextureName  { get; set; }
 
-		/// <summary>
-		/// Uses the concrete Requirement type, unlike ClassDTO, which stores IRequirement.
-		/// </summary>
 		public List<Requirement>   Requirements      { get; set; }
 
 		public TileActionDTO[] TileActions       { get; set; }
