@@ -262,9 +262,9 @@ namespace Bradario.Fentedex.Adapters
             storage.DeleteFilesInFolder(mapFolderPath, true);
 
             string tilesFilePath = Path.Combine(mapFolderPath, "tiles.json");
-            // Tiles are written as the model objects directly, not through the DTO used by the
-            // single-file format.
-            string tilesContent = JsonSerializer.Serialize(inputMap.Tiles);
+            // Tiles are written as the same DTOs as in the single-file format.
+            MapDTO mapDTO = ToDTO(inputMap);
+            string tilesContent = JsonSerializer.Serialize(mapDTO.Tiles);
 
             using (var writer = new StreamWriter((storage.OpenFile(tilesFilePath, FileMode.Create, FileAccess.ReadWrite))))
             {
@@ -272,17 +272,10 @@ namespace Bradario.Fentedex.Adapters
             }
 
             string metadataFilePath = Path.Combine(mapFolderPath, "metadata.json");
-            // Metadata holds only the name, description and starting point; other map settings
-            // such as smooth scrolling, map size, walking speed and the fill tile are not written
-            // here.
-            string metadataContent = JsonSerializer.Serialize(
-                    new Map
-                    {
-                        Name = inputMap.Name,
-                        Description = inputMap.Description,
-                        StartingPoint = inputMap.StartingPoint,
-                    }
-                );
+            // Metadata holds the map's settings; its tiles and scripts have their own files.
+            mapDTO.Tiles = null;
+            mapDTO.TextScripts = null;
+            string metadataContent = JsonSerializer.Serialize(mapDTO);
 
             using (var writer = new StreamWriter((storage.OpenFile(metadataFilePath, FileMode.Create, FileAccess.ReadWrite))))
             {
@@ -314,25 +307,17 @@ namespace Bradario.Fentedex.Adapters
                 {
                     metadataContent = reader.ReadToEnd();
                 }
-                // Tiles are not read back here; the loaded map holds only the metadata fields and
-                // the scripts.
-                map = JsonSerializer.Deserialize<Map>(metadataContent);
+                MapDTO mapDTO = JsonSerializer.Deserialize<MapDTO>(metadataContent)!;
 
-                string textScriptDirectory = Path.Combine(mapFolderPath, "TextScripts");
-                var textScriptsFileNames = storage.GetFilesInFolder(textScriptDirectory);
-                foreach (var textScriptFile in textScriptsFileNames)
+                using (var reader = new StreamReader(storage.OpenFile(Path.Combine(mapFolderPath, "tiles.json"), FileMode.Open, FileAccess.Read)))
                 {
-                    string json = string.Empty;
-
-                    using (var reader = new StreamReader(storage.OpenFile(textScriptFile, FileMode.Open, FileAccess.Read)))
-                    {
-                        json = reader.ReadToEnd();
-                    }
-
-                    // Scripts are appended to the list the Map deserializer created, so this
-                    // relies on metadata.json holding an object and not the literal null.
-                    map!.TextScripts.Add(JsonSerializer.Deserialize<TextScript>(json)!);
+                    mapDTO.Tiles = JsonSerializer.Deserialize<List<List<TileDTO>>>(reader.ReadToEnd());
                 }
+
+                // Scripts are read before the tiles are converted, because ShowText actions refer
+                // to them by ID.
+                mapDTO.TextScripts = TextScriptsFromDirectory(storage, Path.Combine(mapFolderPath, "TextScripts"));
+                map = ToMap(mapDTO);
             }
 
             return map;
@@ -368,9 +353,8 @@ namespace Bradario.Fentedex.Adapters
                     mapJSON = new StreamReader(reader).ReadToEnd();
                 }
             }
-            // The .map file holds a MapDTO written by ToJSON but is read straight into Map, not
-            // through FromJSON, so the DTO-to-model conversion is skipped.
-            return JsonSerializer.Deserialize<Map>(mapJSON!);
+            // The .map file holds a MapDTO written by ToJSON.
+            return FromJSON(mapJSON!);
         }
 
         #endregion

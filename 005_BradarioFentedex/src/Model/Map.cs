@@ -14,6 +14,7 @@ public class Map
     {
         // The world constructor starts with a 1x1 map of the fill tile.
         Tiles = new List<List<Tile>> { new List<Tile> { fillTile.Clone() } };
+        FillTile = fillTile;
     }
 
     public Map(World world) : this(world.FillTile)
@@ -28,6 +29,7 @@ public class Map
     {
         FillTile = fillTile ?? Tile.Empty;
         Tiles = new List<List<Tile>>();
+        TextScripts = new List<TextScript>();
         Fill(height, width, FillTile);
     }
 
@@ -112,7 +114,7 @@ public class Map
 
     private void AddRows(int rowCount)
     {
-        AddRows(rowCount, World.FillTile);
+        AddRows(rowCount, FillTile);
     }
 
     private void AddRows(int rowCount, Tile fillTile)
@@ -144,7 +146,7 @@ public class Map
 
     private void AddColumns(int columnCount)
     {
-        AddColumns(columnCount, World.FillTile);
+        AddColumns(columnCount, FillTile);
     }
 
     private void AddColumns(int columnCount, Tile fillTile)
@@ -178,7 +180,7 @@ public class Map
     /// </summary>
     public void Fill(int height, int width)
     {
-        Fill(height, width, World.FillTile);
+        Fill(height, width, FillTile);
     }
 
     public void Fill(int height, int width, Tile fillTile)
@@ -199,7 +201,7 @@ public class Map
 
     public void Resize(int newHeight, int newWidth)
     {
-        Resize(newHeight, newWidth, World.FillTile);
+        Resize(newHeight, newWidth, FillTile);
     }
 
     /// <summary>
