@@ -90,16 +90,14 @@ namespace Bradario.Fentedex.Model
                             tileAction = new WaitTileAction { Duration = other.Parameters[0].ToInt() };
                         }
                         break;
-                    // The first parameter becomes a TextScript only when it is one;
-                    // ShowTextTileAction.Parameters supplies the script ID instead, so that path
-                    // leaves TextScript null. A missing, null or empty second parameter gives a
-                    // character delay of 0.
+                    // The script is taken from the other action, since Parameters holds only its
+                    // ID. A missing, null or empty second parameter gives a character delay of 0.
                     case TileActionType.ShowText:
                         if (other.Parameters.Count >= 1)
                         {
                             tileAction = new ShowTextTileAction
                             {
-                                TextScript = (other.Parameters[0] as TextScript)?.Clone(),
+                                TextScript = (other as ShowTextTileAction)?.TextScript?.Clone(),
                                 CharacterDelay = other.Parameters.Count > 1 && other.Parameters[1] != null && !String.IsNullOrEmpty(ObjectAdapter.ToString(other.Parameters[1])) ? other.Parameters[1].ToInt() : 0
                             };
                         }
@@ -211,10 +209,10 @@ namespace Bradario.Fentedex.Model
 		public override String Description => $"Show TextScript \"{TextScript?.Name ?? "None"}\"";
 
         /// <summary>
-        /// Holds the script ID rather than the script, plus the delay, so it can be stored without
-        /// embedding the text.
+        /// Holds the script ID (Guid.Empty for none) rather than the script, plus the delay, so it
+        /// can be stored without embedding the text.
         /// </summary>
-        public override List<object> Parameters => new List<Object> { TextScript?.ID, CharacterDelay };
+        public override List<object> Parameters => new List<Object> { TextScript?.ID ?? Guid.Empty, CharacterDelay };
 
         #endregion
 
