@@ -28,7 +28,7 @@ public class Armor
 
     public MaterialType Material { get; protected set; }
 
-    public Modifiers Modifiers { get; protected set; }
+    public Modifiers Modifiers { get; protected set; } = Modifiers.Empty;
 
     public int BasePrice { get; protected set; }
 

@@ -4,15 +4,13 @@ public class Class
 {
     public Class()
     {
+        Name = string.Empty;
         Children = Classes.Empty;
         Statistics = StatisticCollection.Empty;
         Requirements = Requirements.Empty;
         Modifiers = Modifiers.Empty;
     }
 
-    /// <summary>
-    /// Name is left null by the constructor, so IsEmpty is false for this instance.
-    /// </summary>
     public static Class Empty { get { return new Class(); } }
 
     public bool IsEmpty { get { return Name == string.Empty; } }
@@ -110,7 +108,7 @@ public class Classes : List<Class>
 
     public bool IsEmpty { get { return Count == 0; } }
 
-    public Modifiers Modifiers { get; private set; }
+    public Modifiers Modifiers { get; private set; } = Modifiers.Empty;
 
     public Class Lookup(string className)
     {

@@ -25,14 +25,12 @@ public class Party
 
     public Quests Quests { get; private set; }
 
-    /// <summary>
-    /// Always returns 0, because the loop body is empty.
-    /// </summary>
     public int GetHighestLevel()
     {
         int ret = 0;
         foreach (var member in Members)
         {
+            ret = Math.Max(ret, member.Level);
         }
         return ret;
     }

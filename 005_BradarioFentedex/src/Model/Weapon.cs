@@ -21,6 +21,7 @@ namespace Bradario.Fentedex.Model
 		{
 			Type = WeaponType.None;
 			_rand = new Random();
+			Modifiers = Modifiers.Empty;
 		}
 
 		#endregion
