@@ -1,8 +1,6 @@
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content.Pipeline;
 using Microsoft.Xna.Framework.Content.Pipeline.Graphics;
 using Bradario.Common.Adapters;
-using Bradario.Common.Model;
 using Bradario.Framework.GDK.Animation;
 
 namespace Bradario.Extensions.MonoGame.Importers.AnimatedSpriteImporter;
@@ -36,14 +34,10 @@ public class AnimatedSpriteFileProcessor : ContentProcessor<AnimatedSpriteFile, 
                     FrameCount = animationData.FrameCount,
                     FrameDelay = animationData.FrameDuration,
                     Loop = animationData.Loop,
-                    FirstFrameOffset = new Point(
-                        animationData.OriginX * animatedSpriteFile.FrameWidth,
-                        animationData.OriginY * animatedSpriteFile.FrameHeight),
-                    FrameSize = new Size
-                    (
-                        animatedSpriteFile.FrameWidth,
-                        animatedSpriteFile.FrameHeight
-                    ),
+                    FrameOffsetX = animationData.OriginX * animatedSpriteFile.FrameWidth,
+                    FrameOffsetY = animationData.OriginY * animatedSpriteFile.FrameHeight,
+                    FrameOffsetWidth = animatedSpriteFile.FrameWidth,
+                    FrameOffsetHeight = animatedSpriteFile.FrameHeight,
                     AnimationDirection = StringAdapter.ToEnum<Common.Constants.Direction>(animationData.Direction),
                     FlipHorizontal = animationData.FlipHorizontal
                 });

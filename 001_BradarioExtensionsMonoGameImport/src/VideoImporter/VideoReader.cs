@@ -24,8 +24,8 @@ public class VideoReader : ContentTypeReader<Video>
 
         var sound = input.ReadObject<SoundEffect>();
 
-        // The Video starts at frame 0 with looping off.
-        return new Video(frames, 0, false, sound);
+        // The Video starts at frame 0 with looping off and no completed callback.
+        return new Video(frames, 0, false, sound, null);
     }
 
     #endregion Methods

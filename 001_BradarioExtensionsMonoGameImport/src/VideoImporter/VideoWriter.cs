@@ -28,8 +28,7 @@ public class VideoWriter : ContentTypeWriter<VideoFileData>
 
     public override string GetRuntimeType(TargetPlatform platform)
     {
-        // The declared runtime type is AnimatedImage while VideoReader produces Video.
-        return typeof(AnimatedImage).AssemblyQualifiedName!;
+        return typeof(Video).AssemblyQualifiedName!;
     }
 
     public override string GetRuntimeReader(TargetPlatform platform)

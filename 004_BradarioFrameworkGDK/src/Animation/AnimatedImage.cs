@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
+using Bradario.Common.Constants;
 
 namespace Bradario.Framework.GDK.Animation
 {
@@ -225,6 +226,7 @@ namespace Bradario.Framework.GDK.Animation
 
 	public class AnimatedImageData
 	{
+		public string Name { get; set; }
 		public string SpriteSheetTextureName { get; set; }
 		public int FrameCount { get; set; }
 		public int FrameDelay { get; set; }
@@ -235,11 +237,15 @@ namespace Bradario.Framework.GDK.Animation
 		public int FrameOffsetHeight { get; set; }
 		public int OriginOffsetX { get; set; }
 		public int OriginOffsetY { get; set; }
+		public Direction AnimationDirection { get; set; }
+		public bool FlipHorizontal { get; set; }
 	}
 
 	public class AnimatedSprite
 	{
 		public Texture2D BaseTexture { get; set; }
 		public List<AnimatedImage> Animations { get; set; }
+		public int FrameWidth { get; set; }
+		public int FrameHeight { get; set; }
 	}
 }
