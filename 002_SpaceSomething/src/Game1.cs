@@ -12,7 +12,6 @@ using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Animation;
 using Bradario.Framework.GDK.Controls.Views;
 using Bradario.Framework.GDK.Data;
-using Bradario.Framework.GDK.Entities;
 
 namespace SpaceSomething
 {

@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
 using Bradario.Framework.GDK.Animation;
+using Video = Bradario.Framework.GDK.Animation.Video;
 
 namespace SpaceSomething.Content
 {

@@ -27,10 +27,10 @@ namespace SpaceSomething.GameParts
                 switch (ConditionString)
                 {
                     case "=":
-                        type = EqualityType.Equals;
+                        type = EqualityType.EqualTo;
                         break;
                     case "!=":
-                        type = EqualityType.NotEquals;
+                        type = EqualityType.NotEqualTo;
                         break;
                 }
                 return type;

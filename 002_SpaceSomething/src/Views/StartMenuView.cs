@@ -11,7 +11,6 @@ using Bradario.Framework.GDK.Extensions;
 using Bradario.Common.Constants;
 using Bradario.Framework.GDK.Constants;
 using SpaceSomething.Common.Entities;
-using InputHelper = Bradario.Framework.GDK.Controls.InputHelper;
 using SpaceSomething.Common.Constants;
 using SpaceSomething.Content;
 
