@@ -2,6 +2,10 @@ using SpaceSomething.GameParts;
 
 namespace SpaceSomething.Tests;
 
+/// <summary>
+/// Views need the control scheme that a Game sets up, so these run beside the game.
+/// </summary>
+[Collection("Game")]
 public class GamePartTests
 {
     [Fact]

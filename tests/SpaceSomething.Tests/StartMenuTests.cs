@@ -67,7 +67,10 @@ public class ProgramTests
     private static void Xdotool(params string[] arguments)
     {
         using var xdotool = Process.Start("xdotool", arguments)!;
-        xdotool.WaitForExit();
+        if (!xdotool.WaitForExit(30000))
+        {
+            xdotool.Kill();
+        }
     }
 
     private static void Hold(string key)
