@@ -292,7 +292,7 @@ namespace Bradario.Fentedex.Game.Views
                         case TileActionType.MoveTo:
                             {
                                 var moveTileAction = (MoveToTileAction)tileAction;
-                                var newPosition = new Point();
+                                var newPosition = new Point(moveTileAction.NewX, moveTileAction.NewY);
                                 if (newPosition.Y < 0)
                                 {
                                     newPosition.Y += CurrentMap.Tiles.Count;
