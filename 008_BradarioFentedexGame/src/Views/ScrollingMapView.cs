@@ -67,12 +67,18 @@ namespace Bradario.Fentedex.Game.Views
 
         protected Map CurrentMap { get; set; }
 
+        private Point GameScreenSize { get; set; }
+
         public override void Activate()
         {
+            this.GameScreenSize = new Point(this.Game.ScreenWidth, this.Game.ScreenHeight);
             // Sizes the virtual screen to exactly the visible tile square. Example: 32px tiles
             // with radius 4 gives 288x288.
             var tileSize = World.TileSize * ((TileRadius * 2) + 1);
             this.Game.SetScreenSize(this.Game.ScreenWidth, this.Game.ScreenHeight, tileSize, tileSize);
+            // The camera keeps its position through a resize, so it is centred on the new size
+            // first.
+            this.Game.Camera.ResetPosition();
             var offset = (float)World.TileSize;
             // Moves the camera back one tile on both axes, because Draw starts one tile before the
             // visible area so that scrolling tiles slide in from the edge.
@@ -477,6 +483,10 @@ namespace Bradario.Fentedex.Game.Views
 
         public override void Deactivate()
         {
+            // Puts back the screen size and camera that Activate changed, for the views that
+            // follow the map.
+            this.Game.SetScreenSize(this.GameScreenSize.X, this.GameScreenSize.Y);
+            this.Game.Camera.ResetPosition();
             this.IsActive = false;
         }
     }
