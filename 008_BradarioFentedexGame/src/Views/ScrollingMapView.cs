@@ -342,6 +342,9 @@ namespace Bradario.Fentedex.Game.Views
                                 };
                                 view.DisplayText(textScript.Content);
                                 this.Game.ActiveViews.Add(view);
+                                // The text window gets the key releases while it is open, so the
+                                // held direction is dropped here instead of walking on after it.
+                                this.HeldDirection = Direction.None;
                             }
                             break;
                         case TileActionType.Step:
