@@ -67,12 +67,18 @@ namespace Bradario.Fentedex.Game.Views
 
         protected Map CurrentMap { get; set; }
 
+        private Point GameScreenSize { get; set; }
+
         public override void Activate()
         {
+            this.GameScreenSize = new Point(this.Game.ScreenWidth, this.Game.ScreenHeight);
             // Sizes the virtual screen to exactly the visible tile square. Example: 32px tiles
             // with radius 4 gives 288x288.
             var tileSize = World.TileSize * ((TileRadius * 2) + 1);
             this.Game.SetScreenSize(this.Game.ScreenWidth, this.Game.ScreenHeight, tileSize, tileSize);
+            // The camera keeps its position through a resize, so it is centred on the new size
+            // first.
+            this.Game.Camera.ResetPosition();
             var offset = (float)World.TileSize;
             // Moves the camera back one tile on both axes, because Draw starts one tile before the
             // visible area so that scrolling tiles slide in from the edge.
@@ -292,7 +298,7 @@ namespace Bradario.Fentedex.Game.Views
                         case TileActionType.MoveTo:
                             {
                                 var moveTileAction = (MoveToTileAction)tileAction;
-                                var newPosition = new Point();
+                                var newPosition = new Point(moveTileAction.NewX, moveTileAction.NewY);
                                 if (newPosition.Y < 0)
                                 {
                                     newPosition.Y += CurrentMap.Tiles.Count;
@@ -336,6 +342,9 @@ namespace Bradario.Fentedex.Game.Views
                                 };
                                 view.DisplayText(textScript.Content);
                                 this.Game.ActiveViews.Add(view);
+                                // The text window gets the key releases while it is open, so the
+                                // held direction is dropped here instead of walking on after it.
+                                this.HeldDirection = Direction.None;
                             }
                             break;
                         case TileActionType.Step:
@@ -477,6 +486,10 @@ namespace Bradario.Fentedex.Game.Views
 
         public override void Deactivate()
         {
+            // Puts back the screen size and camera that Activate changed, for the views that
+            // follow the map.
+            this.Game.SetScreenSize(this.GameScreenSize.X, this.GameScreenSize.Y);
+            this.Game.Camera.ResetPosition();
             this.IsActive = false;
         }
     }
