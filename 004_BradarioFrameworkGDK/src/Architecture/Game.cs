@@ -687,6 +687,8 @@ ScreenHeight));
         Graphics.IsFullScreen = false;
         Graphics.ApplyChanges();
         Camera.SetResolution(new(RealScreenWidth, RealScreenHeight), new(ScreenWidth, ScreenHeight));
+        // The camera is centred on the new logical screen, or it keeps the old one's centre.
+        Camera.ResetPosition();
     }
 
     #endregion

@@ -76,9 +76,6 @@ namespace Bradario.Fentedex.Game.Views
             // with radius 4 gives 288x288.
             var tileSize = World.TileSize * ((TileRadius * 2) + 1);
             this.Game.SetScreenSize(this.Game.ScreenWidth, this.Game.ScreenHeight, tileSize, tileSize);
-            // The camera keeps its position through a resize, so it is centred on the new size
-            // first.
-            this.Game.Camera.ResetPosition();
             var offset = (float)World.TileSize;
             // Moves the camera back one tile on both axes, because Draw starts one tile before the
             // visible area so that scrolling tiles slide in from the edge.
@@ -486,10 +483,8 @@ namespace Bradario.Fentedex.Game.Views
 
         public override void Deactivate()
         {
-            // Puts back the screen size and camera that Activate changed, for the views that
-            // follow the map.
+            // Puts back the screen size that Activate changed, for the views that follow the map.
             this.Game.SetScreenSize(this.GameScreenSize.X, this.GameScreenSize.Y);
-            this.Game.Camera.ResetPosition();
             this.IsActive = false;
         }
     }
