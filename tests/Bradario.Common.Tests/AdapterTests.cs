@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using Bradario.Common.Adapters;
 using Bradario.Common.Constants;
+using Bradario.Common.Extensions;
 
 namespace Bradario.Common.Tests;
 
@@ -18,6 +20,11 @@ public class AdapterTests
     {
         Assert.Equal("!=", EqualityType.NotEqualTo.ToDescription());
         Assert.Equal("None", EqualityType.None.ToDescription());
+        Assert.Equal("Domain Name Service", ProtocolScheme.Dns.ToDescription<ProtocolScheme>());
+        Assert.Null(EqualityType.None.ToDescription<EqualityType>());
+        Assert.Equal("HTTP", ProtocolScheme.Http.ToDefaultValue<ProtocolScheme>());
+        Assert.Equal("yyyyMMdd", EnumAdapter.ToDefaultValue(DateTimeFormat.DateCompactAsFixed));
+        Assert.Equal("NotEqualTo", EnumAdapter.ToDefaultValue(EqualityType.NotEqualTo));
     }
 
     [Fact]
@@ -26,5 +33,22 @@ public class AdapterTests
         Assert.Equal(42, "42".ToInt());
         Assert.Equal(Direction.Left, "Left".ToEnum<Direction>());
         Assert.Equal(new List<string> { "first", "second" }, typeof(Names).ProperitesToList<string>());
+        Assert.Equal(new byte[] { 0x0A, 0xFF }, StringAdapter.ToBytes("0AFF"));
+        Assert.Equal("2", StringAdapter.ToNameValuePairs("a=1;;b=2", ';', '=')["b"]);
+        Assert.Equal("[Ø]", StringAdapter.ToDisplay(string.Empty));
+        Assert.Equal("abc...", "abcdef".TruncateToLength(3));
+        Assert.Equal("a,b", ListAdapter.ToString(new List<string> { "a", "", null, "b" }, ","));
+        Assert.Equal("text", StreamAdapter.ToString(new MemoryStream(StringAdapter.ToBytes("74657874"))));
+    }
+
+    [Fact]
+    public void ValueAdaptersFallBackOnTextTheyCannotRead()
+    {
+        Assert.Equal(int.MinValue, "4.2".ToInt());
+        Assert.Equal(7, ObjectAdapter.ToInt("x", 7));
+        Assert.Throws<FormatException>(() => ((object)"x").ToInt());
+        Assert.Null(NullObjectAdapter.ToInt("4.2"));
+        Assert.Equal(Direction.Down, ObjectAdapter.ToEnum(null, Direction.Down));
+        Assert.Equal(DBNull.Value, ParameterAdapter.ToDbParameter(string.Empty));
     }
 }

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace Bradario.Common.Cryptography
 {
@@ -71,7 +73,8 @@ namespace Bradario.Common.Cryptography
 
         public string EncryptWithSalt(string input, string salt)
         {
-            return string.Empty;
+            // Text goes in as UTF-8 and the encrypted bytes come out as Base64.
+            return Convert.ToBase64String(EncryptWithSalt(Encoding.UTF8.GetBytes(input), Encoding.UTF8.GetBytes(salt)));
         }
         #endregion
     }

@@ -12,12 +12,12 @@ namespace Bradario.Common.Enumerations
     {
         static EnumDomainCache()
         {
-            Domains = new SortedDictionary<Type, IEnumDomain<TEnum>>();
+            Domains = new Dictionary<Type, IEnumDomain<TEnum>>();
         }
 
         #region Properties
 
-        public static SortedDictionary<Type, IEnumDomain<TEnum>> Domains { get; private set; }
+        public static Dictionary<Type, IEnumDomain<TEnum>> Domains { get; private set; }
         #endregion
 
         #region Cache Operations

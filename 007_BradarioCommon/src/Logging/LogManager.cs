@@ -25,7 +25,7 @@ namespace Bradario.Common.Logging
 
         private static Object LockOnAction = new Object();
 
-        private static ILogWriters ManagedLogWriters = LogWriters.Empty;
+        private static LogWriters ManagedLogWriters = LogWriters.Empty;
 
         private sealed class ErrorMessages
         {
@@ -73,8 +73,8 @@ namespace Bradario.Common.Logging
         }
 
         /// <summary>
-        /// Closes the file but leaves the writer registered, so a later AquireLogWriter with the
-        /// same key returns the closed writer.
+        /// Closes the file and unregisters the writer, so a later AquireLogWriter with the same key
+        /// opens a new one.
         /// </summary>
         public static void ReleaseLogWriter(ILogWriter log)
         {
@@ -86,6 +86,7 @@ namespace Bradario.Common.Logging
                     if (logWriter != null)
                     {
                         logWriter.Cleanup();
+                        ManagedLogWriters.Remove(Tuple.Create(logWriter.BaseOutputFolder, logWriter.BaseOutputFileName));
                         logWriter = null;
                     }
                 }

@@ -8,7 +8,7 @@ using Bradario.Common.Adapters;
 namespace Bradario.Common.Logging
 {
     /// <summary>
-    /// File log writer using UTF-8; single writes flush at once, block writes do not.
+    /// File log writer using UTF-8; each single write and each block flushes at once.
     /// </summary>
     public class LogWriter : OutputWriter, ILogWriter
     {
@@ -152,11 +152,13 @@ namespace Bradario.Common.Logging
         /// </summary>
         protected void writeMultiple(ILogEntryBlock block)
         {
+            write(LogEvent.Info, block.Message);
             for (var counter = 0; counter < block.Entries.Count; counter++)
             {
                 WriteCount++;
                 Writer.WriteLine("                          [{0}] {1}", block.Entries[counter].Event, block.Entries[counter].Message);
             }
+            Writer.Flush();
 
             if (WriteCount % 10 == 0)
             {
