@@ -13,7 +13,7 @@ namespace Bradario.Framework.GDK.Adapters
     public sealed class KeyAdapter
     {
         /// <summary>
-        /// Converts a MonoGame key to an engine key. Any key without a case, such as Alt, the
+        /// Converts a MonoGame key to an engine key. Any key without a case, such as the
         /// function keys or punctuation, comes back as Key.None, so callers must treat None as "not
         /// mapped" rather than as a real key.
         /// </summary>
@@ -174,6 +174,10 @@ namespace Bradario.Framework.GDK.Adapters
                 case Keys.LeftControl:
                 case Keys.RightControl:
                     convertedKey = Key.Control;
+                    break;
+                case Keys.LeftAlt:
+                case Keys.RightAlt:
+                    convertedKey = Key.Alt;
                     break;
                 case Keys.Space:
                     convertedKey = Key.Space;

@@ -39,6 +39,7 @@ namespace Bradario.Framework.GDK.Animation
 			CurrentFrame = 0;
 			Loop = loop;
 			FrameDelay = frameDelay;
+			NextFrame = FrameDelay;
 			CompletedCallback = completedCallback;
 			CurrentFrameTexture = VideoFrames[CurrentFrame];
 			CurrentStatus = AnimationStatus.Stopped;
@@ -91,7 +92,6 @@ namespace Bradario.Framework.GDK.Animation
 		{
 			if (CurrentStatus == AnimationStatus.Playing)
 			{
-				// NextFrame starts at 0, so the first tick after Start shows frame 1 at once.
 				NextFrame--;
 
 				if (NextFrame <= 0)

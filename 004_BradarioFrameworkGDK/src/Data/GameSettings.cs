@@ -47,13 +47,11 @@ namespace Bradario.Framework.GDK.Data
         }
 
         /// <summary>
-        /// The result of Contains is ignored and output stays null, so this always returns an empty
-        /// setting.
+        /// Returns the setting stored under name, or an empty setting when there is none.
         /// </summary>
         public IGameSetting Lookup(string name)
         {
-            Contains(name);
-            IGameSetting output = null;
+            IGameSetting output = Contains(name) ? this[name] : null;
 
             return output ?? GameSetting.Empty;
         }

@@ -120,9 +120,7 @@ namespace Bradario.Framework.GDK.Extensions
 
                             // We made it all the way to the end, so let's take the rest of the string.
                             tmpLine = string.Empty;
-                            // Also true when the last character was the one that pushed the prefix
-                            // past the width, so that final line can be too wide.
-                            if (index == remainingText.Length)
+                            if (index == remainingText.Length && charWidth <= bounds.Width)
                             {
                                 tmpLine = remainingText;
                             }

@@ -168,12 +168,12 @@ public class ToastView : View
         Location = new Point
         {
             X = MoveInDirection.Contains(Direction.Left)
-                ? Destination.X - offsetX - Contents.Bounds.Width
+                ? Start.X - offsetX
                 : MoveInDirection.Contains(Direction.Right)
                     ? Start.X + offsetX
                     : Start.X,
             Y = MoveInDirection.Contains(Direction.Down)
-                ? Destination.Y - offsetY - Contents.Bounds.Height
+                ? Start.Y - offsetY
                 : MoveInDirection.Contains(Direction.Up)
                     ? Start.Y + offsetY
                     : Start.Y

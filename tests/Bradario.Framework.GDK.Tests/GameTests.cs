@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using System.IO;
+using Bradario.Common.Constants;
+using Bradario.Common.Controls;
+using Bradario.Common.Model;
+using Bradario.Framework.GDK.Animation;
+using Bradario.Framework.GDK.Architecture;
+using Bradario.Framework.GDK.Constants;
+using Bradario.Framework.GDK.Controls.Views;
+using Bradario.Framework.GDK.Data;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Bradario.Framework.GDK.Tests;
+
+public class Progress : GameSaveData
+{
+    public string Hero { get; set; }
+}
+
+public class TestGame : Architecture.Game
+{
+    public TestGame()
+    {
+        StorageIdentifier = "GameTests";
+    }
+
+    protected override void Initialize()
+    {
+        SetScreenSize(200, 100);
+        base.Initialize();
+    }
+
+    protected override void Load()
+    {
+        ActiveViews.Add(new WindowView());
+    }
+
+    protected override IGameSaveDataSerializer GetSaveGameDataSerializer()
+    {
+        return new GameSaveDataSerializer<Progress>();
+    }
+}
+
+/// <summary>
+/// One MonoGame Game lives at a time, so the tests share one, made after XDG_DATA_HOME points the
+/// storage at a temporary folder.
+/// </summary>
+public sealed class GameFixture : IDisposable
+{
+    public static readonly string DataHome = Directory.CreateTempSubdirectory().FullName;
+
+    public GameFixture()
+    {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataHome);
+        Game = new TestGame();
+        Game.RunOneFrame();
+    }
+
+    public TestGame Game { get; }
+
+    public void Dispose()
+    {
+        Game.Dispose();
+    }
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
+
+[Collection("Game")]
+public class GameTests(GameFixture fixture)
+{
+    private readonly TestGame game = fixture.Game;
+
+    private Texture2D Square(Color color, int size)
+    {
+        var texture = new Texture2D(game.GraphicsDevice, size, size);
+        texture.SetData(Enumerable.Repeat(color, size * size).ToArray());
+        return texture;
+    }
+
+    private static Color[] Pixels(View view, int width, int height)
+    {
+        using var texture = view.RenderTexture(new Size(width, height));
+        var pixels = new Color[width * height];
+        texture.GetData(pixels);
+        return pixels;
+    }
+
+    [Fact]
+    public void GameSavesAndLoadsASlot()
+    {
+        game.SaveGameData(new Progress { Slot = 2, Hero = "Ada" });
+
+        Assert.Equal("Ada", Assert.IsType<Progress>(game.LoadGameData(2)).Hero);
+        Assert.Same(GameSaveData.Empty, game.LoadGameData(3));
+    }
+
+    [Fact]
+    public void StorageDeviceKeepsFilesInFoldersUnderItsIdentifier()
+    {
+        using var device = StorageDevice.GetStorageDevice("StorageTests");
+        device.CreateFolder("maps");
+        using (var stream = device.OpenFile(Path.Combine("maps", "one.map"), FileMode.Create, FileAccess.Write))
+        {
+            stream.WriteByte(1);
+        }
+
+        Assert.True(File.Exists(Path.Combine(GameFixture.DataHome, "WeltaBex", "StorageTests", "maps", "one.map")));
+        Assert.True(device.FileExists("maps", "one.map"));
+        Assert.Equal(["/maps/one.map"], device.GetFilesInFolder("maps"));
+        Assert.Null(device.OpenFile("missing.map", FileMode.Open, FileAccess.Read));
+
+        device.DeleteFilesInFolder("maps", false);
+        Assert.False(device.FileExists(Path.Combine("maps", "one.map")));
+    }
+
+    [Fact]
+    public void ToastFromWestAndSouthStopsAtItsDestination()
+    {
+        var toast = new ToastView(Square(Color.White, 10), Direction.Left | Direction.Down, new Point(50, 20), 4, 10);
+        game.ActiveViews.Add(toast);
+
+        for (var frame = 0; frame < 4; frame++)
+        {
+            toast.Update(new GameTime(), [], []);
+        }
+
+        Assert.Equal(20 * 200 + 50, Array.IndexOf(Pixels(toast, 200, 100), Color.White));
+    }
+
+    [Fact]
+    public void VideoViewShowsEachFrameForItsDelayThenCompletes()
+    {
+        var video = new Video([Square(Color.Red, 4), Square(Color.Lime, 4)], 2, false, null, null);
+        var view = new VideoView(new Rectangle(0, 0, 4, 4), video, null);
+        game.ActiveViews.Add(view);
+
+        view.Update(new GameTime(), [], []);
+        Assert.Equal(Color.Red, Pixels(view, 4, 4)[0]);
+
+        view.Update(new GameTime(), [], []);
+        Assert.Equal(Color.Lime, Pixels(view, 4, 4)[0]);
+
+        view.Update(new GameTime(), [], []);
+        view.Update(new GameTime(), [], []);
+        Assert.False(view.IsActive);
+    }
+
+    [Fact]
+    public void MenuViewOpensASubmenuAndSelectsInIt()
+    {
+        var picked = string.Empty;
+        var sizes = MenuOptions.Empty;
+        sizes.Add(new MenuOption("Small", true, (sender, e) => picked = "Small"));
+        sizes.Add(new MenuOption("Large", true, (sender, e) => picked = "Large"));
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("Size", true, new Menu("Size", sizes)));
+        var menu = new MenuView(new Menu("Options", options), LibraryTests.TenPixelFont(), game.Bounds, Color.White, Color.Yellow);
+        game.ActiveViews.Add(menu);
+
+        menu.Update(new GameTime(), [KeyType.Select], []);
+        var subMenu = Assert.IsType<MenuView>(game.ActiveViews.Items[^1]);
+        subMenu.Update(new GameTime(), [KeyType.Down], []);
+        subMenu.Update(new GameTime(), [KeyType.Select], []);
+
+        Assert.Equal("Large", picked);
+    }
+
+    [Fact]
+    public void CameraLetterboxesAndScalesTheVirtualScreen()
+    {
+        var camera = new Camera2D(new Size(200, 100), new Size(50, 50));
+
+        camera.BeginDraw(game.GraphicsDevice);
+
+        Assert.Equal(new Rectangle(50, 0, 100, 100), game.GraphicsDevice.Viewport.Bounds);
+        Assert.Equal(new Vector2(100, 100), Vector2.Transform(new Vector2(50, 50), camera.ViewTransformationMatrix));
+    }
+}
