@@ -68,9 +68,8 @@ public class MapAdapterTests
     [Fact]
     public void TileActionsAreCreatedAndCopiedByType()
     {
-        TileActionType[] types = [TileActionType.Move, TileActionType.MoveTo, TileActionType.Wait, TileActionType.ShowText];
+        TileActionType[] types = [TileActionType.Move, TileActionType.MoveTo, TileActionType.Wait, TileActionType.ShowText, TileActionType.Step];
         Assert.Equal(types, types.Select(t => TileAction.CreateTileActionFromType(t).Type));
-        Assert.Null(TileAction.CreateTileActionFromType(TileActionType.Step));
         var actions = BuildTown(Script).Tiles[0][1].TileActions;
         Assert.Equal(actions.Select(a => a.Description), actions.Select(a => TileAction.FromTileAction(a).Description));
         Assert.Equal(3, ((ShowTextTileAction)TileAction.FromTileAction(actions[3])).CharacterDelay);

@@ -35,7 +35,7 @@ namespace Bradario.Fentedex.Model
         #region Static Properties
 
         /// <summary>
-        /// Returns null for None, Step or any type not listed, so callers must handle a missing
+        /// Returns null for None or any type not listed, so callers must handle a missing
         /// action.
         /// </summary>
         public static TileAction CreateTileActionFromType(TileActionType tileActionType)
@@ -54,6 +54,9 @@ namespace Bradario.Fentedex.Model
                     break;
                 case TileActionType.ShowText:
                     newTileAction = new ShowTextTileAction();
+                    break;
+                case TileActionType.Step:
+                    newTileAction = new StepTileAction();
                     break;
             }
             return newTileAction;
@@ -224,8 +227,7 @@ namespace Bradario.Fentedex.Model
 	}
 
 	/// <summary>
-	/// Step has no case in CreateTileActionFromType or FromTileAction, so those methods never
-	/// produce it.
+	/// Step has no case in FromTileAction, so that method never produces it.
 	/// </summary>
 	public class StepTileAction : TileAction
 	{
