@@ -148,6 +148,12 @@ namespace Bradario.Fentedex.Adapters
                             Duration = dto.Parameters[0].ToInt(),
                         };
                         break;
+                    case TileActionType.Step:
+                        action = new StepTileAction
+                        {
+                            Direction = dto.Parameters[0].ToEnum<Direction>(),
+                        };
+                        break;
                     case TileActionType.ShowText:
 
                         // The text script is looked up by the GUID in the first parameter;

@@ -270,6 +270,12 @@ namespace Bradario.Fentedex.Adapters
                             Duration = StringAdapter.ToInt(dto.Parameters[0])
                         };
                         break;
+                    case Constants.TileActionType.Step:
+                        result = new StepTileAction
+                        {
+                            Direction = StringAdapter.ToEnum<Bradario.Common.Constants.Direction>(dto.Parameters[0])
+                        };
+                        break;
                     case Constants.TileActionType.ShowText:
                         Guid storedTextScriptGuid = StringAdapter.ToGuid(dto.Parameters[0]);
 
