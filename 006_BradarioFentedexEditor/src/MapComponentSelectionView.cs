@@ -114,8 +114,24 @@ namespace Bradario.Fentedex.Editor
             MapAdapter.SerializeTextScripts(textScripts, this.Game.StorageDevice, Path.Combine("MapFiles", this.SelectedWorld.Map.Name));
         }
 
+        /// <summary>
+        /// Deletes the map's .map file in PackagedMaps and its folder in MapFiles. The storage device
+        /// deletes neither, so their paths are taken from the stream it opens on the map file.
+        /// </summary>
         private void DeleteMap(string mapName)
         {
+            string mapFilePath;
+            using (FileStream mapFile = this.Game.StorageDevice.OpenFile(Path.Combine("PackagedMaps", mapName + ".map"), FileMode.OpenOrCreate, FileAccess.Read))
+            {
+                mapFilePath = mapFile.Name;
+            }
+            File.Delete(mapFilePath);
+
+            string mapFolderPath = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(mapFilePath)), "MapFiles", mapName);
+            if (Directory.Exists(mapFolderPath))
+            {
+                Directory.Delete(mapFolderPath, true);
+            }
         }
         
         protected void MapTilesSelected(object sender, EventArgs e)
@@ -148,14 +164,18 @@ namespace Bradario.Fentedex.Editor
                 string oldMapName = this.SelectedWorld.Map.Name;
 
                 // Saves under the old name, renames, then saves again, so the map is written under
-                // both names before the old name is passed to DeleteMap.
+                // both names before the old name is passed to DeleteMap; an unchanged name keeps
+                // its file.
                 this.SaveMap("PackagedMaps");
 
                 this.SelectedWorld.Map.Name = newWorldName;
 
                 this.SaveMap("PackagedMaps");
 
-                this.DeleteMap(oldMapName);
+                if (oldMapName != newWorldName)
+                {
+                    this.DeleteMap(oldMapName);
+                }
             }));
         }
 
@@ -258,9 +278,7 @@ namespace Bradario.Fentedex.Editor
         {
             string mapName = this.SelectedWorld.Map.Name;
 
-            // The second alert is chained to close the first, so both messages are shown one after
-            // the other.
-            this.Game.ShowAlert("Delete functionality is non-functional.\nWhen functional, it will have a confirmation.", () => this.Game.ShowAlert(mapName.ToUpperInvariant() + " has been deleted."));
+            this.Game.ShowAlert(mapName.ToUpperInvariant() + " has been deleted.");
 
             this.DeleteMap(mapName);
         }
@@ -300,8 +318,17 @@ namespace Bradario.Fentedex.Editor
         protected void Menu_ConfirmExportMap(object sender, EventArgs e)
         {
             // Export writes outside the editor's own folder, to a path relative to the storage
-            // device root; "PackagedMaps" is the editor's own copy.
-            this.SaveMap("../Fentedex/Maps");
+            // device root; "PackagedMaps" is the editor's own copy. The game lists worlds, so the
+            // map's settings and scripts go onto the world that holds it, its races and classes.
+            World world = this.SelectedWorld;
+            world.Name = world.Map.Name;
+            world.Description = world.Map.Description;
+            world.TextScripts = world.Map.TextScripts;
+            world.StartingPoint = world.Map.StartingPoint;
+            world.IsSmoothScrolling = world.Map.IsSmoothScrolling;
+            world.WalkingSpeed = world.Map.WalkingSpeed;
+            world.FillTile = world.Map.FillTile;
+            WorldAdapter.ToFile(world, this.Game.StorageDevice, "../Fentedex/Maps");
         }
 
         private void SaveAndCloseMapSelected(object sender, EventArgs e)

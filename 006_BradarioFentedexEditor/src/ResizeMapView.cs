@@ -28,6 +28,10 @@ namespace Bradario.Fentedex.Editor
 
             ControlScheme[Key.A] = KeyType.MenuSelect;
             ControlScheme[Key.B] = KeyType.Back;
+            ControlScheme[Key.Up] = KeyType.MenuUp;
+            ControlScheme[Key.Down] = KeyType.MenuDown;
+            ControlScheme[Key.Left] = KeyType.MenuLeft;
+            ControlScheme[Key.Right] = KeyType.MenuRight;
 
 
             MenuOptions menuOptions = MenuOptions.Empty;

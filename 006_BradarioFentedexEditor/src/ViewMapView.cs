@@ -44,8 +44,8 @@ namespace Bradario.Fentedex.Editor
             ControlScheme[Key.E] = KeyType.EditCell;
             ControlScheme[Key.Left] = KeyType.MenuLeft;
             ControlScheme[Key.Right] = KeyType.MenuRight;
-            // W is set to do nothing, so it triggers no action in this view.
-            ControlScheme[Key.W] = KeyType.None;
+            // W moves up, as A, S and D move left, down and right.
+            ControlScheme[Key.W] = KeyType.Up;
             ControlScheme[Key.Escape] = KeyType.MenuOpen;
             Console.WriteLine("Finished loading control scheme");
             Console.WriteLine("Start loading settings");
@@ -458,8 +458,7 @@ namespace Bradario.Fentedex.Editor
 
                 if (pressedKeys.Contains(KeyType.EditCell))
                 {
-                    // The height is given as ActionManagementView.Size.Width.
-                    Game.ActiveViews.Add(new ActionManagementView(new Rectangle(ActionManagementPosition.X, ActionManagementPosition.Y, ActionManagementView.Size.Width, ActionManagementView.Size.Width), selectedTile, World.Map.TextScripts));
+                    Game.ActiveViews.Add(new ActionManagementView(new Rectangle(ActionManagementPosition.X, ActionManagementPosition.Y, ActionManagementView.Size.Width, ActionManagementView.Size.Height), selectedTile, World.Map.TextScripts));
                 }
                 TileDetailsView.Update(gameTime, pressedKeys, releasedKeys);
             }

@@ -179,8 +179,7 @@ public class ActionManagementView : WindowedSelectionView {
 			onTileActionMoveDown = TileActionMoveDown;
 		}
 
-		// Any type without a case here leaves the editor null, and the WithGame call below then
-		// fails.
+		// Any type without a case here (Step) has no editor, so null is returned.
 		switch (tileAction.Type) {
 			case TileActionType.Move:
 				tileActionEditor = new MoveTileActionEditor(
@@ -261,7 +260,7 @@ public class ActionManagementView : WindowedSelectionView {
 		}
 
 		// The editor is given the same game as this panel before it is shown.
-		tileActionEditor.WithGame(Game);
+		tileActionEditor?.WithGame(Game);
 
 		return tileActionEditor;
 	}
@@ -290,6 +289,11 @@ public class ActionManagementView : WindowedSelectionView {
 		TileActionEditor = SelectTileActionEditor(tileActionToAdd);
 
 		IsAdding = false;
+
+		// An action with no editor is listed as it was created.
+		if (TileActionEditor == null) {
+			FlipActionOverviewView();
+		}
 	}
 	private void ActionSelectionCancelled() {
 		IsAdding = false;
