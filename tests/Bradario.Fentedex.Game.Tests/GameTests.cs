@@ -1,5 +1,6 @@
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Fentedex.Adapters;
@@ -192,6 +193,45 @@ public class GameTests : IClassFixture<GameFixture>
         var member = Assert.Single(Get<Party>(game.ActiveViews.Items[0], "Party").Members);
         Assert.Equal("qw", member.Name);
         Assert.Equal("Dwarf", member.Race.Name);
+    }
+
+    [Fact]
+    public void MiniMapOfASmoothWorldWithNoMapSizeWrapsPastTheEdgeAroundTheStart()
+    {
+        var world = MakeWorld("Olbanis", true);
+        world.Map.Tiles[19][19] = new Tile("wall1");
+        Store(world);
+
+        Press(Key.Enter);
+
+        // Map size 0 plays as 7: 15 tiles around (1,1) plus the border. The corner tile (19,19)
+        // lies one tile up and left of the region's first map tile, wrapped to region (5,5).
+        var miniMap = Get<Texture2D>(Assert.IsType<WorldSelectionView>(Front), "MiniMapTexture");
+        Assert.Equal(17 * 32, miniMap.Width);
+        var pixel = new Color[1];
+        miniMap.GetData(0, new Rectangle(6 * 32 + 16, 6 * 32 + 16, 1, 1), pixel, 0, 1);
+        var tileTextures = (Dictionary<string, Texture2D>)typeof(Game).Assembly.GetType("Bradario.Fentedex.Game.GlobalObjects").GetField("TileTextures").GetValue(null);
+        var wall = new Color[1];
+        tileTextures["wall1"].GetData(0, new Rectangle(16, 16, 1, 1), wall, 0, 1);
+        Assert.Equal(wall[0], pixel[0]);
+    }
+
+    [Fact]
+    public void TiledMapSmallerThanItsScreenDrawsAndWalksToItsFarCorner()
+    {
+        var world = MakeWorld("Olbanis");
+        world.Map = new Map(10, 12, new Tile("grass1")) { Name = "Olbanis" };
+        world.StartingPoint = new Point(10, 9);
+        Store(world);
+        Press(Key.Enter, Key.Enter);
+        game.ActiveViews.Items.RemoveAt(1);
+        var map = Assert.IsType<TiledMapView>(Front);
+
+        Walk(Key.Right);
+        Walk(Key.Right);
+        Walk(Key.Down);
+
+        Assert.Equal(new Point(11, 9), Get<Point>(map, "CurrentLocation"));
     }
 
     [Theory]

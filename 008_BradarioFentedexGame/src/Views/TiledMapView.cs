@@ -268,6 +268,10 @@ namespace Bradario.Fentedex.Game.Views
           int mapLocationX = firstLocation.X + x;
           int drawLocationX = x * World.TileSize;
 
+          // Where the map ends inside the screen, only the tiles that exist are drawn.
+          if (mapLocationY >= this.CurrentMap.Tiles.Count || mapLocationX >= this.CurrentMap.Tiles[mapLocationY].Count)
+            continue;
+
           Tile currentTile = this.CurrentMap.Tiles[mapLocationY][mapLocationX];
 
           // Tiles are placed by their centres so rotation turns each about its own middle, which

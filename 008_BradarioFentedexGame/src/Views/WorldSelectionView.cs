@@ -132,11 +132,12 @@ namespace Bradario.Fentedex.Game.Views
             if (SelectedWorld.IsSmoothScrolling)
             {
                 // For smooth scrolling only a window around the start is shown: MapSize tiles each
-                // way plus the centre, so MapSize 7 gives 15 by 15 tiles.
-                mapBounds = new Rectangle(SelectedWorld.StartingPoint.X - SelectedWorld.Maps[0].MapSize,
-                                          SelectedWorld.StartingPoint.Y - SelectedWorld.Maps[0].MapSize,
-                                          (SelectedWorld.Maps[0].MapSize * 2) + 1,
-                                          (SelectedWorld.Maps[0].MapSize * 2) + 1);
+                // way plus the centre, so MapSize 7 gives 15 by 15 tiles. A MapSize of 0 plays as 7.
+                var mapSize = SelectedWorld.Maps[0].MapSize == 0 ? 7 : SelectedWorld.Maps[0].MapSize;
+                mapBounds = new Rectangle(SelectedWorld.StartingPoint.X - mapSize,
+                                          SelectedWorld.StartingPoint.Y - mapSize,
+                                          (mapSize * 2) + 1,
+                                          (mapSize * 2) + 1);
                 // The texture adds one tile of margin on every side, hence the +2 before scaling
                 // by TileSize.
                 miniMapBounds = new Rectangle(0,

@@ -173,8 +173,10 @@ public class MiniMapView : View
                     else
                     {
                         // Rows are indexed [y][x]; DisplayedRegion offsets where reading starts in
-                        // the map, while the drawing stays at the view's origin.
-                        texName = Map.Tiles[y + displayRegionY][x + displayRegionX].FloorTextureName ?? string.Empty;
+                        // the map, while the drawing stays at the view's origin. A region past the
+                        // map's edge wraps to the other side, as the scrolling map does.
+                        var row = Map.Tiles[((y + displayRegionY) % Map.Height + Map.Height) % Map.Height];
+                        texName = row[((x + displayRegionX) % row.Count + row.Count) % row.Count].FloorTextureName ?? string.Empty;
                     }
                     //make sure we have this tex identified so we don't crash.
                     if (!Tiles.ContainsKey(texName))
