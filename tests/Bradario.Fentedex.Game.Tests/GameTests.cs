@@ -204,8 +204,8 @@ public class GameTests : IClassFixture<GameFixture>
 
         Press(Key.Enter);
 
-        // Map size 0 plays as 7: 15 tiles around (1,1) plus the border. The corner tile (19,19)
-        // lies one tile up and left of the region's first map tile, wrapped to region (5,5).
+        // Map size 0 plays as 7: 15 tiles around (1,1) plus the border, from (-6,-6). The corner
+        // tile (19,19) wraps to (-1,-1), region tile (5,5), drawn after the one-tile border.
         var miniMap = Get<Texture2D>(Assert.IsType<WorldSelectionView>(Front), "MiniMapTexture");
         Assert.Equal(17 * 32, miniMap.Width);
         var pixel = new Color[1];
