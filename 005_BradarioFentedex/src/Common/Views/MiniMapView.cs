@@ -68,10 +68,10 @@ public class MiniMapView : View
             renderedHeight = (int)(renderedMapHeight * factorX);
         }
         //if the height exceeds the box, it must be adjusted
-        if (renderedHeight > mapDetailsBounds.Height - renderedMapOrigin.Y)
+        if (renderedHeight > mapDetailsBounds.Bottom - renderedMapOrigin.Y)
         {
             //we need to adjust the factor so that it takes into account portions that were already exceeding the map rectangle width.
-            var adjF = (float)(mapDetailsBounds.Height - renderedMapOrigin.Y) / renderedHeight;
+            var adjF = (float)(mapDetailsBounds.Bottom - renderedMapOrigin.Y) / renderedHeight;
             // Multiplying instead of replacing keeps any width reduction already applied.
             factorY *= adjF;
         }
