@@ -50,6 +50,13 @@ public class ModelTests
     }
 
     [Fact]
+    public void MobStatusesCombineAsSeparateFlags()
+    {
+        var member = new PartyMember { Status = MobStatus.Paralyzed | MobStatus.Asleep };
+        Assert.False(member.Status.HasFlag(MobStatus.Poisoned));
+    }
+
+    [Fact]
     public void PartyHighestLevelIsItsTopMembers()
     {
         var party = new Party();

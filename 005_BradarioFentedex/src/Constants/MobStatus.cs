@@ -11,6 +11,6 @@ namespace Bradario.Fentedex.Constants
 		None,
 		Paralyzed,
 		Asleep,
-		Poisoned
+		Poisoned = 4
 	}
 }
