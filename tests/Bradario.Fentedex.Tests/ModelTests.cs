@@ -50,6 +50,14 @@ public class ModelTests
     }
 
     [Fact]
+    public void EmptyValuesAreEmpty()
+    {
+        Assert.True(Statistic.Empty.IsEmpty);
+        Assert.True(MaterialType.Empty.IsEmpty);
+        Assert.True(Map.Empty.IsEmpty);
+    }
+
+    [Fact]
     public void MobStatusesCombineAsSeparateFlags()
     {
         var member = new PartyMember { Status = MobStatus.Paralyzed | MobStatus.Asleep };

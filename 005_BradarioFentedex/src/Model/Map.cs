@@ -8,7 +8,10 @@ namespace Bradario.Fentedex.Model;
 /// </summary>
 public class Map
 {
-    public Map() { }
+    public Map()
+    {
+        Tiles = new List<List<Tile>>();
+    }
 
     private Map(Tile fillTile)
     {
@@ -33,9 +36,6 @@ public class Map
         Fill(height, width, FillTile);
     }
 
-    /// <summary>
-    /// Tiles is left null here, so reading Height, Width or IsEmpty on this instance throws.
-    /// </summary>
     public static Map Empty { get { return new Map(); } }
 
     public bool IsEmpty

@@ -2,13 +2,11 @@ using Bradario.Fentedex.Interfaces;
 
 namespace Bradario.Fentedex.Model;
 
-/// <summary>
-/// Name is never assigned here, so IsEmpty is false even for Empty.
-/// </summary>
 public class MaterialType : IModifiable
 {
     private MaterialType()
     {
+        Name = string.Empty;
         Modifiers = Modifiers.Empty;
     }
 

@@ -8,7 +8,10 @@ namespace Bradario.Fentedex.Model;
 /// </summary>
 public class Statistic
 {
-    private Statistic() { }
+    private Statistic()
+    {
+        Abbreviation = string.Empty;
+    }
 
     public Statistic(string name, string abbreviation, int value)
     {
@@ -25,9 +28,6 @@ public class Statistic
 
     public static Statistic Empty { get { return new Statistic(); } }
 
-    /// <summary>
-    /// Empty leaves Abbreviation null, so it does not compare equal to an empty string.
-    /// </summary>
     public bool IsEmpty { get { return Abbreviation == string.Empty; } }
 
     public string Name { get; private set; }
