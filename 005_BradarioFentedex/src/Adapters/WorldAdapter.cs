@@ -575,7 +575,7 @@ namespace Bradario.Fentedex.Adapters
         public static World FromJSON(string json)
         {
             string? version;
-            var jsonDoc = JsonDocument.Parse(json);
+            using var jsonDoc = JsonDocument.Parse(json);
             var root = jsonDoc.RootElement;
             // The world JSON must have a Version property, or GetProperty throws; the value is
             // read but not used.
