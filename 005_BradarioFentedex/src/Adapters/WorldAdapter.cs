@@ -352,8 +352,8 @@ namespace Bradario.Fentedex.Adapters
 							Statistics = new StatisticCollection(c.Statistics),
                         }));
 				// This runs after every class exists so a parent can be found whatever its
-				// position in the list. A class with no parent is hung under Class.Empty, so
-				// Class.Empty.Children collects every root class across calls.
+				// position in the list. A class with no parent is hung under a new empty class of
+				// its own, as Class.Empty makes one on every read.
 				foreach(var classType in tmp.Values)
 				{
 					// An empty or null ParentClassName marks a root class.
