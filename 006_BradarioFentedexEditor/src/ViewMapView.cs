@@ -76,8 +76,7 @@ namespace Bradario.Fentedex.Editor
             int componentSpacing = World.TileSize;
             int previousComponentHeight = 0;
             // If TileSections.json is missing, TileSelectionView stays null and the details panel
-            // takes the whole side column. Update and the constructor still call TileSelectionView
-            // without checking for null. Draw is the only place that checks.
+            // takes the whole side column; every use of TileSelectionView allows for null.
             if (File.Exists(Constants.TileSectionsFilePath))
             {
                 List<TileGroup> tileGroups = new List<TileGroup>();
@@ -98,7 +97,7 @@ namespace Bradario.Fentedex.Editor
             }
             Rectangle TileDetailsViewBounds = new Rectangle(TileSelectionViewBounds.X, TileSelectionViewBounds.Y + previousComponentHeight, TileSelectionViewBounds.Width, TileSelectionViewBounds.Height-previousComponentHeight);
             TileDetailsView = new TileDetailsView(TileDetailsViewBounds, world);
-            TileDetailsView.WithSelectedTile(TileSelectionView.SelectedTileName);
+            TileDetailsView.WithSelectedTile(TileSelectionView?.SelectedTileName ?? string.Empty);
 
 
             // The mini map shares the same bounds as the palette and details views. Draw shows one
@@ -381,22 +380,22 @@ namespace Bradario.Fentedex.Editor
                 Tile selectedTile = World.Map.Tiles[selectedTileCoordinates.Y][selectedTileCoordinates.X];
                 if (pressedKeys.Contains(KeyType.MenuLeft))
                 {
-                    TileSelectionView.MoveSectionCursor(-1);
+                    TileSelectionView?.MoveSectionCursor(-1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuRight))
                 {
-                    TileSelectionView.MoveSectionCursor(1);
+                    TileSelectionView?.MoveSectionCursor(1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuUp))
                 {
-                    TileSelectionView.MoveTileCursor(-1);
+                    TileSelectionView?.MoveTileCursor(-1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuDown))
                 {
-                    TileSelectionView.MoveTileCursor(1);
+                    TileSelectionView?.MoveTileCursor(1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.Rotate))
@@ -425,7 +424,7 @@ namespace Bradario.Fentedex.Editor
 
                 if (IsPainting)
                 {
-                    if (!string.IsNullOrEmpty(TileSelectionView.SelectedTileName))
+                    if (!string.IsNullOrEmpty(TileSelectionView?.SelectedTileName))
                     {
                         selectedTile.FloorTextureName = TileSelectionView.SelectedTileName;
                     }
@@ -442,8 +441,8 @@ namespace Bradario.Fentedex.Editor
                     }
                 }
 
-                TileSelectionView.Update(gameTime, pressedKeys, releasedKeys);
-                TileDetailsView.WithSelectedTile(TileSelectionView.SelectedTileName);
+                TileSelectionView?.Update(gameTime, pressedKeys, releasedKeys);
+                TileDetailsView.WithSelectedTile(TileSelectionView?.SelectedTileName ?? string.Empty);
                 if (!IsPainting && pressedKeys.Contains(KeyType.Block))
                 {
                     IsPaintingWalkable = true;
