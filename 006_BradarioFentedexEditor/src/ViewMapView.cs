@@ -172,18 +172,18 @@ namespace Bradario.Fentedex.Editor
             {
                 x = 0;
             }
-            else if (x >= TileCountX)
+            else if (x >= Math.Min(TileCountX, World.Map.Width))
             {
-                x = TileCountX - 1;
+                x = Math.Min(TileCountX, World.Map.Width) - 1;
             }
 
             if (y < 0)
             {
                 y = 0;
             }
-            else if (y >= TileCountY)
+            else if (y >= Math.Min(TileCountY, World.Map.Height))
             {
-                y = TileCountY - 1;
+                y = Math.Min(TileCountY, World.Map.Height) - 1;
             }
 
             return new Point(x, y);
@@ -475,14 +475,14 @@ namespace Bradario.Fentedex.Editor
             // Leaves a one-tile margin. Each tile is drawn offset by half a tile because it
             // rotates around its centre, and the origin is set to that centre.
             Point mapPosition = new Point(World.TileSize, World.TileSize);
-            for (int y = 0; y < TileCountY; y++)
+            // ClampMapPosition keeps the viewport inside the map; a map smaller than the viewport
+            // draws only the rows and columns it has.
+            for (int y = 0; y < TileCountY && Position.Y + y < World.Map.Height; y++)
             {
                 int positionY = Position.Y + y;
-                // Indexes the map without checking bounds. This depends on ClampMapPosition
-                // keeping the viewport inside a map that is at least TileCountX by TileCountY.
                 List<Tile> tiles = World.Map.Tiles[positionY];
                 int screenY = mapPosition.Y + (y * World.TileSize);
-                for (int x = 0; x < TileCountX; x++)
+                for (int x = 0; x < TileCountX && Position.X + x < World.Map.Width; x++)
                 {
                     int positionX = Position.X + x;
                     Tile tile = tiles[positionX];
