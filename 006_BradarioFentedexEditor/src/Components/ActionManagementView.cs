@@ -329,10 +329,11 @@ public class ActionManagementView : WindowedSelectionView {
 			WorkingTileActions.Insert(currentIndex - 1, tileActionToMove);
 
 			// The selection follows the moved action, and a fresh editor is built so the move up
-			// and move down choices match its new position.
+			// and move down choices match its new position; it starts from the open editor's
+			// values, so unsaved edits carry over.
 			Menu.SelectedIndex--;
 
-			TileActionEditor = SelectTileActionEditor(tileActionToMove);
+			TileActionEditor = SelectTileActionEditor(editor.TileAction);
 		}
 	}
 
@@ -348,7 +349,7 @@ public class ActionManagementView : WindowedSelectionView {
 
 			Menu.SelectedIndex++;
 
-			TileActionEditor = SelectTileActionEditor(tileActionToMove);
+			TileActionEditor = SelectTileActionEditor(editor.TileAction);
 		}
 	}
 
