@@ -63,15 +63,8 @@ namespace Bradario.Fentedex.Editor
             ControlScheme[Key.B] = KeyType.Back;
             ControlScheme[Key.S] = KeyType.MenuAdvance;
 
-            // Seven ImpossibleRequirement entries are added after the clones, so the count is
-            // always at least 7.
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
-            Requirements.Add(new ImpossibleRequirement());
+            // With no requirements the cursor starts on the "Add New Requirement" row.
+            CurrentRequirementIndex = Requirements.Count > 0 ? 0 : -1;
         }
 
         #endregion
@@ -110,7 +103,7 @@ namespace Bradario.Fentedex.Editor
             // entry.
             int minValue = Requirements.Count < 8 ? -1 : 0;
 
-            if (pressedKeys.Contains(KeyType.MenuUp))
+            if (SelectedRequirement == null && pressedKeys.Contains(KeyType.MenuUp))
             {
                 if (CurrentRequirementIndex > minValue)
                 {
@@ -123,7 +116,7 @@ namespace Bradario.Fentedex.Editor
                 }
             }
 
-            if (pressedKeys.Contains(KeyType.MenuDown))
+            if (SelectedRequirement == null && pressedKeys.Contains(KeyType.MenuDown))
             {
                 if (CurrentRequirementIndex < Requirements.Count - 1)
                 {
