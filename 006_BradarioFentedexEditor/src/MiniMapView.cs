@@ -31,9 +31,9 @@ namespace Bradario.Fentedex.Editor
         public Rectangle? SelectedRegion { get; set; }
 
         /// <summary>
-        /// Returns the scale that first fits the width, then also fits height minus origin Y.
-        /// Example: a 2000x1000 map in 500x400 bounds at Y=100 gives 0.25 for width, then 250 fits
-        /// 300, so 0.25.
+        /// Returns the scale that first fits the width, then also fits the height.
+        /// Example: a 2000x1000 map in 500x400 bounds gives 0.25 for width, then 250 fits 400, so
+        /// 0.25.
         /// </summary>
         float getRenderedMapDimensionAdjustmentFactor(Point renderedMapOrigin, Rectangle mapDetailsBounds, int renderedMapWidth, int renderedMapHeight)
         {
@@ -47,11 +47,9 @@ namespace Bradario.Fentedex.Editor
                 adjustmentFactor = heightAdjustmentFactor;
                 renderedMapHeightAdjusted = (int)((float)renderedMapHeight * heightAdjustmentFactor);
             }
-            // Height room is measured from the origin's Y, so bounds placed further down allow a
-            // smaller map.
-            if (renderedMapHeightAdjusted > (mapDetailsBounds.Height - renderedMapOrigin.Y))
+            if (renderedMapHeightAdjusted > mapDetailsBounds.Height)
             {
-                var screenHeightConstrainedAdjustmentFactor = (float)(mapDetailsBounds.Height - renderedMapOrigin.Y) / (float)renderedMapHeightAdjusted;
+                var screenHeightConstrainedAdjustmentFactor = (float)mapDetailsBounds.Height / (float)renderedMapHeightAdjusted;
                 adjustmentFactor *= screenHeightConstrainedAdjustmentFactor;
             }
             return adjustmentFactor;
