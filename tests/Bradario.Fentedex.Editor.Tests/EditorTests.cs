@@ -1,9 +1,11 @@
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Fentedex.Adapters;
 using Bradario.Fentedex.Editor.Components;
+using Bradario.Fentedex.Interfaces;
 using Bradario.Fentedex.Model;
 using Bradario.Framework.GDK.Adapters;
 using Bradario.Framework.GDK.Architecture;
@@ -380,6 +382,106 @@ public class EditorTests : IClassFixture<EditorFixture>
         Press(Key.Up, Key.Enter);
         Assert.False(view.IsActive);
         Assert.Equal(3, tile.TileActions.Count);
+    }
+
+    [Fact]
+    public void TileActionMoveUpAndDownKeepTheEditorsUnsavedValues()
+    {
+        var tile = new Tile("grass1");
+        tile.TileActions.Add(new MoveTileAction(Direction.Up, 1));
+        tile.TileActions.Add(new WaitTileAction(30));
+        game.ActiveViews.Add(new ActionManagementView(new Rectangle(0, 0, ActionManagementView.Size.Width, ActionManagementView.Size.Height), tile, []));
+        var view = Assert.IsType<ActionManagementView>(Front);
+        List<string> Listed() => MenuOf(view).Options.Select(o => o.Text).TakeWhile(t => t != " - Add New Action").ToList();
+
+        // The move's direction is set to DOWN, then MOVE DOWN, then SAVE in the editor it reopens.
+        Press(Key.Enter, Key.Right, Key.Down, Key.Down, Key.Right, Key.Right, Key.Enter);
+        Press(Key.Down, Key.Down, Key.Enter);
+        Assert.Equal([" - Wait for 1.0 seconds", " - Move Down 1"], Listed());
+
+        // Its direction is set to LEFT, then MOVE UP, then SAVE.
+        Press(Key.Down, Key.Enter, Key.Right, Key.Down, Key.Down, Key.Right, Key.Right, Key.Enter);
+        Press(Key.Down, Key.Down, Key.Enter);
+        Assert.Equal([" - Move Left 1", " - Wait for 1.0 seconds"], Listed());
+    }
+
+    [Fact]
+    public void MapViewOpensAndEditsWithoutTheTileSectionsFile()
+    {
+        var world = OpenStoredMap("NoPalette");
+        var folder = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(Path.GetDirectoryName(editorFolder));
+        try
+        {
+            Press(Key.Enter);
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(folder);
+        }
+        var mapView = Assert.IsType<ViewMapView>(Front);
+        Assert.Null(mapView.TileSelectionView);
+
+        // With no palette the arrows pick nothing and P paints nothing; R still rotates.
+        Press(Key.Space, Key.Right, Key.Down);
+        Hold(Key.P, Key.R);
+        Assert.Equal(("grass1", Rotation.OneQuarter), (world.Map.Tiles[0][0].FloorTextureName, world.Map.Tiles[0][0].RotationAmount));
+    }
+
+    [Fact]
+    public void MapViewDrawsAndEditsAMapSmallerThanItsViewport()
+    {
+        StoreMap(new Map(8, 12, new Tile("grass1")) { Name = "Small", Description = "Eight rows" });
+        Press(Key.Enter, Key.Down, Key.Enter, Key.Enter);
+        var mapView = Assert.IsType<ViewMapView>(Front);
+
+        // The cursor stops at the map's last column and row, where the Tree group's second tile
+        // is painted.
+        Press(Key.Space, Key.Right, Key.Down);
+        for (var i = 0; i < 15; i++)
+        {
+            Hold(Key.D, Key.S);
+        }
+        Assert.Equal(new Point(11, 7), Get<TileDetailsView>(mapView, "TileDetailsView").Coordinates);
+        Hold(Key.P);
+        Assert.Equal("tree2", mapView.World.Map.Tiles[7][11].FloorTextureName);
+    }
+
+    [Fact]
+    public void MiniMapFitsBoundsPlacedBelowTheirOwnHeight()
+    {
+        // A 10 by 10 map of 32-pixel tiles is 384 pixels square with its frame; 200-pixel-high
+        // bounds at Y 300 scale it to 16-pixel tiles, 192 pixels centred in the bounds.
+        var miniMap = new MiniMapView(new Rectangle(0, 300, 400, 200), new World { Map = new Map(10, 10, new Tile("grass1")), TileSize = 32 });
+        using var target = new RenderTarget2D(game.GraphicsDevice, 400, 500);
+        using var spriteBatch = new SpriteBatch(game.GraphicsDevice);
+        game.GraphicsDevice.SetRenderTarget(target);
+        game.GraphicsDevice.Clear(Color.Transparent);
+        spriteBatch.Begin();
+        miniMap.Draw(spriteBatch);
+        spriteBatch.End();
+        game.GraphicsDevice.SetRenderTarget(null);
+
+        var pixels = new Color[400 * 500];
+        target.GetData(pixels);
+        var drawn = Enumerable.Range(0, pixels.Length).Where(i => pixels[i].A > 0).ToList();
+        var (left, top) = (drawn.Min(i => i % 400), drawn.Min(i => i / 400));
+        Assert.Equal(new Rectangle(104, 304, 192, 192), new Rectangle(left, top, drawn.Max(i => i % 400) + 1 - left, drawn.Max(i => i / 400) + 1 - top));
+    }
+
+    [Fact]
+    public void RequirementViewListsOnlyTheTilesRequirements()
+    {
+        var bounds = new Rectangle(0, 0, RequirementManagementView.Size.Width, RequirementManagementView.Size.Height);
+        var tile = new Tile("grass1");
+        tile.WalkableRequirements.Add(new ImpossibleRequirement());
+        game.ActiveViews.Add(new RequirementManagementView(bounds, tile));
+        Assert.Single(Get<List<IRequirement>>(Front, "Requirements"));
+
+        // A tile with none starts on the add row, so A opens the menu of requirement types.
+        game.ActiveViews.Add(new RequirementManagementView(bounds, new Tile("grass1")));
+        Press(Key.A);
+        Assert.Equal("Select New Requirement Type", MenuOf(Assert.IsType<WindowedSelectionView>(Front)).Title);
     }
 
     [Fact]
