@@ -371,7 +371,7 @@ namespace Bradario.Fentedex.Editor
             else
             {
                 Position = ClampMapPosition(posX, posY);
-                MiniMapView.SelectedRegion = new Rectangle(Position.X, Position.Y, TileCountX, TileCountY);
+                MiniMapView.SelectedRegion = new Rectangle(Position.X, Position.Y, Math.Min(TileCountX, World.Map.Width), Math.Min(TileCountY, World.Map.Height));
             }
             TileDetailsView.Coordinates = selectedTileCoordinates;
 

@@ -434,6 +434,7 @@ public class EditorTests : IClassFixture<EditorFixture>
         StoreMap(new Map(8, 12, new Tile("grass1")) { Name = "Small", Description = "Eight rows" });
         Press(Key.Enter, Key.Down, Key.Enter, Key.Enter);
         var mapView = Assert.IsType<ViewMapView>(Front);
+        Assert.Equal(new Rectangle(0, 0, 12, 8), Get<MiniMapView>(mapView, "MiniMapView").SelectedRegion);
 
         // The cursor stops at the map's last column and row, where the Tree group's second tile
         // is painted.
