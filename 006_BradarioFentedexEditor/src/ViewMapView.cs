@@ -76,8 +76,7 @@ namespace Bradario.Fentedex.Editor
             int componentSpacing = World.TileSize;
             int previousComponentHeight = 0;
             // If TileSections.json is missing, TileSelectionView stays null and the details panel
-            // takes the whole side column. Update and the constructor still call TileSelectionView
-            // without checking for null. Draw is the only place that checks.
+            // takes the whole side column; every use of TileSelectionView allows for null.
             if (File.Exists(Constants.TileSectionsFilePath))
             {
                 List<TileGroup> tileGroups = new List<TileGroup>();
@@ -98,7 +97,7 @@ namespace Bradario.Fentedex.Editor
             }
             Rectangle TileDetailsViewBounds = new Rectangle(TileSelectionViewBounds.X, TileSelectionViewBounds.Y + previousComponentHeight, TileSelectionViewBounds.Width, TileSelectionViewBounds.Height-previousComponentHeight);
             TileDetailsView = new TileDetailsView(TileDetailsViewBounds, world);
-            TileDetailsView.WithSelectedTile(TileSelectionView.SelectedTileName);
+            TileDetailsView.WithSelectedTile(TileSelectionView?.SelectedTileName ?? string.Empty);
 
 
             // The mini map shares the same bounds as the palette and details views. Draw shows one
@@ -173,18 +172,18 @@ namespace Bradario.Fentedex.Editor
             {
                 x = 0;
             }
-            else if (x >= TileCountX)
+            else if (x >= Math.Min(TileCountX, World.Map.Width))
             {
-                x = TileCountX - 1;
+                x = Math.Min(TileCountX, World.Map.Width) - 1;
             }
 
             if (y < 0)
             {
                 y = 0;
             }
-            else if (y >= TileCountY)
+            else if (y >= Math.Min(TileCountY, World.Map.Height))
             {
-                y = TileCountY - 1;
+                y = Math.Min(TileCountY, World.Map.Height) - 1;
             }
 
             return new Point(x, y);
@@ -372,7 +371,7 @@ namespace Bradario.Fentedex.Editor
             else
             {
                 Position = ClampMapPosition(posX, posY);
-                MiniMapView.SelectedRegion = new Rectangle(Position.X, Position.Y, TileCountX, TileCountY);
+                MiniMapView.SelectedRegion = new Rectangle(Position.X, Position.Y, Math.Min(TileCountX, World.Map.Width), Math.Min(TileCountY, World.Map.Height));
             }
             TileDetailsView.Coordinates = selectedTileCoordinates;
 
@@ -381,22 +380,22 @@ namespace Bradario.Fentedex.Editor
                 Tile selectedTile = World.Map.Tiles[selectedTileCoordinates.Y][selectedTileCoordinates.X];
                 if (pressedKeys.Contains(KeyType.MenuLeft))
                 {
-                    TileSelectionView.MoveSectionCursor(-1);
+                    TileSelectionView?.MoveSectionCursor(-1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuRight))
                 {
-                    TileSelectionView.MoveSectionCursor(1);
+                    TileSelectionView?.MoveSectionCursor(1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuUp))
                 {
-                    TileSelectionView.MoveTileCursor(-1);
+                    TileSelectionView?.MoveTileCursor(-1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.MenuDown))
                 {
-                    TileSelectionView.MoveTileCursor(1);
+                    TileSelectionView?.MoveTileCursor(1);
                     IsPainting = false;
                 }
                 if (pressedKeys.Contains(KeyType.Rotate))
@@ -425,7 +424,7 @@ namespace Bradario.Fentedex.Editor
 
                 if (IsPainting)
                 {
-                    if (!string.IsNullOrEmpty(TileSelectionView.SelectedTileName))
+                    if (!string.IsNullOrEmpty(TileSelectionView?.SelectedTileName))
                     {
                         selectedTile.FloorTextureName = TileSelectionView.SelectedTileName;
                     }
@@ -442,8 +441,8 @@ namespace Bradario.Fentedex.Editor
                     }
                 }
 
-                TileSelectionView.Update(gameTime, pressedKeys, releasedKeys);
-                TileDetailsView.WithSelectedTile(TileSelectionView.SelectedTileName);
+                TileSelectionView?.Update(gameTime, pressedKeys, releasedKeys);
+                TileDetailsView.WithSelectedTile(TileSelectionView?.SelectedTileName ?? string.Empty);
                 if (!IsPainting && pressedKeys.Contains(KeyType.Block))
                 {
                     IsPaintingWalkable = true;
@@ -476,14 +475,14 @@ namespace Bradario.Fentedex.Editor
             // Leaves a one-tile margin. Each tile is drawn offset by half a tile because it
             // rotates around its centre, and the origin is set to that centre.
             Point mapPosition = new Point(World.TileSize, World.TileSize);
-            for (int y = 0; y < TileCountY; y++)
+            // ClampMapPosition keeps the viewport inside the map; a map smaller than the viewport
+            // draws only the rows and columns it has.
+            for (int y = 0; y < TileCountY && Position.Y + y < World.Map.Height; y++)
             {
                 int positionY = Position.Y + y;
-                // Indexes the map without checking bounds. This depends on ClampMapPosition
-                // keeping the viewport inside a map that is at least TileCountX by TileCountY.
                 List<Tile> tiles = World.Map.Tiles[positionY];
                 int screenY = mapPosition.Y + (y * World.TileSize);
-                for (int x = 0; x < TileCountX; x++)
+                for (int x = 0; x < TileCountX && Position.X + x < World.Map.Width; x++)
                 {
                     int positionX = Position.X + x;
                     Tile tile = tiles[positionX];
