@@ -234,6 +234,35 @@ public class GameTests : IClassFixture<GameFixture>
         Assert.Equal(new Point(11, 9), Get<Point>(map, "CurrentLocation"));
     }
 
+    /// <summary>
+    /// The fly key is let go while the wait at (9,5) runs, so the wall after it blocks the party.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FlyingEndsWhenItsKeyIsLetGoDuringAWait(bool isTiled)
+    {
+        var world = Store(MakeWorld("Olbanis"));
+        world.Map.Tiles[5][10].WalkableRequirements = new Requirements { new ImpossibleRequirement() };
+        var start = new Point(8, 5);
+        IView map = isTiled ? new TiledMapView(new Party(), world, 20, start) : new MapView(world, 20, start);
+        var fly = isTiled ? KeyType.Fly : KeyType.Action;
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(map);
+        void Update(KeyType[] pressed, KeyType[] released) => map.Update(new GameTime(), pressed, released);
+
+        Update([fly], []);
+        Update([KeyType.Right], []);
+        Update([], [fly]);
+        for (var i = 0; i < 8; i++)
+        {
+            Update([], []);
+        }
+        Update([KeyType.Right], []);
+
+        Assert.Equal(new Point(9, 5), Get<Point>(map, "CurrentLocation"));
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

@@ -81,8 +81,19 @@ namespace Bradario.Fentedex.Game.Views
                 return;
             }
 
-            // A Wait action puts the whole screen on hold, including movement, flying and the
-            // party menu, for that many frames; the Menu key is checked above and still works.
+            // Flying holds from the frame Action is pressed until the frame it is released, and
+            // is read on every frame, so a release during a wait or a queued move is not missed.
+            if (pressedKeys.Contains(KeyType.Action) == true)
+            {
+                this.IsFlying = true;
+            }
+            if (releasedKeys.Contains(KeyType.Action) == true)
+            {
+                this.IsFlying = false;
+            }
+
+            // A Wait action puts the whole screen on hold, including movement and the party menu,
+            // for that many frames; the Menu key is checked above and still works.
             if (this.WaitFramesRemaning == 0)
             {
                 Point globalLocation = this.TranslateMapCoordinatesToGlobal(this.CurrentMapLocation, this.CurrentLocation);
@@ -113,18 +124,6 @@ namespace Bradario.Fentedex.Game.Views
                     {
                         walkDirection |= Direction.Down;
                         walkToY += 1;
-                    }
-
-                    // Flying holds from the frame Action is pressed until the frame it is
-                    // released, and is only read here while nothing is queued and no wait is
-                    // running.
-                    if (pressedKeys.Contains(KeyType.Action) == true)
-                    {
-                        this.IsFlying = true;
-                    }
-                    if (releasedKeys.Contains(KeyType.Action) == true)
-                    {
-                        this.IsFlying = false;
                     }
 
                     // Walking needs a direction and a target inside the loaded rows and columns;

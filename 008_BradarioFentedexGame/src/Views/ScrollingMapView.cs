@@ -146,8 +146,19 @@ namespace Bradario.Fentedex.Game.Views
 
             this.ProcessHeldDirection(pressedKeys, releasedKeys);
 
+            // Flying lasts only while Interact is held; like the held direction it is read on
+            // every frame, so a release during a step or wait is not missed.
+            if (pressedKeys.Contains(KeyType.Interact))
+            {
+                IsFlying = true;
+            }
+            if (releasedKeys.Contains(KeyType.Interact))
+            {
+                IsFlying = false;
+            }
+
             // While a step or wait is still counting down, input handling and the queue pause.
-            // Held directions are still tracked so that a move can follow straight on.
+            // Held directions and flying are still tracked so that a move can follow straight on.
             if (WaitFramesRemaning == 0)
             {
                 // Clears the walking direction so that Draw stops offsetting tiles once the step
@@ -155,17 +166,6 @@ namespace Bradario.Fentedex.Game.Views
                 ResetActionState();
                 if (QueuedActions.Count == 0)
                 {
-                    // Flying lasts only while Interact is held; it is read only when the queue is
-                    // empty and no wait is running, so presses at other times are missed.
-                    if (pressedKeys.Contains(KeyType.Interact))
-                    {
-                        IsFlying = true;
-                    }
-                    if (releasedKeys.Contains(KeyType.Interact))
-                    {
-                        IsFlying = false;
-                    }
-
                     var horizontalOffset = 0;
                     var verticalOffset = 0;
                     if (HeldDirection.HasFlag(Direction.Left))

@@ -74,8 +74,20 @@ namespace Bradario.Fentedex.Game.Views
         return;
       }
 
-      // While a Wait action's frame count runs down, input, actions and the menu key are ignored;
-      // each frame removes one from the count.
+      // Flying is read on every frame, so a release during a wait or queued actions is not missed.
+      if (pressedKeys.Contains(KeyType.Fly))
+      {
+        this.IsFlying = true;
+      }
+      // Release is checked after press, so when both arrive in the same frame, flying ends
+      // off.
+      if (releasedKeys.Contains(KeyType.Fly))
+      {
+        this.IsFlying = false;
+      }
+
+      // While a Wait action's frame count runs down, other input, actions and the menu key are
+      // ignored; each frame removes one from the count.
       if (this.WaitFramesRemaning == 0)
       {
         // Work in global tile coordinates; they are split back into screen and offset once all
@@ -87,17 +99,6 @@ namespace Bradario.Fentedex.Game.Views
         {
           //Calculate Total Actions from pressed keys. Dir variable holds all actions each character can take at this point.
           #region Generate Actions
-          if (pressedKeys.Contains(KeyType.Fly))
-          {
-            this.IsFlying = true;
-          }
-          // Release is checked after press, so when both arrive in the same frame, flying ends
-          // off.
-          if (releasedKeys.Contains(KeyType.Fly))
-          {
-            this.IsFlying = false;
-          }
-
           Bradario.Common.Constants.Direction dir = Bradario.Common.Constants.Direction.None;
           int testX = newLocation.X;
           int testY = newLocation.Y;
