@@ -234,6 +234,19 @@ public class GameTests : IClassFixture<GameFixture>
         Assert.Equal(new Point(11, 9), Get<Point>(map, "CurrentLocation"));
     }
 
+    [Fact]
+    public void MapViewSmallerThanItsSectionDraws()
+    {
+        var world = Store(MakeWorld("Olbanis"));
+        world.Map = new Map(10, 12, new Tile("grass1")) { Name = "Olbanis" };
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(new MapView(world, 20, world.StartingPoint));
+
+        game.RunOneFrame();
+
+        Assert.IsType<MapView>(Front);
+    }
+
     /// <summary>
     /// The fly key is let go while the wait at (9,5) runs, so the wall after it blocks the party.
     /// </summary>

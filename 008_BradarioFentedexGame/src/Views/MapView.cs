@@ -304,8 +304,7 @@ namespace Bradario.Fentedex.Game.Views
         public override void Draw(SpriteBatch spriteBatch)
         {
             // Draws only the current section: MapSize by MapSize tiles starting at its global
-            // corner. Every tile in that square is read with no bounds check, so the map must fill
-            // whole sections.
+            // corner.
             Point startingMapTile = new Point(this.CurrentMapLocation.X * this.MapSize, this.CurrentMapLocation.Y * this.MapSize);
             for (int row = 0; row < this.MapSize; row++)
             {
@@ -315,6 +314,12 @@ namespace Bradario.Fentedex.Game.Views
                 {
                     int tileColumnIndex = startingMapTile.X + column;
                     int destinationX = column * this.World.TileSize;
+
+                    // Where the map ends inside the section, only the tiles that exist are drawn.
+                    if (tileRowIndex >= this.World.Map.Tiles.Count || tileColumnIndex >= this.World.Map.Tiles[tileRowIndex].Count)
+                    {
+                        continue;
+                    }
 
                     Tile tile = this.World.Map.Tiles[tileRowIndex][tileColumnIndex];
                     // With the origin at the tile centre, rotation turns the tile about its
