@@ -171,6 +171,20 @@ public class GameTests : IClassFixture<GameFixture>
     }
 
     [Fact]
+    public void StartMenuWorldOptionOpensItsOwnWorld()
+    {
+        var menu = new StartMenuView();
+        Get<List<World>>(menu, "LoadedWorlds").AddRange([Store(MakeWorld("Olbanis")), Store(MakeWorld("Tarsis"))]);
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(menu);
+        Assert.Equal(["NEW GAME", "1. Olbanis", "2. Tarsis", "EXIT"], OptionTexts(menu));
+
+        Press(Key.Down, Key.Enter);
+
+        Assert.Equal("Olbanis", Get<World>(Assert.IsType<TiledMapView>(game.ActiveViews.Items[0]), "World").Name);
+    }
+
+    [Fact]
     public void CharacterCreatorTypesANameTakesARaceAndRefusesAnEmptyName()
     {
         Store(MakeWorld("Olbanis", partySize: 2));

@@ -106,12 +106,10 @@ namespace Bradario.Fentedex.Game.Views
     {
       base.Update(gameTime, pressedKeys, releasedKeys);
 
-      // Menu index 0 is NEW GAME, so option i+1 is world i; comparing the raw index against the
-      // world count maps the world options back one slot, which the index-to-world lookup relies
-      // on.
-      if (this.LoadedWorlds.Count > 0 && this.Menu.SelectedIndex < this.LoadedWorlds.Count)
+      // Menu index 0 is NEW GAME, so option i+1 is world i and the last option is EXIT.
+      if (this.LoadedWorlds.Count > 0 && this.Menu.SelectedIndex > 0 && this.Menu.SelectedIndex <= this.LoadedWorlds.Count)
       {
-        this.SelectedMapIndex = this.Menu.SelectedIndex;
+        this.SelectedMapIndex = this.Menu.SelectedIndex - 1;
         // Only the first map of the chosen world is ever opened.
         this.SelectedMap = this.LoadedWorlds[this.SelectedMapIndex.Value].Maps[0];
       }
