@@ -171,6 +171,18 @@ public class GameTests : IClassFixture<GameFixture>
     }
 
     [Fact]
+    public void WorldSelectionWithNoStoredWorldsOpensEmptyAndGoesBack()
+    {
+        Press(Key.Enter);
+
+        var selection = Assert.IsType<WorldSelectionView>(Front);
+        Assert.Empty(OptionTexts(selection));
+
+        Press(Key.Escape);
+        Assert.IsType<StartMenuView>(Assert.Single(game.ActiveViews.Items));
+    }
+
+    [Fact]
     public void StartMenuWorldOptionOpensItsOwnWorld()
     {
         var menu = new StartMenuView();

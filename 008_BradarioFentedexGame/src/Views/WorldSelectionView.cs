@@ -198,8 +198,11 @@ namespace Bradario.Fentedex.Game.Views
             Menu = new Menu("Load Screen Menu", menuOpts, Menu_Closed);
 
             // Selects the first world straight away, so the details and minimap are ready on the
-            // first draw. This needs at least one loaded world.
-            SelectWorld(0);
+            // first draw. With no world loaded nothing is selected and the list stays empty.
+            if (LoadedWorlds.Count > 0)
+            {
+                SelectWorld(0);
+            }
             base.Activate();
         }
 
