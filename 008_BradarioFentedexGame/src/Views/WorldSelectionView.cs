@@ -246,15 +246,14 @@ namespace Bradario.Fentedex.Game.Views
                     spriteBatch.DrawString(Defaults.Font, desc, new Vector2(descStart1.X, descStart1.Y + (int)(i * stringSize.Y)), Defaults.TextColor);
                 }
 
-                // The source rectangle and the scale both use the texture width, so a non-square
-                // minimap is cropped to a square and then fitted to MiniMapBounds.Width.
+                // The whole minimap is drawn, its longer side fitted to the square MiniMapBounds.
                 spriteBatch.Draw(MiniMapTexture,
                              new Vector2(MiniMapBounds.X, MiniMapBounds.Y),
-                             new Rectangle(0, 0, MiniMapTexture.Width, MiniMapTexture.Width),
+                             new Rectangle(0, 0, MiniMapTexture.Width, MiniMapTexture.Height),
                              Color.White,
                              0.0f,
                              Vector2.Zero,
-                             MiniMapBounds.Width / (float)MiniMapTexture.Width,
+                             MiniMapBounds.Width / (float)Math.Max(MiniMapTexture.Width, MiniMapTexture.Height),
                              SpriteEffects.None,
                              1.0f);
             }
