@@ -171,6 +171,32 @@ public class GameTests : IClassFixture<GameFixture>
     }
 
     [Fact]
+    public void WorldSelectionWithNoStoredWorldsOpensEmptyAndGoesBack()
+    {
+        Press(Key.Enter);
+
+        var selection = Assert.IsType<WorldSelectionView>(Front);
+        Assert.Empty(OptionTexts(selection));
+
+        Press(Key.Escape);
+        Assert.IsType<StartMenuView>(Assert.Single(game.ActiveViews.Items));
+    }
+
+    [Fact]
+    public void StartMenuWorldOptionOpensItsOwnWorld()
+    {
+        var menu = new StartMenuView();
+        Get<List<World>>(menu, "LoadedWorlds").AddRange([Store(MakeWorld("Olbanis")), Store(MakeWorld("Tarsis"))]);
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(menu);
+        Assert.Equal(["NEW GAME", "1. Olbanis", "2. Tarsis", "EXIT"], OptionTexts(menu));
+
+        Press(Key.Down, Key.Enter);
+
+        Assert.Equal("Olbanis", Get<World>(Assert.IsType<TiledMapView>(game.ActiveViews.Items[0]), "World").Name);
+    }
+
+    [Fact]
     public void CharacterCreatorTypesANameTakesARaceAndRefusesAnEmptyName()
     {
         Store(MakeWorld("Olbanis", partySize: 2));
@@ -232,6 +258,48 @@ public class GameTests : IClassFixture<GameFixture>
         Walk(Key.Down);
 
         Assert.Equal(new Point(11, 9), Get<Point>(map, "CurrentLocation"));
+    }
+
+    [Fact]
+    public void MapViewSmallerThanItsSectionDraws()
+    {
+        var world = Store(MakeWorld("Olbanis"));
+        world.Map = new Map(10, 12, new Tile("grass1")) { Name = "Olbanis" };
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(new MapView(world, 20, world.StartingPoint));
+
+        game.RunOneFrame();
+
+        Assert.IsType<MapView>(Front);
+    }
+
+    /// <summary>
+    /// The fly key is let go while the wait at (9,5) runs, so the wall after it blocks the party.
+    /// </summary>
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FlyingEndsWhenItsKeyIsLetGoDuringAWait(bool isTiled)
+    {
+        var world = Store(MakeWorld("Olbanis"));
+        world.Map.Tiles[5][10].WalkableRequirements = new Requirements { new ImpossibleRequirement() };
+        var start = new Point(8, 5);
+        IView map = isTiled ? new TiledMapView(new Party(), world, 20, start) : new MapView(world, 20, start);
+        var fly = isTiled ? KeyType.Fly : KeyType.Action;
+        game.ActiveViews.Items.Clear();
+        game.ActiveViews.Add(map);
+        void Update(KeyType[] pressed, KeyType[] released) => map.Update(new GameTime(), pressed, released);
+
+        Update([fly], []);
+        Update([KeyType.Right], []);
+        Update([], [fly]);
+        for (var i = 0; i < 8; i++)
+        {
+            Update([], []);
+        }
+        Update([KeyType.Right], []);
+
+        Assert.Equal(new Point(9, 5), Get<Point>(map, "CurrentLocation"));
     }
 
     [Theory]

@@ -81,8 +81,19 @@ namespace Bradario.Fentedex.Game.Views
                 return;
             }
 
-            // A Wait action puts the whole screen on hold, including movement, flying and the
-            // party menu, for that many frames; the Menu key is checked above and still works.
+            // Flying holds from the frame Action is pressed until the frame it is released, and
+            // is read on every frame, so a release during a wait or a queued move is not missed.
+            if (pressedKeys.Contains(KeyType.Action) == true)
+            {
+                this.IsFlying = true;
+            }
+            if (releasedKeys.Contains(KeyType.Action) == true)
+            {
+                this.IsFlying = false;
+            }
+
+            // A Wait action puts the whole screen on hold, including movement and the party menu,
+            // for that many frames; the Menu key is checked above and still works.
             if (this.WaitFramesRemaning == 0)
             {
                 Point globalLocation = this.TranslateMapCoordinatesToGlobal(this.CurrentMapLocation, this.CurrentLocation);
@@ -113,18 +124,6 @@ namespace Bradario.Fentedex.Game.Views
                     {
                         walkDirection |= Direction.Down;
                         walkToY += 1;
-                    }
-
-                    // Flying holds from the frame Action is pressed until the frame it is
-                    // released, and is only read here while nothing is queued and no wait is
-                    // running.
-                    if (pressedKeys.Contains(KeyType.Action) == true)
-                    {
-                        this.IsFlying = true;
-                    }
-                    if (releasedKeys.Contains(KeyType.Action) == true)
-                    {
-                        this.IsFlying = false;
                     }
 
                     // Walking needs a direction and a target inside the loaded rows and columns;
@@ -305,8 +304,7 @@ namespace Bradario.Fentedex.Game.Views
         public override void Draw(SpriteBatch spriteBatch)
         {
             // Draws only the current section: MapSize by MapSize tiles starting at its global
-            // corner. Every tile in that square is read with no bounds check, so the map must fill
-            // whole sections.
+            // corner.
             Point startingMapTile = new Point(this.CurrentMapLocation.X * this.MapSize, this.CurrentMapLocation.Y * this.MapSize);
             for (int row = 0; row < this.MapSize; row++)
             {
@@ -316,6 +314,12 @@ namespace Bradario.Fentedex.Game.Views
                 {
                     int tileColumnIndex = startingMapTile.X + column;
                     int destinationX = column * this.World.TileSize;
+
+                    // Where the map ends inside the section, only the tiles that exist are drawn.
+                    if (tileRowIndex >= this.World.Map.Tiles.Count || tileColumnIndex >= this.World.Map.Tiles[tileRowIndex].Count)
+                    {
+                        continue;
+                    }
 
                     Tile tile = this.World.Map.Tiles[tileRowIndex][tileColumnIndex];
                     // With the origin at the tile centre, rotation turns the tile about its

@@ -198,8 +198,11 @@ namespace Bradario.Fentedex.Game.Views
             Menu = new Menu("Load Screen Menu", menuOpts, Menu_Closed);
 
             // Selects the first world straight away, so the details and minimap are ready on the
-            // first draw. This needs at least one loaded world.
-            SelectWorld(0);
+            // first draw. With no world loaded nothing is selected and the list stays empty.
+            if (LoadedWorlds.Count > 0)
+            {
+                SelectWorld(0);
+            }
             base.Activate();
         }
 
@@ -243,15 +246,14 @@ namespace Bradario.Fentedex.Game.Views
                     spriteBatch.DrawString(Defaults.Font, desc, new Vector2(descStart1.X, descStart1.Y + (int)(i * stringSize.Y)), Defaults.TextColor);
                 }
 
-                // The source rectangle and the scale both use the texture width, so a non-square
-                // minimap is cropped to a square and then fitted to MiniMapBounds.Width.
+                // The whole minimap is drawn, its longer side fitted to the square MiniMapBounds.
                 spriteBatch.Draw(MiniMapTexture,
                              new Vector2(MiniMapBounds.X, MiniMapBounds.Y),
-                             new Rectangle(0, 0, MiniMapTexture.Width, MiniMapTexture.Width),
+                             new Rectangle(0, 0, MiniMapTexture.Width, MiniMapTexture.Height),
                              Color.White,
                              0.0f,
                              Vector2.Zero,
-                             MiniMapBounds.Width / (float)MiniMapTexture.Width,
+                             MiniMapBounds.Width / (float)Math.Max(MiniMapTexture.Width, MiniMapTexture.Height),
                              SpriteEffects.None,
                              1.0f);
             }
