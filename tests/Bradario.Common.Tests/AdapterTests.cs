@@ -51,4 +51,21 @@ public class AdapterTests
         Assert.Equal(Direction.Down, ObjectAdapter.ToEnum(null, Direction.Down));
         Assert.Equal(DBNull.Value, ParameterAdapter.ToDbParameter(string.Empty));
     }
+
+    [Fact]
+    public void GuidFallsBackOnAMissingValue()
+    {
+        var fallback = Guid.NewGuid();
+        Assert.Equal(fallback, ObjectAdapter.ToGuid(null, fallback));
+    }
+
+    [Fact]
+    public void FileCopiedToAMemoryStreamReadsFromItsStart()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "text.txt");
+        File.WriteAllText(file, "text");
+        using var stream = File.OpenRead(file);
+
+        Assert.Equal("text", StreamAdapter.ToString(StreamAdapter.ToMemoryStream(stream)));
+    }
 }

@@ -2,6 +2,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using Bradario.Common.Constants;
+using Bradario.Common.Controls;
 using Bradario.Common.Cryptography;
 using Bradario.Common.Enumerations;
 using Bradario.Common.IO;
@@ -39,6 +40,24 @@ public class LibraryTests
     }
 
     [Fact]
+    public void PauseWaitsForABlockThatAnotherThreadIsWriting()
+    {
+        var log = LogManager.AquireLogWriter(Directory.CreateTempSubdirectory().FullName, "Threads");
+        var block = log.GetBlock("Loading world");
+        for (var i = 0; i < 50000; i++) block.Entries.Add(LogEvent.Info, "tile {0} loaded", i);
+
+        var writing = Task.Run(() => log.Write(block));
+        while (new FileInfo(log.FullFileName).Length == 0 && !writing.IsCompleted) { }
+        log.Pause();
+        writing.Wait();
+        LogManager.ReleaseLogWriter(log);
+
+        var lines = File.ReadAllLines(log.FullFileName);
+        Assert.EndsWith("[Info] tile 49999 loaded", lines[^2]);
+        Assert.EndsWith("(Status=Paused)", lines[^1]);
+    }
+
+    [Fact]
     public void CryptographyHashesWithBCryptAndEncryptsTextWithRijndael()
     {
         var hash = CryptographyProvider.BCryptMethod.EncryptWithSalt("secret", BCrypt.Net.BCrypt.GenerateSalt());
@@ -61,6 +80,19 @@ public class LibraryTests
 
         Assert.Equal(typeof(LogEvent), EnumDomainCache<int>.Lookup(typeof(LogEvent)).SourceType);
         Assert.True(EnumDomainCache<int>.Lookup(typeof(EqualityType)).IsEmpty);
+    }
+
+    [Fact]
+    public void LoopingMenuWrapsBackPastItsFirstOption()
+    {
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("New", true));
+        options.Add(new MenuOption("Load", true));
+        options.Add(new MenuOption("Exit", true));
+        var menu = new Menu(options);
+
+        Assert.Equal(2, menu.Advance(-4));
+        Assert.Equal("Exit", menu.SelectedOption.Text);
     }
 
     [Fact]

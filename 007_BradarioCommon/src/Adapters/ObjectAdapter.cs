@@ -256,14 +256,13 @@ namespace Bradario.Common.Adapters
     }
 
     /// <summary>
-    /// Unlike the other defaulting overloads, a null value still throws here because ToString is
-    /// called unguarded.
+    /// Like the other defaulting overloads, a null value yields defaultValue.
     /// </summary>
     public static Guid ToGuid(object value, Guid defaultValue)
     {
       Guid returnValue;
 
-      if (!Guid.TryParse(value.ToString(), out returnValue))
+      if (!Guid.TryParse(value?.ToString(), out returnValue))
       {
         returnValue = defaultValue;
       }

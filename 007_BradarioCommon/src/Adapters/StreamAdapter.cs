@@ -78,6 +78,9 @@ namespace Bradario.Common.Adapters
         {
           returnMemoryStream.Write(buffer, 0, bytesIncrementalAmount);
         }
+
+        // The copy is rewound so the caller reads it from the start.
+        returnMemoryStream.Position = 0;
       }
 
       return returnMemoryStream;

@@ -99,7 +99,7 @@ namespace Bradario.Common.Controls
                         // 3.
                         _selectedIndex = value > 0
                             ? value % Options.Count
-                            : (Options.Count + value) % Options.Count;
+                            : (Options.Count + value % Options.Count) % Options.Count;
                     }
                     else if (value >= Options.Count)
                     {

@@ -98,7 +98,7 @@ namespace Bradario.Common.Output
         /// </summary>
         public void Pause()
         {
-            lock (LockOnAction)
+            lock (LockOnWrite)
             {
                 if (Status == OperativeStatus.Stopped)
                 {
@@ -121,7 +121,7 @@ namespace Bradario.Common.Output
 
         public void Run()
         {
-            lock (LockOnAction)
+            lock (LockOnWrite)
             {
                 if (Status == OperativeStatus.Stopped)
                 {
@@ -166,8 +166,8 @@ namespace Bradario.Common.Output
         }
 
         /// <summary>
-        /// Takes the write lock, while Pause and Run take the action lock, so the two paths are not
-        /// serialized against each other.
+        /// Takes the write lock, as Pause, Run and the log writes do, so status lines never
+        /// interleave with entries or a cutover.
         /// </summary>
         protected void ChangeStatus(OperativeStatus status)
         {
