@@ -12,8 +12,7 @@ public class AnimatedSpriteFileImporter : ContentImporter<AnimatedSpriteFile>
     #region Methods
 
     /// <summary>
-    /// Any read or parse failure is logged and null is returned instead of failing the build, so
-    /// later stages must handle a null description.
+    /// Any read or parse failure is logged and rethrown, so the build fails with its cause.
     /// </summary>
     public override AnimatedSpriteFile Import(string filename, ContentImporterContext context)
     {
@@ -37,7 +36,7 @@ public class AnimatedSpriteFileImporter : ContentImporter<AnimatedSpriteFile>
             context.Logger.LogMessage(
                 $"An exception occurred when importing the file: Exception:{exception.GetType()} Message:{exception.Message}");
 
-            animatedSpriteContent = null;
+            throw;
         }
 
         return animatedSpriteContent;

@@ -9,8 +9,8 @@ namespace Bradario.Extensions.MonoGame.Importers.AnimatedSpriteImporter;
 public class AnimatedSpriteFileProcessor : ContentProcessor<AnimatedSpriteFile, AnimatedSpriteFileData>
 {
     /// <summary>
-    /// Errors, including a null description or missing AnimationData, are logged and yield null
-    /// rather than stopping the build.
+    /// Errors, including a null description or missing AnimationData, are logged and rethrown,
+    /// so the build stops with their cause.
     /// </summary>
     public override AnimatedSpriteFileData? Process(
         AnimatedSpriteFile animatedSpriteFile,
@@ -56,7 +56,7 @@ public class AnimatedSpriteFileProcessor : ContentProcessor<AnimatedSpriteFile, 
             context.Logger.LogMessage(
                 $"An exception occurred when processing the file: Exception:{exception.GetType()} Message:{exception.Message}");
 
-            animatedSpriteFileData = null;
+            throw;
         }
 
         return animatedSpriteFileData;

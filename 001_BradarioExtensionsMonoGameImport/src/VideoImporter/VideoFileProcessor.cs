@@ -12,11 +12,12 @@ public class VideoFileProcessor : ContentProcessor<VideoFile, VideoFileData>
 
     /// <summary>
     /// Runs the command through bash so quoting and redirection apply; stderr is drained before
-    /// waiting so a full pipe cannot stall the converter. Exit codes are not checked.
+    /// waiting so a full pipe cannot stall the converter. A nonzero exit code fails the build
+    /// with that output.
     /// </summary>
     private static void RunCommand(ContentProcessorContext context, string command)
     {
-        var process = new Process
+        using var process = new Process
         {
             StartInfo = new ProcessStartInfo
             {
@@ -31,8 +32,13 @@ public class VideoFileProcessor : ContentProcessor<VideoFile, VideoFileData>
         process.StartInfo.ArgumentList.Add(command);
 
         process.Start();
-        process.StandardError.ReadToEnd();
+        var error = process.StandardError.ReadToEnd();
         process.WaitForExit();
+
+        if (process.ExitCode != 0)
+        {
+            throw new InvalidContentException($"Command failed ({process.ExitCode}): {command}\n{error}");
+        }
     }
 
     /// <summary>
@@ -54,75 +60,80 @@ public class VideoFileProcessor : ContentProcessor<VideoFile, VideoFileData>
         var tempFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(tempFolderPath);
 
-        var framesFolderPath = Path.Combine(tempFolderPath, "frames");
-        Directory.CreateDirectory(framesFolderPath);
-
-        // The converter reads from this copy inside the temp folder, not from the original path.
-        var sourceFileCopyPath = Path.Combine(tempFolderPath, fileName);
-
-        context.Logger.LogMessage("Copying source file");
-
-        RunCommand(
-            context,
-            string.Format(
-                Constants.ConsoleCommandFormats.CopySourceFile,
-                QuoteForShell(videoFile.VideoFileName),
-                QuoteForShell(sourceFileCopyPath)));
-
-        context.Logger.LogMessage("Extracting video frames");
-
-        // Frames come out as frame000001.png upward; the six-digit padding is what makes the
-        // ordinal sort below match playback order up to 999999 frames.
-        var splitVideoIntoFramesCommand = string.Format(
-            Constants.ConsoleCommandFormats.SplitVideoIntoFrames,
-            QuoteForShell(sourceFileCopyPath),
-            videoFile.OutputWidth,
-            videoFile.OutputHeight,
-            videoFile.TargetFPS,
-            QuoteForShell(framesFolderPath));
-
-        RunCommand(context, splitVideoIntoFramesCommand);
-
-        context.Logger.LogMessage("Processing video frames");
-
-        var videoFrames = new List<Texture2DContent>();
-
-        // Sorting is required because enumeration order is not guaranteed by the file system.
-        var extractedFrames = Directory.EnumerateFiles(framesFolderPath).OrderBy(s => s);
-
-        foreach (var extractedFrame in extractedFrames)
+        try
         {
-            videoFrames.Add(
-                context.BuildAndLoadAsset<Texture2DContent, Texture2DContent>(
-                    new ExternalReference<Texture2DContent>(extractedFrame),
-                    "TextureProcessor"));
+            var framesFolderPath = Path.Combine(tempFolderPath, "frames");
+            Directory.CreateDirectory(framesFolderPath);
+
+            // The converter reads from this copy inside the temp folder, not from the original path.
+            var sourceFileCopyPath = Path.Combine(tempFolderPath, fileName);
+
+            context.Logger.LogMessage("Copying source file");
+
+            RunCommand(
+                context,
+                string.Format(
+                    Constants.ConsoleCommandFormats.CopySourceFile,
+                    QuoteForShell(videoFile.VideoFileName),
+                    QuoteForShell(sourceFileCopyPath)));
+
+            context.Logger.LogMessage("Extracting video frames");
+
+            // Frames come out as frame000001.png upward; the six-digit padding is what makes the
+            // ordinal sort below match playback order up to 999999 frames.
+            var splitVideoIntoFramesCommand = string.Format(
+                Constants.ConsoleCommandFormats.SplitVideoIntoFrames,
+                QuoteForShell(sourceFileCopyPath),
+                videoFile.OutputWidth,
+                videoFile.OutputHeight,
+                videoFile.TargetFPS,
+                QuoteForShell(framesFolderPath));
+
+            RunCommand(context, splitVideoIntoFramesCommand);
+
+            context.Logger.LogMessage("Processing video frames");
+
+            var videoFrames = new List<Texture2DContent>();
+
+            // Sorting is required because enumeration order is not guaranteed by the file system.
+            var extractedFrames = Directory.EnumerateFiles(framesFolderPath).OrderBy(s => s);
+
+            foreach (var extractedFrame in extractedFrames)
+            {
+                videoFrames.Add(
+                    context.BuildAndLoadAsset<Texture2DContent, Texture2DContent>(
+                        new ExternalReference<Texture2DContent>(extractedFrame),
+                        "TextureProcessor"));
+            }
+
+            context.Logger.LogMessage("Extracting audio");
+
+            var extractAudioFileCommand = string.Format(
+                Constants.ConsoleCommandFormats.ExtractAudio,
+                QuoteForShell(sourceFileCopyPath),
+                QuoteForShell(tempFolderPath));
+
+            RunCommand(context, extractAudioFileCommand);
+
+            // Must match the file name written by the ExtractAudio format.
+            var extractedAudioFilePath = Path.Combine(tempFolderPath, "Sound.mp3");
+
+            var soundContent = context.BuildAndLoadAsset<SoundEffectContent, SoundEffectContent>(
+                new ExternalReference<SoundEffectContent>(extractedAudioFilePath),
+                "SoundEffectProcessor");
+
+            return new VideoFileData
+            {
+                VideoFrames = videoFrames,
+                Sound = soundContent
+            };
         }
-
-        context.Logger.LogMessage("Extracting audio");
-
-        var extractAudioFileCommand = string.Format(
-            Constants.ConsoleCommandFormats.ExtractAudio,
-            QuoteForShell(sourceFileCopyPath),
-            QuoteForShell(tempFolderPath));
-
-        RunCommand(context, extractAudioFileCommand);
-
-        // Must match the file name written by the ExtractAudio format.
-        var extractedAudioFilePath = Path.Combine(tempFolderPath, "Sound.mp3");
-
-        var soundContent = context.BuildAndLoadAsset<SoundEffectContent, SoundEffectContent>(
-            new ExternalReference<SoundEffectContent>(extractedAudioFilePath),
-            "SoundEffectProcessor");
-
-        // Deleted only after both builds finish, since they read from this folder. An exception
-        // earlier leaves it behind.
-        Directory.Delete(tempFolderPath, true);
-
-        return new VideoFileData
+        finally
         {
-            VideoFrames = videoFrames,
-            Sound = soundContent
-        };
+            // Deleted only after both builds finish, since they read from this folder, and also
+            // when a step fails.
+            Directory.Delete(tempFolderPath, true);
+        }
     }
 
     #endregion Methods
