@@ -21,6 +21,7 @@ namespace SpaceSomething.Content
             ShipTextures = new Dictionary<string, Texture2D>();
             MiscTextures = new Dictionary<string, Texture2D>();
             ItemTextures = new Dictionary<string, Texture2D>();
+            LetterTextures = new Dictionary<string, Texture2D>();
             Sounds = new Dictionary<string, SoundEffect>();
             MusicTracks = new Dictionary<string, Song>();
             Fonts = new Dictionary<string, SpriteFont>();
@@ -64,8 +65,7 @@ namespace SpaceSomething.Content
         }
 
         /// <summary>
-        /// Never assigned in the static constructor, so this property stays null and any use
-        /// throws.
+        /// Gets the letter textures dictionary
         /// </summary>
         public static Dictionary<string, Texture2D> LetterTextures
         {
