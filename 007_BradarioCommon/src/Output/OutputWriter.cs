@@ -136,7 +136,7 @@ namespace Bradario.Common.Output
                     }
                     else
                     {
-                        write(String.Format("Action to pause output writer was ignored. (Status={0})", Status));
+                        write(String.Format("Action to run output writer was ignored. (Status={0})", Status));
                     }
                 }
             }
