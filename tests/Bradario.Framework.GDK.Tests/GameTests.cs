@@ -171,6 +171,24 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void KeyboardViewTypesNothingOnAnEmptySlotOfItsShortLastRow()
+    {
+        var options = new KeyboardViewOptions { NormalCharacters = "abcdefghij", ShiftCharacters = "ABCDEFGHIJ", Font = LibraryTests.TenPixelFont(), Bounds = game.Bounds };
+        var keyboard = new KeyboardView(string.Empty, string.Empty, options, null);
+        keyboard.Activate();
+
+        // Ten characters make rows of three, so the last row holds only "j" and Left wraps to its
+        // third slot.
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Left], []);
+        keyboard.Update(new GameTime(), [KeyType.Button0], []);
+
+        Assert.Equal(string.Empty, keyboard.TextValue);
+    }
+
+    [Fact]
     public void CameraLetterboxesAndScalesTheVirtualScreen()
     {
         var camera = new Camera2D(new Size(200, 100), new Size(50, 50));

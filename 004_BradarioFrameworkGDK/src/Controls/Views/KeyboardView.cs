@@ -582,11 +582,14 @@ namespace Bradario.Framework.GDK.Controls.Views
                 }
                 else
                 {
-                    // This assumes every row holds KeysPerRow entries. ShiftCharacters needs at
-                    // least as many characters as NormalCharacters to fill the same grid.
-                    string character = (this.IsShiftMode ? this.ShiftCharacterMap : this.NormalCharacterMap)[this.SelectedY][this.SelectedX];
-                    this.AddCharacterAtCursor(character);
-                    this.IsShiftMode = this.IsCapsLock;
+                    // A row may hold fewer than KeysPerRow entries when the characters run out, and
+                    // selecting an empty slot past its end types nothing.
+                    var row = (this.IsShiftMode ? this.ShiftCharacterMap : this.NormalCharacterMap)[this.SelectedY];
+                    if (this.SelectedX < row.Count)
+                    {
+                        this.AddCharacterAtCursor(row[this.SelectedX]);
+                        this.IsShiftMode = this.IsCapsLock;
+                    }
                 }
             }
 
