@@ -32,6 +32,14 @@ public class LibraryTests
     }
 
     [Fact]
+    public async Task FitToSpaceGivesACharacterWiderThanTheBoundsALineOfItsOwn()
+    {
+        var lines = await Task.Run(() => "ab".FitToSpace(TenPixelFont(), new Rectangle(0, 0, 5, 100), "...")).WaitAsync(TimeSpan.FromSeconds(5));
+
+        Assert.Equal(["a", "b"], lines);
+    }
+
+    [Fact]
     public void GameSettingsFindAStoredSetting()
     {
         var settings = (GameSettings)GameSettings.Empty;

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Extensions;
@@ -141,8 +142,9 @@ namespace Bradario.Framework.GDK.Extensions
                                 }
                                 else
                                 {
-                                    // No space found, we still went over so let's cut off the rest of the word
-                                    index--;
+                                    // No space found, we still went over so let's cut off the rest of the word;
+                                    // a character wider than the bounds still takes a line of its own.
+                                    index = Math.Max(index - 1, 1);
                                     tmpLine = remainingText.Remove(index);
                                 }
                             }
