@@ -189,6 +189,21 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void WindowedSelectionViewKeepsItsPlaceWhenNoOptionIsSelectable()
+    {
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("Continue", false));
+        var view = new WindowedSelectionView(new Menu("Load", options), LibraryTests.TenPixelFont(), game.Bounds, Color.White, Color.Black, Color.White, Color.Yellow);
+
+        // On a thread of its own, so a loop that never ends fails the test and the tests after it
+        // stay on the thread that holds the game's device.
+        var moving = new Thread(() => view.Update(new GameTime(), [KeyType.Down], [])) { IsBackground = true };
+        moving.Start();
+
+        Assert.True(moving.Join(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
     public void CameraLetterboxesAndScalesTheVirtualScreen()
     {
         var camera = new Camera2D(new Size(200, 100), new Size(50, 50));

@@ -217,9 +217,8 @@ public class WindowedSelectionView : WindowView
                         Menu.Advance(-1);
 
                         // Keeps stepping in the same direction until a selectable option is
-                        // reached. Options must be a List<MenuOption>, and at least one option
-                        // must be selectable or this never ends.
-                        while (!((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
+                        // reached. A menu with no selectable option keeps its selection.
+                        while (Menu.Options.Any(o => o.IsSelectable) && !((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
                         {
                             Menu.Advance(-1);
                         }
@@ -229,7 +228,7 @@ public class WindowedSelectionView : WindowView
                         PlayMenuChangeSound();
                         Menu.Advance(1);
 
-                        while (!((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
+                        while (Menu.Options.Any(o => o.IsSelectable) && !((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
                         {
                             Menu.Advance(1);
                         }
