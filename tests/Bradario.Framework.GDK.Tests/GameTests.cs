@@ -65,6 +65,10 @@ public sealed class GameFixture : IDisposable
     }
 }
 
+public class FontlessSelectionView : SelectionView
+{
+}
+
 [CollectionDefinition("Game")]
 public class GameCollection : ICollectionFixture<GameFixture>
 {
@@ -186,6 +190,12 @@ public class GameTests(GameFixture fixture)
         keyboard.Update(new GameTime(), [KeyType.Button0], []);
 
         Assert.Equal(string.Empty, keyboard.TextValue);
+    }
+
+    [Fact]
+    public void SelectionViewCanBeBuiltWithoutAFont()
+    {
+        Assert.Null(Record.Exception(() => new FontlessSelectionView()));
     }
 
     [Fact]

@@ -18,8 +18,8 @@ public class SelectionView : View
 {
     private Menu _menu;
     /// <summary>
-    /// Chains to the main constructor with a default font, so Font.MeasureString there is called on
-    /// that default value.
+    /// Chains to the main constructor with a default font, so SpacerLength starts at 0 unless a
+    /// subclass sets it.
     /// </summary>
     protected SelectionView() : this(Menu.Empty, default(SpriteFont), Rectangle.Empty, new Color(), new Color())
     {
@@ -41,7 +41,7 @@ public class SelectionView : View
         CloseOnSelect = false;
         Orientation = Orientation.Vertical;
         // Width of two spaces, used as the gap between options in horizontal layout.
-        SpacerLength = Font.MeasureString("  ").X;
+        SpacerLength = Font?.MeasureString("  ").X ?? 0;
         MenuVolume = 1.0f;
         // Assigned last because the Menu setter wraps the title using Font and Bounds, which must
         // already be set.
