@@ -199,6 +199,18 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void SelectionViewTitleBreaksOnceAtANewline()
+    {
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("x", true));
+        var view = new SelectionView(new Menu("ab\ncd", options), LibraryTests.TenPixelFont(Square(Color.White, 10)), game.Bounds, Color.White, Color.White);
+        game.ActiveViews.Add(view);
+
+        // The title's two lines take rows 10 to 29, so the option's line ends on row 39.
+        Assert.Equal(39, Array.LastIndexOf(Pixels(view, 200, 100), Color.White) / 200);
+    }
+
+    [Fact]
     public void WindowedSelectionViewKeepsItsPlaceWhenNoOptionIsSelectable()
     {
         var options = MenuOptions.Empty;
@@ -211,6 +223,18 @@ public class GameTests(GameFixture fixture)
         moving.Start();
 
         Assert.True(moving.Join(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public void WindowedTextViewBreaksOnceAtANewline()
+    {
+        // Two lines fit the window, so "ab" and "cd" make one page and Select closes it.
+        var view = new WindowedTextView(LibraryTests.TenPixelFont(), new Rectangle(0, 0, 200, 40), Color.White, Color.Black, Color.White, "ab\ncd");
+        view.Activate();
+
+        view.Update(new GameTime(), [KeyType.Select], []);
+
+        Assert.False(view.IsActive);
     }
 
     [Fact]

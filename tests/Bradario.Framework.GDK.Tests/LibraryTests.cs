@@ -12,13 +12,14 @@ namespace Bradario.Framework.GDK.Tests;
 public class LibraryTests
 {
     /// <summary>
-    /// A font whose printable ASCII characters are each 10 pixels wide, in lines 10 pixels high.
+    /// A font whose printable ASCII characters are each 10 pixels wide, in lines 10 pixels high;
+    /// with a texture, each character draws as that texture's top-left 10 by 10 pixels.
     /// </summary>
-    public static SpriteFont TenPixelFont()
+    public static SpriteFont TenPixelFont(Texture2D texture = null)
     {
         var characters = Enumerable.Range(32, 95).Select(c => (char)c).ToList();
         var boxes = characters.Select(_ => new Rectangle(0, 0, 10, 10)).ToList();
-        return new SpriteFont(null, boxes, boxes, characters, 10, 0, characters.Select(_ => new Vector3(0, 10, 0)).ToList(), ' ');
+        return new SpriteFont(texture, boxes, boxes, characters, 10, 0, characters.Select(_ => new Vector3(0, 10, 0)).ToList(), ' ');
     }
 
     [Fact]

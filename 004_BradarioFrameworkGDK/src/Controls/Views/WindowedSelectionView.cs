@@ -118,9 +118,9 @@ public class WindowedSelectionView : WindowView
                     {
                         string line = input.Remove(textLengthLocation);
                         list.Add(string.IsNullOrEmpty(line) ? " " : line);
-                        // Removes at least one character so that a newline at position 0 cannot
+                        // Removes the line and its newline, so a newline at position 0 cannot
                         // loop forever.
-                        input = input.Remove(0, textLengthLocation > 0 ? textLengthLocation : 1);
+                        input = input.Remove(0, textLengthLocation + 1);
                         textLengthLocation = 0;
                         textLengthPixels = 0;
                     }
@@ -132,7 +132,7 @@ public class WindowedSelectionView : WindowView
                 }
                 while (textLengthLocation < input.Length && textLengthPixels <= Bounds.Width - 23);
 
-                if (textLengthLocation < input.Length)
+                if (textLengthLocation < input.Length || textLengthPixels > Bounds.Width - 23)
                 {
                     int lastSpace = input.Substring(0, textLengthLocation).LastIndexOf(' ');
 
@@ -144,6 +144,9 @@ public class WindowedSelectionView : WindowView
                     }
                     else
                     {
+                        // The last character measured overflowed, so it starts the next line; a
+                        // line keeps at least one character.
+                        textLengthLocation = Math.Max(textLengthLocation - 1, 1);
                         list.Add(input.Remove(textLengthLocation));
                         input = input.Remove(0, textLengthLocation);
                     }

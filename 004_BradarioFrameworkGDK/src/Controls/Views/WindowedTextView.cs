@@ -122,9 +122,9 @@ namespace Bradario.Framework.GDK.Controls.Views
                         {
                             var substring = input.Remove(charIndex);
                             textLines.Add(string.IsNullOrEmpty(substring) ? " " : substring);
-                            // With charIndex at zero this removes just the newline itself, so an
-                            // empty line still advances the input.
-                            input = input.Remove(0, charIndex > 0 ? charIndex : 1);
+                            // Removes the line and its newline, so an empty line still advances
+                            // the input.
+                            input = input.Remove(0, charIndex + 1);
                             charIndex = 0;
                             visualizedWidth = 0;
                         }
@@ -138,7 +138,7 @@ namespace Bradario.Framework.GDK.Controls.Views
                         }
                     } while ((charIndex < input.Length) && (visualizedWidth <= this.Bounds.Width - buttonStateIconWidth));
 
-                    if (charIndex < input.Length)
+                    if ((charIndex < input.Length) || (visualizedWidth > this.Bounds.Width - buttonStateIconWidth))
                     {
                         // Searches only the measured prefix, so a space that comes after the
                         // overflow point is never used as the break.
@@ -152,8 +152,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                         }
                         else
                         {
-                            // No space to break at, so the line is cut at charIndex and the word
-                            // continues on the next line.
+                            // No space to break at, so the line is cut before the character that
+                            // overflowed (keeping at least one) and the word continues on the next
+                            // line.
+                            charIndex = Math.Max(charIndex - 1, 1);
                             textLines.Add(input.Remove(charIndex));
                             input = input.Remove(0, charIndex);
                         }
