@@ -238,6 +238,17 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void WindowedTextViewReportsAPageCompleteHandler()
+    {
+        var view = new WindowedTextView();
+        Assert.False(view.HasPageCompleteEvent);
+
+        view.PageComplete += (sender, e) => { };
+
+        Assert.True(view.HasPageCompleteEvent);
+    }
+
+    [Fact]
     public void CameraLetterboxesAndScalesTheVirtualScreen()
     {
         var camera = new Camera2D(new Size(200, 100), new Size(50, 50));

@@ -89,7 +89,7 @@ namespace Bradario.Framework.GDK.Controls.Views
         {
             get
             {
-                return this.PageComplete == null;
+                return this.PageComplete != null;
             }
         }
 
