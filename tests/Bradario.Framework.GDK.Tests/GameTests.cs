@@ -123,6 +123,64 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void StorageDeviceAppendsToAFileItCreates()
+    {
+        using var device = StorageDevice.GetStorageDevice("AppendTests");
+        using (var stream = device.OpenFile("log.txt", FileMode.Append, FileAccess.Write))
+        {
+            stream.WriteByte(1);
+        }
+
+        Assert.True(device.FileExists("log.txt"));
+    }
+
+    [Fact]
+    public void WatchedFoldersReportChangesOnTheirOwnDevice()
+    {
+        using var first = StorageDevice.GetStorageDevice("WatchFirst");
+        using var second = StorageDevice.GetStorageDevice("WatchSecond");
+        first.CreateFolder("maps");
+        second.CreateFolder("maps");
+        second.OpenFile(Path.Combine("maps", "one.map"), FileMode.Create, FileAccess.Write).Dispose();
+        using var changed = new ManualResetEventSlim();
+        first.WatchDirectoryForChanges("maps", stream => { });
+        second.WatchDirectoryForChanges("maps", stream => changed.Set());
+
+        File.SetLastWriteTimeUtc(Path.Combine(GameFixture.DataHome, "WeltaBex", "WatchSecond", "maps", "one.map"), DateTime.UtcNow);
+
+        Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+        first.StopWatchingDirectory("maps");
+        second.StopWatchingDirectory("maps");
+    }
+
+    [Fact]
+    public void WatchedFolderKeepsReportingAfterAChangeItsWriterStillHeld()
+    {
+        using var device = StorageDevice.GetStorageDevice("WatchHeld");
+        device.CreateFolder("saves");
+        long length = 0;
+        using var changed = new ManualResetEventSlim();
+        device.WatchDirectoryForChanges("saves", stream =>
+        {
+            length = stream.Length;
+            changed.Set();
+        });
+
+        using (var writer = device.OpenFile(Path.Combine("saves", "one.sav"), FileMode.Create, FileAccess.Write))
+        {
+            writer.WriteByte(1);
+            writer.Flush();
+            // The change is reported while the writer still holds the file.
+            Thread.Sleep(1000);
+        }
+        File.SetLastWriteTimeUtc(Path.Combine(GameFixture.DataHome, "WeltaBex", "WatchHeld", "saves", "one.sav"), DateTime.UtcNow);
+
+        Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+        Assert.Equal(1, length);
+        device.StopWatchingDirectory("saves");
+    }
+
+    [Fact]
     public void ToastFromWestAndSouthStopsAtItsDestination()
     {
         var toast = new ToastView(Square(Color.White, 10), Direction.Left | Direction.Down, new Point(50, 20), 4, 10);

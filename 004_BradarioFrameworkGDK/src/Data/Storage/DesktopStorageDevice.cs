@@ -17,7 +17,8 @@ namespace Bradario.Framework.GDK.Data.Storage
         private bool isDisposed { get; set; }
 
         /// <summary>
-        /// Static, so every device instance shares one table of watchers keyed only by folder name.
+        /// Static, so every device instance shares one table of watchers keyed by storage identifier
+        /// and folder name.
         /// </summary>
         private static Dictionary<string, FileSystemWatcher> WatchedDirectories { get; set; }
 
@@ -185,7 +186,7 @@ namespace Bradario.Framework.GDK.Data.Storage
                 var fullFilename = Path.Combine(fullPath, filename);
 
                 // Check that the file exists if we want to read it, otherwise just create the thing
-                if (File.Exists(fullFilename) || mode == FileMode.CreateNew || mode == FileMode.Create || mode == FileMode.OpenOrCreate)
+                if (File.Exists(fullFilename) || mode == FileMode.CreateNew || mode == FileMode.Create || mode == FileMode.OpenOrCreate || mode == FileMode.Append)
                 {
                     output = File.Open(fullFilename, mode, access);
                 }
@@ -271,11 +272,12 @@ namespace Bradario.Framework.GDK.Data.Storage
         {
             if (action != null)
             {
-                // Watchers are shared across instances and keyed by folder, so a second call for a
-                // folder reuses its watcher.
-                if (!WatchedDirectories.Keys.Contains(folder))
+                // Watchers are shared across instances and keyed by identifier and folder, so a
+                // second call for a device's folder reuses its watcher.
+                var key = Path.Combine(StorageIdentifier, folder);
+                if (!WatchedDirectories.Keys.Contains(key))
                 {
-                    WatchedDirectories.Add(folder, new FileSystemWatcher
+                    WatchedDirectories.Add(key, new FileSystemWatcher
                     {
                         Path = Path.Combine(DataPath, folder),
                         Filter = "*.*",
@@ -284,21 +286,27 @@ namespace Bradario.Framework.GDK.Data.Storage
                     });
                 }
 
-                var watcher = WatchedDirectories[folder];
+                var watcher = WatchedDirectories[key];
                 watcher.EnableRaisingEvents = false;
                 // Handlers add up: each call adds one, so repeated calls run the actions one after
                 // another on every change.
                 watcher.Changed += (sender, e) =>
                 {
-                    // Runs on a watcher thread; a file that is deleted or locked at this point
-                    // throws here.
-                    var attr = File.GetAttributes(e.FullPath);
-                    if ((attr & FileAttributes.Directory) != FileAttributes.Directory)
+                    // Runs on a watcher thread; a file that is deleted or still held by its writer
+                    // at this point is skipped rather than throwing out of the watcher.
+                    try
                     {
-                        // The stream is closed when the handler ends, so the action must not keep
-                        // it.
-                        using var stream = File.Open(e.FullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
-                        action(stream);
+                        var attr = File.GetAttributes(e.FullPath);
+                        if ((attr & FileAttributes.Directory) != FileAttributes.Directory)
+                        {
+                            // The stream is closed when the handler ends, so the action must not
+                            // keep it.
+                            using var stream = File.Open(e.FullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                            action(stream);
+                        }
+                    }
+                    catch (IOException)
+                    {
                     }
                 };
                 watcher.EnableRaisingEvents = true;
@@ -308,9 +316,10 @@ namespace Bradario.Framework.GDK.Data.Storage
         public void StopWatchingDirectory(string folder)
         {
             // Throws KeyNotFoundException for a folder that is not being watched.
-            WatchedDirectories[folder].EnableRaisingEvents = false;
-            WatchedDirectories[folder].Dispose();
-            WatchedDirectories.Remove(folder);
+            var key = Path.Combine(StorageIdentifier, folder);
+            WatchedDirectories[key].EnableRaisingEvents = false;
+            WatchedDirectories[key].Dispose();
+            WatchedDirectories.Remove(key);
         }
 
         #endregion
