@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Common.Model;
@@ -8,6 +10,7 @@ using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 using Bradario.Framework.GDK.Data;
+using Bradario.Framework.GDK.Extensions;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -304,6 +307,30 @@ public class GameTests(GameFixture fixture)
         view.PageComplete += (sender, e) => { };
 
         Assert.True(view.HasPageCompleteEvent);
+    }
+
+    [Fact]
+    public void DrawRectangleLoadsItsTextureOnce()
+    {
+        // The device lists every graphics resource made on it that is still alive.
+        var resources = typeof(GraphicsDevice).GetField("_resources", BindingFlags.NonPublic | BindingFlags.Instance);
+        int Count() => ((ICollection)resources.GetValue(game.GraphicsDevice)).Count;
+        using var spriteBatch = new SpriteBatch(game.GraphicsDevice);
+        void DrawFrames(int frames)
+        {
+            for (var frame = 0; frame < frames; frame++)
+            {
+                spriteBatch.Begin();
+                spriteBatch.DrawRectangle(new Rectangle(0, 0, 10, 10), 1, Color.White);
+                spriteBatch.End();
+            }
+        }
+
+        DrawFrames(1);
+        var count = Count();
+        DrawFrames(10);
+
+        Assert.Equal(count, Count());
     }
 
     [Fact]

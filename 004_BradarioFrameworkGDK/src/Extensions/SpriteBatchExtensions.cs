@@ -19,17 +19,22 @@ namespace Bradario.Framework.GDK.Extensions
             DrawRectangle(spriteBatch, bounds, thickness, color, color);
         }
 
+        private static Texture2D DotTexture { get; set; }
+
         /// <summary>
-        /// Each call builds a resource provider and loads a new texture from the embedded Dot
-        /// image, and nothing here disposes it; reuse a cached texture with the overloads that take
-        /// one.
+        /// The texture from the embedded Dot image is loaded on the first call and kept for the
+        /// calls after it, until its graphics device is disposed.
         /// </summary>
         public static void DrawRectangle(this SpriteBatch spriteBatch, Rectangle bounds, int thickness, Color borderColor, Color backgroundColor)
         {
-            var resourceProvider = new ResourceProvider(Assembly.GetAssembly(typeof(WindowView)), LogManager.EmptyLogWriter);
-            var dotTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, resourceProvider.GetStream(ResourceNames.Dot));
+            if (DotTexture == null || DotTexture.IsDisposed)
+            {
+                var resourceProvider = new ResourceProvider(Assembly.GetAssembly(typeof(WindowView)), LogManager.EmptyLogWriter);
+                using var stream = resourceProvider.GetStream(ResourceNames.Dot);
+                DotTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, stream);
+            }
 
-            DrawRectangle(spriteBatch, dotTexture, bounds, thickness, borderColor, backgroundColor);
+            DrawRectangle(spriteBatch, DotTexture, bounds, thickness, borderColor, backgroundColor);
         }
 
         public static void DrawRectangle(this SpriteBatch spriteBatch, Texture2D dotTexture, Rectangle bounds, int thickness, Color color)
