@@ -41,6 +41,15 @@ public class LibraryTests
     }
 
     [Fact]
+    public void ScreenHeightSettingIsStoredUnderANamedKey()
+    {
+        var settings = (GameSettings)GameSettings.Empty;
+        settings.Add(new GameSetting(GameSettingName.ScreenHeight, "720"));
+
+        Assert.False(Assert.IsType<GameSetting>(settings.Lookup(GameSettingName.ScreenHeight)).IsEmpty);
+    }
+
+    [Fact]
     public void GameSettingsFindAStoredSetting()
     {
         var settings = (GameSettings)GameSettings.Empty;

@@ -10,6 +10,6 @@ namespace Bradario.Framework.GDK.Data
         public const string IsMusicOn = "IsMusicOn";
         public const string SoundVolume = "SoundVolume";
         public const string MusicVolume = "MucisVolume";
-        public const string ScreenHeight = "";
+        public const string ScreenHeight = "ScreenHeight";
     }
 }
