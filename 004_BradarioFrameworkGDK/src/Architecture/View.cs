@@ -119,8 +119,8 @@ namespace Bradario.Framework.GDK.Architecture
 
 		/// <summary>
 		/// Leaves the device targeting the back buffer when done. The caller owns the returned
-		/// render target and must dispose it; a new one and a new SpriteBatch are made on every
-		/// call.
+		/// render target and must dispose it; a new one is made on every call, and the SpriteBatch
+		/// drawing into it is disposed before returning.
 		/// </summary>
 		public Texture2D RenderTexture(Size renderSurfaceSize, Color clearColor)
 		{
@@ -129,7 +129,7 @@ namespace Bradario.Framework.GDK.Architecture
 
 			GraphicsDevice.Clear(clearColor);
 
-			var spriteBatch = new SpriteBatch(GraphicsDevice);
+			using var spriteBatch = new SpriteBatch(GraphicsDevice);
 			spriteBatch.Begin();
 			Draw(spriteBatch);
 			spriteBatch.End();

@@ -42,9 +42,9 @@ namespace Bradario.Framework.GDK.Data
                 FileStream dataStream = null;
                 try
                 {
-                    // Opened with FileShare.None, so opening fails while another handle holds the
-                    // file.
-                    dataStream = File.Open(filename, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                    // Opened for reading with FileShare.None, so opening fails while another handle
+                    // holds the file.
+                    dataStream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.None);
                     data = xmlSerializer.Deserialize(dataStream) as GameData;
                 }
                 finally

@@ -51,7 +51,9 @@ public class VideoView : View
     public override void Activate()
     {
         base.Activate();
-        // Subscribes before Start so a completion raised during Start is not missed.
+        // Subscribes before Start so a completion raised during Start is not missed, and drops a
+        // subscription left by a deactivation before the video completed.
+        Video.CompletedCallback -= OnVideoCompleted;
         Video.CompletedCallback += OnVideoCompleted;
         Video.Start();
     }
