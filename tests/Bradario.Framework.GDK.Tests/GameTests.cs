@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
 using Bradario.Common.Model;
@@ -8,6 +10,7 @@ using Bradario.Framework.GDK.Architecture;
 using Bradario.Framework.GDK.Constants;
 using Bradario.Framework.GDK.Controls.Views;
 using Bradario.Framework.GDK.Data;
+using Bradario.Framework.GDK.Extensions;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -65,6 +68,10 @@ public sealed class GameFixture : IDisposable
     }
 }
 
+public class FontlessSelectionView : SelectionView
+{
+}
+
 [CollectionDefinition("Game")]
 public class GameCollection : ICollectionFixture<GameFixture>
 {
@@ -119,6 +126,64 @@ public class GameTests(GameFixture fixture)
     }
 
     [Fact]
+    public void StorageDeviceAppendsToAFileItCreates()
+    {
+        using var device = StorageDevice.GetStorageDevice("AppendTests");
+        using (var stream = device.OpenFile("log.txt", FileMode.Append, FileAccess.Write))
+        {
+            stream.WriteByte(1);
+        }
+
+        Assert.True(device.FileExists("log.txt"));
+    }
+
+    [Fact]
+    public void WatchedFoldersReportChangesOnTheirOwnDevice()
+    {
+        using var first = StorageDevice.GetStorageDevice("WatchFirst");
+        using var second = StorageDevice.GetStorageDevice("WatchSecond");
+        first.CreateFolder("maps");
+        second.CreateFolder("maps");
+        second.OpenFile(Path.Combine("maps", "one.map"), FileMode.Create, FileAccess.Write).Dispose();
+        using var changed = new ManualResetEventSlim();
+        first.WatchDirectoryForChanges("maps", stream => { });
+        second.WatchDirectoryForChanges("maps", stream => changed.Set());
+
+        File.SetLastWriteTimeUtc(Path.Combine(GameFixture.DataHome, "WeltaBex", "WatchSecond", "maps", "one.map"), DateTime.UtcNow);
+
+        Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+        first.StopWatchingDirectory("maps");
+        second.StopWatchingDirectory("maps");
+    }
+
+    [Fact]
+    public void WatchedFolderKeepsReportingAfterAChangeItsWriterStillHeld()
+    {
+        using var device = StorageDevice.GetStorageDevice("WatchHeld");
+        device.CreateFolder("saves");
+        long length = 0;
+        using var changed = new ManualResetEventSlim();
+        device.WatchDirectoryForChanges("saves", stream =>
+        {
+            length = stream.Length;
+            changed.Set();
+        });
+
+        using (var writer = device.OpenFile(Path.Combine("saves", "one.sav"), FileMode.Create, FileAccess.Write))
+        {
+            writer.WriteByte(1);
+            writer.Flush();
+            // The change is reported while the writer still holds the file.
+            Thread.Sleep(1000);
+        }
+        File.SetLastWriteTimeUtc(Path.Combine(GameFixture.DataHome, "WeltaBex", "WatchHeld", "saves", "one.sav"), DateTime.UtcNow);
+
+        Assert.True(changed.Wait(TimeSpan.FromSeconds(5)));
+        Assert.Equal(1, length);
+        device.StopWatchingDirectory("saves");
+    }
+
+    [Fact]
     public void ToastFromWestAndSouthStopsAtItsDestination()
     {
         var toast = new ToastView(Square(Color.White, 10), Direction.Left | Direction.Down, new Point(50, 20), 4, 10);
@@ -168,6 +233,104 @@ public class GameTests(GameFixture fixture)
         subMenu.Update(new GameTime(), [KeyType.Select], []);
 
         Assert.Equal("Large", picked);
+    }
+
+    [Fact]
+    public void KeyboardViewTypesNothingOnAnEmptySlotOfItsShortLastRow()
+    {
+        var options = new KeyboardViewOptions { NormalCharacters = "abcdefghij", ShiftCharacters = "ABCDEFGHIJ", Font = LibraryTests.TenPixelFont(), Bounds = game.Bounds };
+        var keyboard = new KeyboardView(string.Empty, string.Empty, options, null);
+        keyboard.Activate();
+
+        // Ten characters make rows of three, so the last row holds only "j" and Left wraps to its
+        // third slot.
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Down], []);
+        keyboard.Update(new GameTime(), [KeyType.Left], []);
+        keyboard.Update(new GameTime(), [KeyType.Button0], []);
+
+        Assert.Equal(string.Empty, keyboard.TextValue);
+    }
+
+    [Fact]
+    public void SelectionViewCanBeBuiltWithoutAFont()
+    {
+        Assert.Null(Record.Exception(() => new FontlessSelectionView()));
+    }
+
+    [Fact]
+    public void SelectionViewTitleBreaksOnceAtANewline()
+    {
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("x", true));
+        var view = new SelectionView(new Menu("ab\ncd", options), LibraryTests.TenPixelFont(Square(Color.White, 10)), game.Bounds, Color.White, Color.White);
+        game.ActiveViews.Add(view);
+
+        // The title's two lines take rows 10 to 29, so the option's line ends on row 39.
+        Assert.Equal(39, Array.LastIndexOf(Pixels(view, 200, 100), Color.White) / 200);
+    }
+
+    [Fact]
+    public void WindowedSelectionViewKeepsItsPlaceWhenNoOptionIsSelectable()
+    {
+        var options = MenuOptions.Empty;
+        options.Add(new MenuOption("Continue", false));
+        var view = new WindowedSelectionView(new Menu("Load", options), LibraryTests.TenPixelFont(), game.Bounds, Color.White, Color.Black, Color.White, Color.Yellow);
+
+        // On a thread of its own, so a loop that never ends fails the test and the tests after it
+        // stay on the thread that holds the game's device.
+        var moving = new Thread(() => view.Update(new GameTime(), [KeyType.Down], [])) { IsBackground = true };
+        moving.Start();
+
+        Assert.True(moving.Join(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public void WindowedTextViewBreaksOnceAtANewline()
+    {
+        // Two lines fit the window, so "ab" and "cd" make one page and Select closes it.
+        var view = new WindowedTextView(LibraryTests.TenPixelFont(), new Rectangle(0, 0, 200, 40), Color.White, Color.Black, Color.White, "ab\ncd");
+        view.Activate();
+
+        view.Update(new GameTime(), [KeyType.Select], []);
+
+        Assert.False(view.IsActive);
+    }
+
+    [Fact]
+    public void WindowedTextViewReportsAPageCompleteHandler()
+    {
+        var view = new WindowedTextView();
+        Assert.False(view.HasPageCompleteEvent);
+
+        view.PageComplete += (sender, e) => { };
+
+        Assert.True(view.HasPageCompleteEvent);
+    }
+
+    [Fact]
+    public void DrawRectangleLoadsItsTextureOnce()
+    {
+        // The device lists every graphics resource made on it that is still alive.
+        var resources = typeof(GraphicsDevice).GetField("_resources", BindingFlags.NonPublic | BindingFlags.Instance);
+        int Count() => ((ICollection)resources.GetValue(game.GraphicsDevice)).Count;
+        using var spriteBatch = new SpriteBatch(game.GraphicsDevice);
+        void DrawFrames(int frames)
+        {
+            for (var frame = 0; frame < frames; frame++)
+            {
+                spriteBatch.Begin();
+                spriteBatch.DrawRectangle(new Rectangle(0, 0, 10, 10), 1, Color.White);
+                spriteBatch.End();
+            }
+        }
+
+        DrawFrames(1);
+        var count = Count();
+        DrawFrames(10);
+
+        Assert.Equal(count, Count());
     }
 
     [Fact]

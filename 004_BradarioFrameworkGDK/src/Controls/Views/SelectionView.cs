@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -18,8 +19,8 @@ public class SelectionView : View
 {
     private Menu _menu;
     /// <summary>
-    /// Chains to the main constructor with a default font, so Font.MeasureString there is called on
-    /// that default value.
+    /// Chains to the main constructor with a default font, so SpacerLength starts at 0 unless a
+    /// subclass sets it.
     /// </summary>
     protected SelectionView() : this(Menu.Empty, default(SpriteFont), Rectangle.Empty, new Color(), new Color())
     {
@@ -41,7 +42,7 @@ public class SelectionView : View
         CloseOnSelect = false;
         Orientation = Orientation.Vertical;
         // Width of two spaces, used as the gap between options in horizontal layout.
-        SpacerLength = Font.MeasureString("  ").X;
+        SpacerLength = Font?.MeasureString("  ").X ?? 0;
         MenuVolume = 1.0f;
         // Assigned last because the Menu setter wraps the title using Font and Bounds, which must
         // already be set.
@@ -119,9 +120,9 @@ public class SelectionView : View
                     {
                         string line = input.Remove(textLengthLocation);
                         list.Add(string.IsNullOrEmpty(line) ? " " : line);
-                        // Removes at least one character so that a newline at position 0 cannot
+                        // Removes the line and its newline, so a newline at position 0 cannot
                         // loop forever.
-                        input = input.Remove(0, textLengthLocation > 0 ? textLengthLocation : 1);
+                        input = input.Remove(0, textLengthLocation + 1);
                         textLengthLocation = 0;
                         textLengthPixels = 0;
                     }
@@ -133,7 +134,7 @@ public class SelectionView : View
                 }
                 while (textLengthLocation < input.Length && textLengthPixels <= Bounds.Width - 23);
 
-                if (textLengthLocation < input.Length)
+                if (textLengthLocation < input.Length || textLengthPixels > Bounds.Width - 23)
                 {
                     int lastSpace = input.Substring(0, textLengthLocation).LastIndexOf(' ');
 
@@ -145,6 +146,9 @@ public class SelectionView : View
                     }
                     else
                     {
+                        // The last character measured overflowed, so it starts the next line; a
+                        // line keeps at least one character.
+                        textLengthLocation = Math.Max(textLengthLocation - 1, 1);
                         list.Add(input.Remove(textLengthLocation));
                         input = input.Remove(0, textLengthLocation);
                     }
