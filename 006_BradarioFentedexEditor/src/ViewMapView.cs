@@ -167,23 +167,26 @@ namespace Bradario.Fentedex.Editor
         {
             int x = newX;
             int y = newY;
+            // A map smaller than the viewport shows only its own columns and rows.
+            int columns = Math.Min(TileCountX, World.Map.Width);
+            int rows = Math.Min(TileCountY, World.Map.Height);
 
             if (x < 0)
             {
                 x = 0;
             }
-            else if (x >= Math.Min(TileCountX, World.Map.Width))
+            else if (x >= columns)
             {
-                x = Math.Min(TileCountX, World.Map.Width) - 1;
+                x = columns - 1;
             }
 
             if (y < 0)
             {
                 y = 0;
             }
-            else if (y >= Math.Min(TileCountY, World.Map.Height))
+            else if (y >= rows)
             {
-                y = Math.Min(TileCountY, World.Map.Height) - 1;
+                y = rows - 1;
             }
 
             return new Point(x, y);

@@ -1,8 +1,8 @@
 using System.Reflection;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
+using Bradario.Common.Model;
 using Bradario.Fentedex.Adapters;
 using Bradario.Fentedex.Editor.Components;
 using Bradario.Fentedex.Interfaces;
@@ -346,14 +346,25 @@ public class EditorTests : IClassFixture<EditorFixture>
         Assert.IsType<MainMenuView>(Front);
     }
 
-    [Fact]
-    public void TileActionsAreAddedEditedReorderedRemovedAndSavedOrDropped()
+    private static Tile TileWithAMoveAndAWait()
     {
         var tile = new Tile("grass1");
         tile.TileActions.Add(new MoveTileAction(Direction.Up, 1));
         tile.TileActions.Add(new WaitTileAction(30));
+        return tile;
+    }
+
+    private ActionManagementView OpenActions(Tile tile)
+    {
         game.ActiveViews.Add(new ActionManagementView(new Rectangle(0, 0, ActionManagementView.Size.Width, ActionManagementView.Size.Height), tile, []));
-        var view = Assert.IsType<ActionManagementView>(Front);
+        return Assert.IsType<ActionManagementView>(Front);
+    }
+
+    [Fact]
+    public void TileActionsAreAddedEditedReorderedRemovedAndSavedOrDropped()
+    {
+        var tile = TileWithAMoveAndAWait();
+        var view = OpenActions(tile);
         List<string> Listed() => MenuOf(view).Options.Select(o => o.Text).TakeWhile(t => t != " - Add New Action").ToList();
 
         // The move goes below the wait with MOVE DOWN, then its direction is set to DOWN and saved.
@@ -375,8 +386,7 @@ public class EditorTests : IClassFixture<EditorFixture>
         map.Tiles[0][0] = tile;
         Assert.IsType<StepTileAction>(MapAdapter.FromJSON(MapAdapter.ToJSON(map)).Tiles[0][0].TileActions[2]);
 
-        game.ActiveViews.Add(new ActionManagementView(new Rectangle(0, 0, ActionManagementView.Size.Width, ActionManagementView.Size.Height), tile, []));
-        view = Assert.IsType<ActionManagementView>(Front);
+        view = OpenActions(tile);
         Press(Key.Enter, Key.Down, Key.Down, Key.Right, Key.Enter);
         Assert.Equal(2, Listed().Count);
         Press(Key.Up, Key.Enter);
@@ -387,11 +397,8 @@ public class EditorTests : IClassFixture<EditorFixture>
     [Fact]
     public void TileActionMoveUpAndDownKeepTheEditorsUnsavedValues()
     {
-        var tile = new Tile("grass1");
-        tile.TileActions.Add(new MoveTileAction(Direction.Up, 1));
-        tile.TileActions.Add(new WaitTileAction(30));
-        game.ActiveViews.Add(new ActionManagementView(new Rectangle(0, 0, ActionManagementView.Size.Width, ActionManagementView.Size.Height), tile, []));
-        var view = Assert.IsType<ActionManagementView>(Front);
+        var tile = TileWithAMoveAndAWait();
+        var view = OpenActions(tile);
         List<string> Listed() => MenuOf(view).Options.Select(o => o.Text).TakeWhile(t => t != " - Add New Action").ToList();
 
         // The move's direction is set to DOWN, then MOVE DOWN, then SAVE in the editor it reopens.
@@ -454,14 +461,8 @@ public class EditorTests : IClassFixture<EditorFixture>
         // A 10 by 10 map of 32-pixel tiles is 384 pixels square with its frame; 200-pixel-high
         // bounds at Y 300 scale it to 16-pixel tiles, 192 pixels centred in the bounds.
         var miniMap = new MiniMapView(new Rectangle(0, 300, 400, 200), new World { Map = new Map(10, 10, new Tile("grass1")), TileSize = 32 });
-        using var target = new RenderTarget2D(game.GraphicsDevice, 400, 500);
-        using var spriteBatch = new SpriteBatch(game.GraphicsDevice);
-        game.GraphicsDevice.SetRenderTarget(target);
-        game.GraphicsDevice.Clear(Color.Transparent);
-        spriteBatch.Begin();
-        miniMap.Draw(spriteBatch);
-        spriteBatch.End();
-        game.GraphicsDevice.SetRenderTarget(null);
+        miniMap.WithGraphicsDevice(game.GraphicsDevice);
+        using var target = miniMap.RenderTexture(new Size(400, 500), Color.Transparent);
 
         var pixels = new Color[400 * 500];
         target.GetData(pixels);

@@ -3,7 +3,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Bradario.Common.Constants;
 using Bradario.Common.Controls;
+using Bradario.Common.Model;
 using Bradario.Fentedex.Adapters;
+using Bradario.Fentedex.Common.Views;
 using Bradario.Fentedex.Game.Views;
 using Bradario.Fentedex.Model;
 using Bradario.Framework.GDK.Adapters;
@@ -236,10 +238,34 @@ public class GameTests : IClassFixture<GameFixture>
         Assert.Equal(17 * 32, miniMap.Width);
         var pixel = new Color[1];
         miniMap.GetData(0, new Rectangle(6 * 32 + 16, 6 * 32 + 16, 1, 1), pixel, 0, 1);
-        var tileTextures = (Dictionary<string, Texture2D>)typeof(Game).Assembly.GetType("Bradario.Fentedex.Game.GlobalObjects").GetField("TileTextures").GetValue(null);
-        var wall = new Color[1];
-        tileTextures["wall1"].GetData(0, new Rectangle(16, 16, 1, 1), wall, 0, 1);
-        Assert.Equal(wall[0], pixel[0]);
+        Assert.Equal(TileColor("wall1"), pixel[0]);
+    }
+
+    [Fact]
+    public void MiniMapBelowTheScreenTopFillsItsBounds()
+    {
+        // A 2 by 2 map and its border at tile size 32 is 128 pixels, scaled to 25 a tile to fit
+        // 100 by 100 at (0,50): the border's bottom row ends at 150, the grass starts at 75.
+        var view = new MiniMapView(new Rectangle(0, 50, 100, 100), TileTextures, new Map(2, 2, new Tile("grass1")), 32, Rectangle.Empty);
+        view.WithGraphicsDevice(game.GraphicsDevice);
+        view.Activate();
+
+        using var texture = view.RenderTexture(new Size(100, 150));
+        var pixels = new Color[100 * 150];
+        texture.GetData(pixels);
+        Assert.Equal((TileColor("white"), TileColor("grass1")), (pixels[145 * 100 + 5], pixels[80 * 100 + 30]));
+    }
+
+    private static Dictionary<string, Texture2D> TileTextures => (Dictionary<string, Texture2D>)typeof(Game).Assembly.GetType("Bradario.Fentedex.Game.GlobalObjects").GetField("TileTextures").GetValue(null);
+
+    /// <summary>
+    /// The colour of a placeholder tile, read from its centre.
+    /// </summary>
+    private static Color TileColor(string name)
+    {
+        var color = new Color[1];
+        TileTextures[name].GetData(0, new Rectangle(16, 16, 1, 1), color, 0, 1);
+        return color[0];
     }
 
     [Fact]

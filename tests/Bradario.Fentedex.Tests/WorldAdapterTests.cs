@@ -10,7 +10,7 @@ namespace Bradario.Fentedex.Tests;
 
 public class WorldAdapterTests
 {
-    internal static readonly string DataHome = Directory.CreateTempSubdirectory("fentedex-").FullName;
+    private static readonly string DataHome = Directory.CreateTempSubdirectory("fentedex-").FullName;
 
     /// <summary>
     /// A storage device of its own under a temporary XDG_DATA_HOME.
