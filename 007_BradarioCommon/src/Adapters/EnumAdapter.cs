@@ -76,19 +76,19 @@ namespace Bradario.Common.Adapters
 
             if (enumType.BaseType == typeof(Enum))
             {
-                var descriptions = Enum.GetValues(enumType);
+                var values = Enum.GetValues(enumType);
                 
-                list = new List<T>(descriptions.Length);
+                list = new List<T>(values.Length);
 
                 // Unboxing each value as int requires an enum whose underlying type is int. Other
                 // underlying types throw InvalidCastException.
-                foreach (int value in descriptions)
+                foreach (int value in values)
                 {
                     // Parsing the number text gives the member with that number, so aliases with
                     // the same number appear once for each.
-                    var i = (T)Enum.Parse(enumType, value.ToString());
+                    var member = (T)Enum.Parse(enumType, value.ToString());
 
-                    list.Add(i);
+                    list.Add(member);
                 }
             }
 
