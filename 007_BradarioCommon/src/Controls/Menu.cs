@@ -151,7 +151,7 @@ namespace Bradario.Common.Controls
                 // Seek up or down depending on where the count is allocated and
                 // what is selectable. 
 
-                var seekLimit = count < 0 ? -1 : 1; 
+                var seekStep = count < 0 ? -1 : 1; 
 
                 // Example: index 1 advanced by 2 lands on 3. If option 3 is not selectable, the
                 // seek moves one step at a time in the direction of count.
@@ -159,7 +159,7 @@ namespace Bradario.Common.Controls
 
                 while (!SelectedOption.IsSelectable)
                 {
-                    SelectedIndex += seekLimit;
+                    SelectedIndex += seekStep;
                 }
             }
 
