@@ -13,7 +13,7 @@ namespace Bradario.Common.Adapters
         /// </summary>
         public static List<T> ProperitesToList<T>(this Type sourceType)
         {
-            var exp = sourceType
+            var constants = sourceType
                 .GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Where(fi => fi.IsLiteral && !fi.IsInitOnly)
                 .Select(fi => fi.GetRawConstantValue())
@@ -21,7 +21,7 @@ namespace Bradario.Common.Adapters
                 .Cast<T>()
                 .ToArray();
 
-            var list = exp.ToList();
+            var list = constants.ToList();
 
             return list;
         }
