@@ -21,9 +21,7 @@ namespace Bradario.Common.Adapters
                 .Cast<T>()
                 .ToArray();
 
-            var list = constants.ToList();
-
-            return list;
+            return constants.ToList();
         }
     }
 }

@@ -112,8 +112,7 @@ namespace Bradario.Common.Adapters
 
       // The FileInfo is created after the writer is closed so its size and timestamps reflect the
       // written file.
-      FileInfo fileInfo = new FileInfo(filePathAndName);
-      return fileInfo;
+      return new FileInfo(filePathAndName);
     }
 
     /// <summary>
@@ -132,8 +131,7 @@ namespace Bradario.Common.Adapters
         fileWriter.Close();
       }
 
-      FileInfo fileInfo = new FileInfo(filePathAndName);
-      return fileInfo;
+      return new FileInfo(filePathAndName);
     }
 
     /// <summary>

@@ -16,8 +16,7 @@ namespace Bradario.Common.Cryptography
         {
             // BCrypt requires salt in its own salt-string format. The returned hash embeds that
             // salt.
-            var hashedPassword = BCrypt.Net.BCrypt.HashPassword(input, salt);
-            return hashedPassword;
+            return BCrypt.Net.BCrypt.HashPassword(input, salt);
         }
     }
 }
