@@ -705,7 +705,7 @@ ScreenHeight));
         {
             ResourceProvider rp = new(typeof(Game).Assembly, LogManager.EmptyLogWriter);
             DotTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, 
-                rp.GetStream("Bradario.Framework.GDK.Controls.Views.Resources.Dot.png"));
+                rp.GetStream(ResourceNames.Dot));
         }
 
         spriteBatch.Draw(DotTexture, new Rectangle(0, 0, ScreenWidth, ScreenHeight), new Rectangle(0, 0, 1, 1), color);

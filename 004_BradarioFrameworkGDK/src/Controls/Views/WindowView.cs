@@ -127,9 +127,9 @@ namespace Bradario.Framework.GDK.Controls.Views
             if (this.CornerTexture == null)
             {
                 var resourceProvider = new ResourceProvider(Assembly.GetAssembly(typeof(WindowView)), LogManager.EmptyLogWriter);
-                using var cornerStream = resourceProvider.GetStream("Bradario.Framework.GDK.Controls.Views.Resources.WindowViewCorner.png");
-                using var sliverStream = resourceProvider.GetStream("Bradario.Framework.GDK.Controls.Views.Resources.WindowViewSliver.png");
-                using var dotStream = resourceProvider.GetStream("Bradario.Framework.GDK.Controls.Views.Resources.Dot.png");
+                using var cornerStream = resourceProvider.GetStream(ResourceNames.WindowViewCorner);
+                using var sliverStream = resourceProvider.GetStream(ResourceNames.WindowViewSliver);
+                using var dotStream = resourceProvider.GetStream(ResourceNames.Dot);
                 this.CornerTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, cornerStream);
                 this.SliverTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, sliverStream);
                 this.BackgroundDotTexture = Texture2D.FromStream(spriteBatch.GraphicsDevice, dotStream);
