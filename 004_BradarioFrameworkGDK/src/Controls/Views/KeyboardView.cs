@@ -744,9 +744,8 @@ namespace Bradario.Framework.GDK.Controls.Views
                 this.TextColor);
 
             int offsetY = this.Bounds.Y + this.TextAreaHeight;
-            // The row count is fixed at 4 to match RowsOfKeys. A row may hold fewer keys than
-            // KeysPerRow when the characters run out.
-            for (var rowIndex = 0; rowIndex < 4; rowIndex++)
+            // A row may hold fewer keys than KeysPerRow when the characters run out.
+            for (var rowIndex = 0; rowIndex < RowsOfKeys; rowIndex++)
             {
                 var posY = offsetY + (this.KeySize.Height * rowIndex);
                 var row = keyMapToUse[rowIndex];
@@ -773,7 +772,7 @@ namespace Bradario.Framework.GDK.Controls.Views
                 }
             }
 
-            offsetY = offsetY + (this.KeySize.Height * 4);
+            offsetY = offsetY + (this.KeySize.Height * RowsOfKeys);
 
             // Shift and LOCK are drawn faded while active. The selection highlight inverts
             // whatever colours result.
