@@ -327,7 +327,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             int selectedControlKeyIndex = 0;
 
             // index math
-            int controlKeyIndex = (int)Math.Round((float)selectedX / (float)this.KeysPerRow * 7F);
+            int controlKeyIndex = (int)Math.Round((float)selectedX / this.KeysPerRow * 7F);
             switch (controlKeyIndex)
             {
                 case 0: // SHIFT

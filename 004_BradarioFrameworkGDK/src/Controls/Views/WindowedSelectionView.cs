@@ -221,7 +221,7 @@ public class WindowedSelectionView : WindowView
 
                         // Keeps stepping in the same direction until a selectable option is
                         // reached. A menu with no selectable option keeps its selection.
-                        while (Menu.Options.Any(o => o.IsSelectable) && !((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
+                        while (Menu.Options.Any(o => o.IsSelectable) && !Menu.Options[Menu.SelectedIndex].IsSelectable)
                         {
                             Menu.Advance(-1);
                         }
@@ -231,7 +231,7 @@ public class WindowedSelectionView : WindowView
                         PlayMenuChangeSound();
                         Menu.Advance(1);
 
-                        while (Menu.Options.Any(o => o.IsSelectable) && !((List<MenuOption>)Menu.Options)[Menu.SelectedIndex].IsSelectable)
+                        while (Menu.Options.Any(o => o.IsSelectable) && !Menu.Options[Menu.SelectedIndex].IsSelectable)
                         {
                             Menu.Advance(1);
                         }

@@ -320,7 +320,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             this.DisplayedCharacterCount = 0;
             // The 20 is the top and bottom borders together. For example, a height of 100 with a
             // line spacing of 16 gives (100 - 20) / 16, which truncates to 5 lines.
-            this.LinesPerWindow = (int)((this.Bounds.Height - 20) / (decimal)this.Font.LineSpacing);
+            this.LinesPerWindow = (this.Bounds.Height - 20) / this.Font.LineSpacing;
         }
 
         public void UnhookPageCompleteEvents()
