@@ -121,14 +121,12 @@ namespace Bradario.Framework.GDK.Architecture
             // Applied in order from the left: translate by Position, rotate, zoom, recenter on the
             // virtual screen, then scale to the screen. The default Position of minus half the
             // virtual size puts the view origin at the center before the rotation and zoom.
-            var matrix =
+            return
             Matrix.CreateTranslation(new Vector3(Position.X, Position.Y, 0)) *
             Matrix.CreateRotationZ(Rotation) *
             Matrix.CreateScale(new Vector3(Zoom, Zoom, 1)) *
             Matrix.CreateTranslation(new Vector3(VirtualResolution.Width / 2f, VirtualResolution.Height / 2f, 0)) *
             ResolutionScaleMatrix;
-
-            return matrix;
         }
 
         private Viewport GenerateVirtualResolutionViewport()
