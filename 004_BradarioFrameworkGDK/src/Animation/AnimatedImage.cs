@@ -155,7 +155,7 @@ namespace Bradario.Framework.GDK.Animation
 		public void Draw(SpriteBatch spriteBatch, Rectangle destination, Color? color = default, int layer = 1)
 		{
 			// A null color draws in white.
-			Draw(spriteBatch, destination, color.HasValue ? color.GetValueOrDefault() : Color.White, layer, false);
+			Draw(spriteBatch, destination, color ?? Color.White, layer, false);
 		}
 
 		public void Draw(SpriteBatch spriteBatch, Vector2 offset, Color color, int layer = 1)
