@@ -36,8 +36,8 @@ namespace Bradario.Framework.GDK.Data
             {
                 // Serializes as T rather than as the runtime type of target, so only the members
                 // of T are written; the call blocks until done.
-                var serializer = JsonSerializer.SerializeAsync(stream, target, typeof(T), default(JsonSerializerOptions), new CancellationToken());
-                serializer.Wait();
+                var serializeTask = JsonSerializer.SerializeAsync(stream, target, typeof(T), default(JsonSerializerOptions), new CancellationToken());
+                serializeTask.Wait();
             }
         }
 
@@ -46,10 +46,10 @@ namespace Bradario.Framework.GDK.Data
             IGameSaveData savedData = null;
             if (!IsEmpty)
             {
-                var serializer = JsonSerializer.DeserializeAsync(stream, typeof(T), default(JsonSerializerOptions), new CancellationToken());
+                var deserializeTask = JsonSerializer.DeserializeAsync(stream, typeof(T), default(JsonSerializerOptions), new CancellationToken());
                 // Blocks on the async read; an object of T that does not implement IGameSaveData
                 // makes this cast throw.
-                savedData = (IGameSaveData)serializer.Result;
+                savedData = (IGameSaveData)deserializeTask.Result;
             }
 
             // A JSON null in the stream also leads to GameSaveData.Empty, which may itself be
