@@ -727,7 +727,7 @@ namespace Bradario.Framework.GDK.Controls.Views
                 (!string.IsNullOrEmpty(this.TextValue) ? this.TextColor : this.PlaceholderColor));
 
             int cursorX = 0;
-            int cursorTicks = 7;
+            int cursorInset = 7;
             if (!string.IsNullOrEmpty(this.TextValue))
             {
                 // The cursor's x offset is the pixel width of the visible text before it.
@@ -737,9 +737,9 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawRectangle(
                 new Rectangle(
                     this.Bounds.X + this.TextOffset.Width + cursorX + 3,
-                    this.Bounds.Y + cursorTicks + 1,
+                    this.Bounds.Y + cursorInset + 1,
                     1,
-                    this.TextAreaHeight - (2 * cursorTicks)),
+                    this.TextAreaHeight - (2 * cursorInset)),
                 1,
                 this.TextColor);
 
@@ -814,10 +814,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            var index = this.ControlKeyWidth;
+            var keyX = this.ControlKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -834,7 +834,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Space
@@ -847,10 +847,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 2;
+            keyX = this.ControlKeyWidth * 2;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.SpaceKeyWidth,
                     this.KeySize.Height),
@@ -867,7 +867,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Backspace
@@ -880,10 +880,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 2 + this.SpaceKeyWidth;
+            keyX = this.ControlKeyWidth * 2 + this.SpaceKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -900,7 +900,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Enter
@@ -913,10 +913,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 3 + this.SpaceKeyWidth;
+            keyX = this.ControlKeyWidth * 3 + this.SpaceKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -933,7 +933,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
         }
 
