@@ -16,9 +16,9 @@ namespace Bradario.Framework.GDK.Controls
         public ControlScheme Clone()
         {
             var output = new ControlScheme();
-            foreach (var key in this)
+            foreach (var entry in this)
             {
-                output.Add(key.Key, key.Value);
+                output.Add(entry.Key, entry.Value);
             }
 
             return output;
