@@ -6,35 +6,6 @@ using Bradario.Common.Constants;
 namespace Bradario.Framework.GDK.Animation
 {
 	/// <summary>
-	/// Flat draw settings; Empty has no SpriteBatch, so a batch must be set before drawing with it.
-	/// </summary>
-	public struct AnimatedImageDrawoptions
-	{
-		public SpriteBatch SpriteBatch;
-		public Point Location;
-		public Color Color;
-		public int Layer;
-		public bool FlipHorizontally;
-
-		public static AnimatedImageDrawoptions Empty
-		{
-			get
-			{
-				return new AnimatedImageDrawoptions(null, Point.Zero, Color.White, 1, false);
-			}
-		}
-
-		public AnimatedImageDrawoptions(SpriteBatch spriteBatch, Point location, Color color, int layer, bool flipHorizontally)
-		{
-			SpriteBatch = spriteBatch;
-			Location = location;
-			Color = color;
-			Layer = layer;
-			FlipHorizontally = flipHorizontally;
-		}
-	}
-
-	/// <summary>
 	/// Frame animation over a horizontal strip in one sprite sheet, advanced by ticks rather than
 	/// by time.
 	/// </summary>
@@ -173,7 +144,7 @@ namespace Bradario.Framework.GDK.Animation
 			Draw(spriteBatch, location, false);
 		}
 
-		public void Draw(AnimatedImageDrawoptions options)
+		public void Draw(AnimatedImageDrawOptions options)
 		{
 			Draw(options.SpriteBatch, ConvertLocationToDestinationRectangle(options.Location), options.Color, options.Layer, options.FlipHorizontally);
 		}
