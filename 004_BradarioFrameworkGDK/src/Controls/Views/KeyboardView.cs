@@ -327,7 +327,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             int selectedControlKeyIndex = 0;
 
             // index math
-            int controlKeyIndex = (int)Math.Round((float)selectedX / (float)this.KeysPerRow * 7F);
+            int controlKeyIndex = (int)Math.Round((float)selectedX / this.KeysPerRow * 7F);
             switch (controlKeyIndex)
             {
                 case 0: // SHIFT
@@ -727,7 +727,7 @@ namespace Bradario.Framework.GDK.Controls.Views
                 (!string.IsNullOrEmpty(this.TextValue) ? this.TextColor : this.PlaceholderColor));
 
             int cursorX = 0;
-            int cursorTicks = 7;
+            int cursorInset = 7;
             if (!string.IsNullOrEmpty(this.TextValue))
             {
                 // The cursor's x offset is the pixel width of the visible text before it.
@@ -737,16 +737,15 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawRectangle(
                 new Rectangle(
                     this.Bounds.X + this.TextOffset.Width + cursorX + 3,
-                    this.Bounds.Y + cursorTicks + 1,
+                    this.Bounds.Y + cursorInset + 1,
                     1,
-                    this.TextAreaHeight - (2 * cursorTicks)),
+                    this.TextAreaHeight - (2 * cursorInset)),
                 1,
                 this.TextColor);
 
             int offsetY = this.Bounds.Y + this.TextAreaHeight;
-            // The row count is fixed at 4 to match RowsOfKeys. A row may hold fewer keys than
-            // KeysPerRow when the characters run out.
-            for (var rowIndex = 0; rowIndex < 4; rowIndex++)
+            // A row may hold fewer keys than KeysPerRow when the characters run out.
+            for (var rowIndex = 0; rowIndex < RowsOfKeys; rowIndex++)
             {
                 var posY = offsetY + (this.KeySize.Height * rowIndex);
                 var row = keyMapToUse[rowIndex];
@@ -773,7 +772,7 @@ namespace Bradario.Framework.GDK.Controls.Views
                 }
             }
 
-            offsetY = offsetY + (this.KeySize.Height * 4);
+            offsetY = offsetY + (this.KeySize.Height * RowsOfKeys);
 
             // Shift and LOCK are drawn faded while active. The selection highlight inverts
             // whatever colours result.
@@ -815,10 +814,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            var index = this.ControlKeyWidth;
+            var keyX = this.ControlKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -835,7 +834,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Space
@@ -848,10 +847,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 2;
+            keyX = this.ControlKeyWidth * 2;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.SpaceKeyWidth,
                     this.KeySize.Height),
@@ -868,7 +867,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Backspace
@@ -881,10 +880,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 2 + this.SpaceKeyWidth;
+            keyX = this.ControlKeyWidth * 2 + this.SpaceKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -901,7 +900,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
 
             // Enter
@@ -914,10 +913,10 @@ namespace Bradario.Framework.GDK.Controls.Views
                 keyTextColor = keyTextColor.Invert();
             }
 
-            index = this.ControlKeyWidth * 3 + this.SpaceKeyWidth;
+            keyX = this.ControlKeyWidth * 3 + this.SpaceKeyWidth;
             spriteBatch.DrawRectangle(
                 new Rectangle(
-                    index + this.Bounds.X,
+                    keyX + this.Bounds.X,
                     offsetY,
                     this.ControlKeyWidth,
                     this.KeySize.Height),
@@ -934,7 +933,7 @@ namespace Bradario.Framework.GDK.Controls.Views
             spriteBatch.DrawString(
                 this.TextFont,
                 keyLabel,
-                new Vector2(index + offset.X + this.Bounds.X, offsetY + offset.Y),
+                new Vector2(keyX + offset.X + this.Bounds.X, offsetY + offset.Y),
                 keyTextColor);
         }
 
