@@ -37,7 +37,7 @@ namespace Bradario.Fentedex.Adapters
                 // A null script list is written as an empty list, not as a missing value.
                 textScriptsDTO = WorldAdapter.ToTextScriptsDTO(world.TextScripts ?? new List<TextScript>());
             }
-            var worldDTO = new WorldDTO
+            return new WorldDTO
 			{
 				Name = world.Name,
 				Description = world.Description,
@@ -53,7 +53,6 @@ namespace Bradario.Fentedex.Adapters
 				Races = racesDTO,
                 TextScripts = textScriptsDTO
             };
-			return worldDTO;
 		}
         private static List<MapDTO> ToMapsDTO(List<Map> maps)
         {
@@ -66,7 +65,7 @@ namespace Bradario.Fentedex.Adapters
         }
         private static MapDTO ToMapDTO(Map map)
         {
-            MapDTO mapDTO = new()
+            return new MapDTO
             {
                 Name = map.Name,
                 FileName = map.FileName,
@@ -76,11 +75,10 @@ namespace Bradario.Fentedex.Adapters
                         ToTileDTO(t)).ToList()).ToList(),
                 MapSize = map.MapSize
             };
-            return mapDTO;
         }
         private static TileDTO? ToTileDTO(Tile? tile)
         {
-            var tileDTO = new TileDTO
+            return new TileDTO
             {
                 ObjectTextureName = tile?.ObjectTextureName ?? string.Empty,
                 FloorTextureName = tile?.FloorTextureName ?? "grass1",
@@ -88,7 +86,6 @@ namespace Bradario.Fentedex.Adapters
                 TileActions = ToTileActionsDTO(tile?.TileActions ?? []),
                 RotationAmount = tile?.RotationAmount ?? Framework.GDK.Constants.Rotation.None
             };
-            return tileDTO;
         }
         private static TileActionDTO[] ToTileActionsDTO(List<TileAction> actions)
         {
@@ -206,7 +203,7 @@ namespace Bradario.Fentedex.Adapters
         private static Map ToMap(MapDTO mapDTO, World world)
         {
             // mapDTO.Tiles must be non-null; a null tile in it becomes a null Tile.
-            Map result = new(world)
+            return new Map(world)
             {
                 Name = mapDTO.Name,
                 FileName = mapDTO.FileName,
@@ -214,7 +211,6 @@ namespace Bradario.Fentedex.Adapters
                 Tiles = mapDTO.Tiles.Select(r => r.Select(t => ToTile(t, world.TextScripts)).ToList()).ToList(),
                 MapSize = mapDTO.MapSize
             };
-            return result;
         }
         private static Tile? ToTile(TileDTO? tileDTO, List<TextScript>? textScripts)
         {

@@ -82,7 +82,6 @@ public class Class
     /// </summary>
     public Class Clone()
     {
-        var req = Requirements.Clone();
         return new Class()
         {
             Name = Name,
@@ -92,7 +91,7 @@ public class Class
             Level = Level,
             Experience = Experience,
             SP = SP,
-            Requirements = req,
+            Requirements = Requirements.Clone(),
             Statistics = Statistics.Clone()
         };
     }
