@@ -352,11 +352,11 @@ namespace Bradario.Fentedex.Adapters
         {
             string importFile = Path.Combine(basePath, mapName + ".map");
             string? mapJSON = null;
-            using (var reader = storage.OpenFile(importFile, FileMode.Open, FileAccess.Read))
+            using (var stream = storage.OpenFile(importFile, FileMode.Open, FileAccess.Read))
             {
-                if (reader != null)
+                if (stream != null)
                 {
-                    mapJSON = new StreamReader(reader).ReadToEnd();
+                    mapJSON = new StreamReader(stream).ReadToEnd();
                 }
             }
             // The .map file holds a MapDTO written by ToJSON.

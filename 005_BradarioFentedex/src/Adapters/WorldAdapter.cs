@@ -334,9 +334,9 @@ namespace Bradario.Fentedex.Adapters
             if (classDTOs != null)
             {
                 // ToDictionary throws on two classes with the same name, so class names must be
-                // unique. A ParentClassName must also name a class in this same list, or the tmp
-                // lookup below throws.
-                var tmp = classDTOs.ToDictionary(
+                // unique. A ParentClassName must also name a class in this same list, or the
+                // classesByName lookup below throws.
+                var classesByName = classDTOs.ToDictionary(
                     dto => dto.Name,
                     c => (c.ParentClassName, new Class
 						{
@@ -350,13 +350,13 @@ namespace Bradario.Fentedex.Adapters
 				// This runs after every class exists so a parent can be found whatever its
 				// position in the list. A class with no parent is hung under a new empty class of
 				// its own, as Class.Empty makes one on every read.
-				foreach(var classType in tmp.Values)
+				foreach(var entry in classesByName.Values)
 				{
 					// An empty or null ParentClassName marks a root class.
-					classType.Item2.ParentClass = !String.IsNullOrEmpty(classType.Item1) ? tmp[classType.Item1].Item2 : Class.Empty;
-					classType.Item2.ParentClass.Children.Add(classType.Item2);
+					entry.Item2.ParentClass = !String.IsNullOrEmpty(entry.Item1) ? classesByName[entry.Item1].Item2 : Class.Empty;
+					entry.Item2.ParentClass.Children.Add(entry.Item2);
                 }
-				results = new Classes(tmp.Values.Select(v => v.Item2));
+				results = new Classes(classesByName.Values.Select(v => v.Item2));
             }
             // A null list gives Classes.Empty rather than null.
             return results ?? Classes.Empty;
@@ -670,13 +670,13 @@ namespace Bradario.Fentedex.Adapters
                 foreach (var file in racesFiles)
                 {
                     var racesJson = string.Empty;
-                    RaceDTO rds = null;
+                    RaceDTO raceDTO = null;
                     using (var sr = new System.IO.StreamReader(storage.OpenFile(file, FileMode.Open, FileAccess.Read)))
                     {
                         racesJson = sr.ReadToEnd();
                     }
-                    rds = JsonSerializer.Deserialize<RaceDTO>(racesJson);
-                    result.Races.Add(WorldAdapter.ToRace(rds));
+                    raceDTO = JsonSerializer.Deserialize<RaceDTO>(racesJson);
+                    result.Races.Add(WorldAdapter.ToRace(raceDTO));
                 }
 
                 // The classes
