@@ -168,10 +168,10 @@ public class Map
             return;
         }
 
-        int index = Width;
+        int width = Width;
         foreach (List<Tile> row in Tiles)
         {
-            row.RemoveRange(index - columnCount, columnCount);
+            row.RemoveRange(width - columnCount, columnCount);
         }
     }
 
@@ -209,11 +209,11 @@ public class Map
     /// </summary>
     public void Resize(int newHeight, int newWidth, Tile fillTile)
     {
-        int adjstWidth = newWidth % 20 != 0 ? newWidth + (20 - (newWidth % 20)) : newWidth;
-        int adjstHeight = newHeight % 20 != 0 ? newHeight + (20 - (newHeight % 20)) : newHeight;
+        int adjustedWidth = newWidth % 20 != 0 ? newWidth + (20 - (newWidth % 20)) : newWidth;
+        int adjustedHeight = newHeight % 20 != 0 ? newHeight + (20 - (newHeight % 20)) : newHeight;
 
-        int newColumnsCount = adjstWidth - Width;
-        int newRowCount = adjstHeight - Height;
+        int newColumnsCount = adjustedWidth - Width;
+        int newRowCount = adjustedHeight - Height;
 
         // Rows go first, so new rows use the old width; the column step then widens every row
         // together.
