@@ -382,7 +382,7 @@ namespace Bradario.Fentedex.Adapters
             };
         }
         #endregion
-        #region "メソッド"
+        #region "Methods"
         public static List<TextScript> TextScriptsFromDirectory(IStorageDevice storage, string textScriptDirectory)
         {
             var scripts = new List<TextScript>();
@@ -561,7 +561,7 @@ namespace Bradario.Fentedex.Adapters
 			}
 		}
         #endregion
-        #region "全体"
+        #region "Whole World"
         public static string ToJSON(World input)
         {
             WorldDTO dto = WorldAdapter.ToWorldDTO(input);
