@@ -540,7 +540,7 @@ namespace Bradario.Fentedex.Adapters
                         var json = JsonSerializer.Serialize(ToMapDTO(map), new JsonSerializerOptions { WriteIndented = true });
                         // Maps are numbered rather than named, which avoids name clashes between
                         // maps.
-                        var filePath = Path.Combine(objectDirectory, $"{(i + 1).ToString()}" + ".json");
+                        var filePath = Path.Combine(objectDirectory, $"{i + 1}.json");
                         using (var sw = new StreamWriter(storage.OpenFile(filePath, FileMode.Create, FileAccess.Write)))
                         {
                             sw.WriteLine(json);
