@@ -37,7 +37,7 @@ namespace Bradario.Fentedex.Adapters
                 // A null script list is written as an empty list, not as a missing value.
                 textScriptsDTO = WorldAdapter.ToTextScriptsDTO(world.TextScripts ?? new List<TextScript>());
             }
-            var worldDTO = new WorldDTO
+            return new WorldDTO
 			{
 				Name = world.Name,
 				Description = world.Description,
@@ -53,7 +53,6 @@ namespace Bradario.Fentedex.Adapters
 				Races = racesDTO,
                 TextScripts = textScriptsDTO
             };
-			return worldDTO;
 		}
         private static List<MapDTO> ToMapsDTO(List<Map> maps)
         {
@@ -66,7 +65,7 @@ namespace Bradario.Fentedex.Adapters
         }
         private static MapDTO ToMapDTO(Map map)
         {
-            MapDTO mapDTO = new()
+            return new MapDTO
             {
                 Name = map.Name,
                 FileName = map.FileName,
@@ -76,11 +75,10 @@ namespace Bradario.Fentedex.Adapters
                         ToTileDTO(t)).ToList()).ToList(),
                 MapSize = map.MapSize
             };
-            return mapDTO;
         }
         private static TileDTO? ToTileDTO(Tile? tile)
         {
-            var tileDTO = new TileDTO
+            return new TileDTO
             {
                 ObjectTextureName = tile?.ObjectTextureName ?? string.Empty,
                 FloorTextureName = tile?.FloorTextureName ?? "grass1",
@@ -88,7 +86,6 @@ namespace Bradario.Fentedex.Adapters
                 TileActions = ToTileActionsDTO(tile?.TileActions ?? []),
                 RotationAmount = tile?.RotationAmount ?? Framework.GDK.Constants.Rotation.None
             };
-            return tileDTO;
         }
         private static TileActionDTO[] ToTileActionsDTO(List<TileAction> actions)
         {
@@ -206,7 +203,7 @@ namespace Bradario.Fentedex.Adapters
         private static Map ToMap(MapDTO mapDTO, World world)
         {
             // mapDTO.Tiles must be non-null; a null tile in it becomes a null Tile.
-            Map result = new(world)
+            return new Map(world)
             {
                 Name = mapDTO.Name,
                 FileName = mapDTO.FileName,
@@ -214,7 +211,6 @@ namespace Bradario.Fentedex.Adapters
                 Tiles = mapDTO.Tiles.Select(r => r.Select(t => ToTile(t, world.TextScripts)).ToList()).ToList(),
                 MapSize = mapDTO.MapSize
             };
-            return result;
         }
         private static Tile? ToTile(TileDTO? tileDTO, List<TextScript>? textScripts)
         {
@@ -338,9 +334,9 @@ namespace Bradario.Fentedex.Adapters
             if (classDTOs != null)
             {
                 // ToDictionary throws on two classes with the same name, so class names must be
-                // unique. A ParentClassName must also name a class in this same list, or the tmp
-                // lookup below throws.
-                var tmp = classDTOs.ToDictionary(
+                // unique. A ParentClassName must also name a class in this same list, or the
+                // classesByName lookup below throws.
+                var classesByName = classDTOs.ToDictionary(
                     dto => dto.Name,
                     c => (c.ParentClassName, new Class
 						{
@@ -354,13 +350,13 @@ namespace Bradario.Fentedex.Adapters
 				// This runs after every class exists so a parent can be found whatever its
 				// position in the list. A class with no parent is hung under a new empty class of
 				// its own, as Class.Empty makes one on every read.
-				foreach(var classType in tmp.Values)
+				foreach(var entry in classesByName.Values)
 				{
 					// An empty or null ParentClassName marks a root class.
-					classType.Item2.ParentClass = !String.IsNullOrEmpty(classType.Item1) ? tmp[classType.Item1].Item2 : Class.Empty;
-					classType.Item2.ParentClass.Children.Add(classType.Item2);
+					entry.Item2.ParentClass = !String.IsNullOrEmpty(entry.Item1) ? classesByName[entry.Item1].Item2 : Class.Empty;
+					entry.Item2.ParentClass.Children.Add(entry.Item2);
                 }
-				results = new Classes(tmp.Values.Select(v => v.Item2));
+				results = new Classes(classesByName.Values.Select(v => v.Item2));
             }
             // A null list gives Classes.Empty rather than null.
             return results ?? Classes.Empty;
@@ -386,7 +382,7 @@ namespace Bradario.Fentedex.Adapters
             };
         }
         #endregion
-        #region "メソッド"
+        #region "Methods"
         public static List<TextScript> TextScriptsFromDirectory(IStorageDevice storage, string textScriptDirectory)
         {
             var scripts = new List<TextScript>();
@@ -544,7 +540,7 @@ namespace Bradario.Fentedex.Adapters
                         var json = JsonSerializer.Serialize(ToMapDTO(map), new JsonSerializerOptions { WriteIndented = true });
                         // Maps are numbered rather than named, which avoids name clashes between
                         // maps.
-                        var filePath = Path.Combine(objectDirectory, $"{(i + 1).ToString()}" + ".json");
+                        var filePath = Path.Combine(objectDirectory, $"{i + 1}.json");
                         using (var sw = new StreamWriter(storage.OpenFile(filePath, FileMode.Create, FileAccess.Write)))
                         {
                             sw.WriteLine(json);
@@ -565,7 +561,7 @@ namespace Bradario.Fentedex.Adapters
 			}
 		}
         #endregion
-        #region "全体"
+        #region "Whole World"
         public static string ToJSON(World input)
         {
             WorldDTO dto = WorldAdapter.ToWorldDTO(input);
@@ -674,13 +670,13 @@ namespace Bradario.Fentedex.Adapters
                 foreach (var file in racesFiles)
                 {
                     var racesJson = string.Empty;
-                    RaceDTO rds = null;
+                    RaceDTO raceDTO = null;
                     using (var sr = new System.IO.StreamReader(storage.OpenFile(file, FileMode.Open, FileAccess.Read)))
                     {
                         racesJson = sr.ReadToEnd();
                     }
-                    rds = JsonSerializer.Deserialize<RaceDTO>(racesJson);
-                    result.Races.Add(WorldAdapter.ToRace(rds));
+                    raceDTO = JsonSerializer.Deserialize<RaceDTO>(racesJson);
+                    result.Races.Add(WorldAdapter.ToRace(raceDTO));
                 }
 
                 // The classes
