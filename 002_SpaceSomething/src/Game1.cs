@@ -52,7 +52,7 @@ namespace SpaceSomething
             FrameRate = Defaults.FramesPerSecond;
 
             // Initialize the game's audio settings
-            SoundEffect.MasterVolume = ((float)50) / 100;
+            SoundEffect.MasterVolume = (float)Defaults.SoundVolume / 100;
 
             // Set the directory to save the game file
             StorageIdentifier = "SpaceSomething";
