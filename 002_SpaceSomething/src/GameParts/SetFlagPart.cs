@@ -28,12 +28,11 @@ namespace SpaceSomething.GameParts
 
         public override View GetViewForGamePart(IStorageDevice storage)
         {
-            ActionView view = new ActionView(actionView => {
+            return new ActionView(actionView => {
                 // The flag is written when the view activates, not when the part is created, and
                 // it overwrites any existing value.
                 GlobalObjects.Flags[FlagName] = FlagValue;
             });
-            return view;
         }
     }
 }

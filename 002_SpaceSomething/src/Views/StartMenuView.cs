@@ -132,7 +132,7 @@ namespace SpaceSomething.Views
         private List<Ship> GetShips()
         {
             // Built fresh on every call, so each reset gets new ship objects.
-            List<Ship> shipsToDisplay = [
+            return [
                 new Ship(GlobalAssets.ShipSprites["DrillShip"])
                 {
                     Type = ShipTypes.Drill,
@@ -141,8 +141,6 @@ namespace SpaceSomething.Views
                     IsPlayer = false
                 },
             ];
-
-            return shipsToDisplay;
         }
 
         /// <summary>
