@@ -25,9 +25,9 @@ namespace SpaceSomething.GameParts
         public static GamePart FromJson(string json)
         {
             GamePart part = null;
-            JsonElement e = JsonSerializer.Deserialize<JsonDocument>(json).RootElement;
+            JsonElement root = JsonSerializer.Deserialize<JsonDocument>(json).RootElement;
             // GetProperty throws if Type is missing, and GetInt32 throws if it is not a number.
-            JsonElement typeElement = e.GetProperty("Type");
+            JsonElement typeElement = root.GetProperty("Type");
             int typeValue = typeElement.GetInt32();
             switch ((GamePartType)typeValue)
             {
