@@ -366,9 +366,9 @@ namespace Bradario.Fentedex.Editor
         }
 
 
-        public override void Update(GameTime gameTime, IList<KeyType> pressedKeys, IList<KeyType> releasedKey1s)
+        public override void Update(GameTime gameTime, IList<KeyType> pressedKeys, IList<KeyType> releasedKeys)
         {
-            base.Update(gameTime, pressedKeys, releasedKey1s);
+            base.Update(gameTime, pressedKeys, releasedKeys);
         }
 
         public override void Draw(SpriteBatch spriteBatch)
