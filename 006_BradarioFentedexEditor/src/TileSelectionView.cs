@@ -165,8 +165,8 @@ public class TileSelectionView : WindowView
             spriteBatch.Draw(GlobalObjects.Tiles[outlineColor], new Rectangle(sourceRectanglePos.X, sourceRectanglePos.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
 
             // draw the actual tile
-            var str = !string.IsNullOrEmpty(group?.ModelTile) ? group.ModelTile : "black";
-            spriteBatch.Draw(GlobalObjects.Tiles[str], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
+            var tileName = !string.IsNullOrEmpty(group?.ModelTile) ? group.ModelTile : "black";
+            spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
         }
 
         var tileLabelCursor = new Point(textCursor.X, sectionCursor.Y + FullTileSize + Constants.SectionSpacing * 2);
@@ -187,14 +187,14 @@ public class TileSelectionView : WindowView
 
                 spriteBatch.Draw(GlobalObjects.Tiles[cursorColor], new Rectangle(sourceRectanglePos.X, sourceRectanglePos.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
 
-                var str = "black";
+                var tileName = "black";
                 if (SelectedTileGroup != null)
                 {
                     // Check if the index is within bounds of the tiles array and the tile is not null
                     if (tileIndex > -1 && tileIndex < SelectedTileGroup.Tiles.Count && !string.IsNullOrEmpty(SelectedTileGroup.Tiles[tileIndex]))
-                        str = SelectedTileGroup.Tiles[tileIndex];
+                        tileName = SelectedTileGroup.Tiles[tileIndex];
                 }
-                spriteBatch.Draw(GlobalObjects.Tiles[str], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
+                spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
             }
         }
 
