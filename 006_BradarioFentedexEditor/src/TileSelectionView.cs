@@ -68,13 +68,13 @@ public class TileSelectionView : WindowView
 
         // Multiplies Y by SectionRowCount (1), not by the column count. This only gives the right
         // index while the section cursor's Y stays 0, which MoveSectionCursor guarantees.
-        var sectionIndex = sectionSelection.Y * Bradario.Fentedex.Editor.TileSelectionView.Constants.SectionRowCount + sectionSelection.X;
+        var sectionIndex = sectionSelection.Y * Constants.SectionRowCount + sectionSelection.X;
         // An index outside the group list, or outside that group's tiles, gives an empty name
         // instead of throwing.
         if (sectionIndex > -1 && sectionIndex < TileGroups.Count)
         {
             var group = TileGroups[sectionIndex];
-            var tileIndex = tileSelection.Y * Bradario.Fentedex.Editor.TileSelectionView.Constants.TileColumnCount + (tileSelection.X);
+            var tileIndex = tileSelection.Y * Constants.TileColumnCount + (tileSelection.X);
             if (tileIndex > -1 && tileIndex < group.Tiles.Count)
                 selectedTileName = group.Tiles[tileIndex] ?? string.Empty;
         }
@@ -86,10 +86,10 @@ public class TileSelectionView : WindowView
     {
         // Wraps across all 16 section slots, even those without a group. For example, moving -1
         // from 0 gives -1 % 16 = -1, and adding 16 gives 15.
-        var newCursorXPosition = (SectionCursorPosition.X + amount) % Bradario.Fentedex.Editor.TileSelectionView.Constants.SectionColumnCount;
+        var newCursorXPosition = (SectionCursorPosition.X + amount) % Constants.SectionColumnCount;
 
         if (newCursorXPosition < 0)
-            newCursorXPosition += Bradario.Fentedex.Editor.TileSelectionView.Constants.SectionColumnCount;
+            newCursorXPosition += Constants.SectionColumnCount;
 
         SectionCursorPosition = new Point(newCursorXPosition, SectionCursorPosition.Y);
         // Every section change sends the tile cursor back to the first cell, so it never points
@@ -99,25 +99,25 @@ public class TileSelectionView : WindowView
 
     public void MoveTileCursor(int amount)
     {
-        var newCursorXPosition = (TileCursorPosition.X + amount) % Bradario.Fentedex.Editor.TileSelectionView.Constants.TileColumnCount;
+        var newCursorXPosition = (TileCursorPosition.X + amount) % Constants.TileColumnCount;
         // Integer division truncates toward zero, so a step past the left edge gives overflow 0.
         // The negative branch below turns that into the -1 row change.
-        var overflow = (TileCursorPosition.X + amount) / Bradario.Fentedex.Editor.TileSelectionView.Constants.TileColumnCount;
+        var overflow = (TileCursorPosition.X + amount) / Constants.TileColumnCount;
 
         // Correct newCursorXPosition if it's negative, adjusting overflow accordingly
         if (newCursorXPosition < 0)
         {
-            newCursorXPosition += Bradario.Fentedex.Editor.TileSelectionView.Constants.TileColumnCount;
+            newCursorXPosition += Constants.TileColumnCount;
             // For example, moving -1 from (0, 0) gives X = 15, overflow = -1, and Y wraps from -1
             // to 2, which is the last cell of the grid.
             overflow--;
         }
 
         // Ensure that newCursorYPosition wraps around properly for both positive and negative overflow
-        var newCursorYPosition = (TileCursorPosition.Y + overflow) % Bradario.Fentedex.Editor.TileSelectionView.Constants.TileRowCount;
+        var newCursorYPosition = (TileCursorPosition.Y + overflow) % Constants.TileRowCount;
         if (newCursorYPosition < 0)
         {
-            newCursorYPosition += Bradario.Fentedex.Editor.TileSelectionView.Constants.TileRowCount;
+            newCursorYPosition += Constants.TileRowCount;
         }
 
         TileCursorPosition = new Point(newCursorXPosition, newCursorYPosition);
