@@ -105,8 +105,8 @@ public class LoadMapView : SelectionView
 
         // Entry 0 is always "Create new Map", so map i is at menu index i + 1. Update relies on
         // this offset.
-        var newMenu = MenuOptions.Empty;
-        newMenu.Add(new MenuOption("Create new Map", true, new EventHandler(Menu_CreateNewMap)));
+        var menuOptions = MenuOptions.Empty;
+        menuOptions.Add(new MenuOption("Create new Map", true, new EventHandler(Menu_CreateNewMap)));
 
         // The maps are appended to LoadedMaps and never cleared, so activating this view again
         // lists every map a second time.
@@ -125,10 +125,10 @@ public class LoadMapView : SelectionView
             var map = LoadedMaps[i];
             // Labels are numbered from 1, and names longer than 20 characters are cut short with
             // "...".
-            newMenu.Add(new MenuOption(string.Concat((i + 1).ToString(), ". " + map.Name.TruncateToLength(20, "...")), true, new EventHandler(Menu_MapSelected)));
+            menuOptions.Add(new MenuOption(string.Concat((i + 1).ToString(), ". " + map.Name.TruncateToLength(20, "...")), true, new EventHandler(Menu_MapSelected)));
         }
 
-        this.Menu = new Menu("Load Screen Menu", newMenu, Menu_Closed);
+        this.Menu = new Menu("Load Screen Menu", menuOptions, Menu_Closed);
 
         this.Menu.SelectedIndex = 0;
 

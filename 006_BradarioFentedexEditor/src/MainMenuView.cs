@@ -75,12 +75,12 @@ namespace Bradario.Fentedex.Editor
         {
             // Fills with a copy of the top-left tile rather than the selector's choice; the clone
             // keeps the fill tile from sharing state with a map tile.
-            var selectedTile = World.Map.Tiles[0][0].Clone();
-            World.Map.FillTile = selectedTile;
+            var fillTile = World.Map.Tiles[0][0].Clone();
+            World.Map.FillTile = fillTile;
             // Refills over the current height and width, so the size is unchanged.
             World.Map.Fill(World.Map.Height, World.Map.Width);
 
-            Game.ShowAlert("MAP FILLED WITH " + selectedTile.FloorTextureName.ToUpperInvariant());
+            Game.ShowAlert("MAP FILLED WITH " + fillTile.FloorTextureName.ToUpperInvariant());
         }
         private void Menu_ResizeMapSelected(object sender, EventArgs e)
         {

@@ -105,13 +105,13 @@ namespace Bradario.Fentedex.Editor
             options.Add(new MenuOption("NO", true));
 
             // The prompt opens on NO, so pressing select straight away does not resize.
-            Menu option = new Menu("ARE YOU SURE?", options)
+            Menu confirmationMenu = new Menu("ARE YOU SURE?", options)
             {
                 SelectedIndex = 1
             };
 
             WindowedSelectionView view = new
-                (option,
+                (confirmationMenu,
                 Defaults.TextFont,
                 new Rectangle(324, 117, 400, 100),
                 Defaults.BorderColor,
