@@ -70,8 +70,8 @@ namespace Bradario.Fentedex.Editor
             FullScreenSize = new Size((TileCountX+2)*World.TileSize + (Constants.ScreenWidthBuffer+(17*(World.TileSize+4))), Constants.ScreenHeightBuffer+(World.TileSize*20));
 
             int tileDetailsViewWidth = FullScreenSize.Width - (TileCountX+3)*World.TileSize;
-            Rectangle TileSelectionViewBounds = new Rectangle(World.TileSize * (TileCountX+2), 14, tileDetailsViewWidth, FullScreenSize.Height-28);
-            Rectangle tmpBounds = new Rectangle(TileSelectionViewBounds.X, TileSelectionViewBounds.Y, 0, 0);
+            Rectangle sidePanelBounds = new Rectangle(World.TileSize * (TileCountX+2), 14, tileDetailsViewWidth, FullScreenSize.Height-28);
+            Rectangle tileSelectionViewBounds = new Rectangle(sidePanelBounds.X, sidePanelBounds.Y, 0, 0);
 
             int componentSpacing = World.TileSize;
             int previousComponentHeight = 0;
@@ -91,18 +91,18 @@ namespace Bradario.Fentedex.Editor
 
                 // The palette height is 90 pixels of header space plus four tile rows. The details
                 // view starts one tile's spacing below the palette.
-                tmpBounds = new Rectangle(TileSelectionViewBounds.X, TileSelectionViewBounds.Y, TileSelectionViewBounds.Width, 90 + world.TileSize * 4);
-                TileSelectionView = new TileSelectionView(tmpBounds, World.TileSize, tileGroups);
-                previousComponentHeight = (tmpBounds.Height + componentSpacing);
+                tileSelectionViewBounds = new Rectangle(sidePanelBounds.X, sidePanelBounds.Y, sidePanelBounds.Width, 90 + world.TileSize * 4);
+                TileSelectionView = new TileSelectionView(tileSelectionViewBounds, World.TileSize, tileGroups);
+                previousComponentHeight = (tileSelectionViewBounds.Height + componentSpacing);
             }
-            Rectangle TileDetailsViewBounds = new Rectangle(TileSelectionViewBounds.X, TileSelectionViewBounds.Y + previousComponentHeight, TileSelectionViewBounds.Width, TileSelectionViewBounds.Height-previousComponentHeight);
+            Rectangle TileDetailsViewBounds = new Rectangle(sidePanelBounds.X, sidePanelBounds.Y + previousComponentHeight, sidePanelBounds.Width, sidePanelBounds.Height-previousComponentHeight);
             TileDetailsView = new TileDetailsView(TileDetailsViewBounds, world);
             TileDetailsView.WithSelectedTile(TileSelectionView?.SelectedTileName ?? string.Empty);
 
 
             // The mini map shares the same bounds as the palette and details views. Draw shows one
             // or the other, depending on whether the cursor is active.
-            MiniMapWindow = new WindowView(TileSelectionViewBounds, Color.LightGray, Color.Transparent);
+            MiniMapWindow = new WindowView(sidePanelBounds, Color.LightGray, Color.Transparent);
             MiniMapView = new MiniMapView(MiniMapWindow.ContentBounds, world);
             MainMenuViewPosition = new Point((FullScreenSize.Width - MainMenuView.Size.Width) / 2, 92);
             ManageRequirementsPosition = new Point((FullScreenSize.Width - RequirementManagementView.Size.Width) / 2, 92);
@@ -226,9 +226,9 @@ namespace Bradario.Fentedex.Editor
             string mapJson = JsonSerializer.Serialize(editMap);
             // FileMode.Create overwrites a file with the same name. The name comes from
             // GetUniqueFilename so an existing map is not replaced.
-            using (StreamWriter map = new StreamWriter(new FileStream(uniqueName, FileMode.Create, FileAccess.ReadWrite)))
+            using (StreamWriter mapFile = new StreamWriter(new FileStream(uniqueName, FileMode.Create, FileAccess.ReadWrite)))
             {
-                map.Write(mapJson);
+                mapFile.Write(mapJson);
             }
 
             WindowedTextView mapCreatedWindow = new WindowedTextView(GlobalObjects.Fonts["SmallMenuFont"], new Rectangle(250, 275, 200, 150), Color.Blue, Color.Black, Color.DarkGray);
