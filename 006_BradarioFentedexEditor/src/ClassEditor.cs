@@ -59,7 +59,7 @@ namespace Bradario.Fentedex.Editor
         {
             Game.ActiveViews.Add(new ClassObjectEditor(Bounds, World.Classes[Menu.SelectedIndex],
                 (Bradario.Fentedex.Model.Class c) => {
-                    World.Classes[((int)Menu.SelectedIndex)] = c;
+                    World.Classes[Menu.SelectedIndex] = c;
                     Menu = BuildMenuFromWorld(World);
                 }));
         }

@@ -43,13 +43,13 @@ namespace Bradario.Fentedex.Editor
             float heightAdjustmentFactor = 0f;
             if (renderedMapWidth > mapDetailsBounds.Width)
             {
-                heightAdjustmentFactor = ((float)mapDetailsBounds.Width / (float)renderedMapWidth);
+                heightAdjustmentFactor = ((float)mapDetailsBounds.Width / renderedMapWidth);
                 adjustmentFactor = heightAdjustmentFactor;
-                renderedMapHeightAdjusted = (int)((float)renderedMapHeight * heightAdjustmentFactor);
+                renderedMapHeightAdjusted = (int)(renderedMapHeight * heightAdjustmentFactor);
             }
             if (renderedMapHeightAdjusted > mapDetailsBounds.Height)
             {
-                var screenHeightConstrainedAdjustmentFactor = (float)mapDetailsBounds.Height / (float)renderedMapHeightAdjusted;
+                var screenHeightConstrainedAdjustmentFactor = (float)mapDetailsBounds.Height / renderedMapHeightAdjusted;
                 adjustmentFactor *= screenHeightConstrainedAdjustmentFactor;
             }
             return adjustmentFactor;

@@ -56,7 +56,7 @@ namespace Bradario.Fentedex.Editor
         {
             Game.ActiveViews.Add(new RaceObjectEditor(Bounds, World.Races[Menu.SelectedIndex],
                 (Race race) => {
-                    World.Races[((int)Menu.SelectedIndex)] = race;
+                    World.Races[Menu.SelectedIndex] = race;
                     Menu = BuildMenuFromWorld(World);
                 }));
         }
