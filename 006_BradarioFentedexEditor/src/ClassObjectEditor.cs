@@ -68,13 +68,12 @@ namespace Bradario.Fentedex.Editor
                 statistics["CHA"].Value = Properties[8].Value;
                 statistics["LUC"].Value = Properties[9].Value;
 
-                var characterClass = new Class()
+                return new Class()
                 {
                     Name = Properties[0].Text ?? string.Empty,
                     Description = Properties[1].Text ?? string.Empty,
                     Statistics = statistics
                 };
-                return characterClass;
             }
         }
         public Action<Bradario.Fentedex.Model.Class> OnSaveAction { get; set; }
