@@ -104,7 +104,7 @@ public class TileDetailsView : WindowView
             spriteBatch.DrawString(Defaults.TextFont, floorTextureName, new Vector2(currentTileRectLocation.X + (48 - floorTextureSize.X) / 2, currentTileLabelLocation.Y + floorTextureSize.Y), Color.White);
             // Previews are always drawn 48x48, whatever the world's tile size is. The texture name
             // must be a key in GlobalObjects.Tiles.
-            spriteBatch.Draw(GlobalObjects.Tiles[CurrentTile.FloorTextureName], new Rectangle((int)currentTileRectLocation.X, (int)(currentTileRectLocation.Y + Constants.TextHeight + 3), 48, 48), TileSourceRectangle, Color.White);
+            spriteBatch.Draw(GlobalObjects.Tiles[CurrentTile.FloorTextureName], new Rectangle((int)currentTileRectLocation.X, (int)(currentTileRectLocation.Y + Constants.TextHeight + Constants.Padding), 48, 48), TileSourceRectangle, Color.White);
 
             spriteBatch.DrawString(Defaults.TextFont, "SELECTED:", new Vector2(selectedTileLabelLocation.X, currentTileLabelLocation.Y), Color.White);
             var selectedTileRectLocation = new Vector2(selectedTileLabelLocation.X + Constants.Padding + (int)selectedTileLabelSize.X, currentTileLabelLocation.Y + Constants.TextHeight);
@@ -112,19 +112,19 @@ public class TileDetailsView : WindowView
             if (!string.IsNullOrEmpty(SelectedTileName))
             {
                 spriteBatch.DrawString(Defaults.TextFont, SelectedTileName, new Vector2(selectedTileRectLocation.X + (48 - (int)selectedTileNameSize.X) / 2, selectedTileRectLocation.Y), Color.White);
-                spriteBatch.Draw(GlobalObjects.Tiles[SelectedTileName], new Rectangle((int)selectedTileRectLocation.X, (int)(selectedTileRectLocation.Y + Constants.TextHeight + 3), 48, 48), TileSourceRectangle, Color.White);
+                spriteBatch.Draw(GlobalObjects.Tiles[SelectedTileName], new Rectangle((int)selectedTileRectLocation.X, (int)(selectedTileRectLocation.Y + Constants.TextHeight + Constants.Padding), 48, 48), TileSourceRectangle, Color.White);
             }
 
             // Skips past the label row, the 3-pixel gap, the name row and the 48-pixel preview,
             // plus two more 3-pixel gaps, to reach the coordinates line.
-            var coordinatesCursor = new Point(currentTileLabelLocation.X, (int)selectedTileRectLocation.Y + 3 + Constants.TextHeight + 48 + 3 + 3);
+            var coordinatesCursor = new Point(currentTileLabelLocation.X, (int)selectedTileRectLocation.Y + Constants.Padding + Constants.TextHeight + 48 + Constants.Padding + Constants.Padding);
             spriteBatch.DrawString(Defaults.TextFont, $"Coordinates: ({Coordinates.X}, {Coordinates.Y})", coordinatesCursor.ToVector2(), Color.White);
 
-            var requirementsCursor = new Point(coordinatesCursor.X, coordinatesCursor.Y + Constants.TextHeight + 3);
+            var requirementsCursor = new Point(coordinatesCursor.X, coordinatesCursor.Y + Constants.TextHeight + Constants.Padding);
             spriteBatch.DrawString(Defaults.TextFont, "Requirements:", requirementsCursor.ToVector2(), Color.White);
             spriteBatch.DrawString(Defaults.TextFont, "Action:", new Vector2(selectedTileLabelLocation.X, requirementsCursor.Y), Color.White);
 
-            var requirementsTextCursor = new Point(requirementsCursor.X, requirementsCursor.Y + Constants.TextHeight + 3);
+            var requirementsTextCursor = new Point(requirementsCursor.X, requirementsCursor.Y + Constants.TextHeight + Constants.Padding);
             if (this.CurrentTile.WalkableRequirements.Count > 0)
             {
                 var count = 0;
@@ -132,7 +132,7 @@ public class TileDetailsView : WindowView
                 {
                     // Each requirement takes one row of TextHeight + 3 pixels. The list is not
                     // capped, so a long list can run past the bottom of the window.
-                    spriteBatch.DrawString(Defaults.TextFont, $"- {requirement.ToString()}", new Vector2(requirementsTextCursor.X, requirementsTextCursor.Y + ((Constants.TextHeight + 3) * count)), Color.White);
+                    spriteBatch.DrawString(Defaults.TextFont, $"- {requirement.ToString()}", new Vector2(requirementsTextCursor.X, requirementsTextCursor.Y + ((Constants.TextHeight + Constants.Padding) * count)), Color.White);
                     count++;
                 }
             }
@@ -148,7 +148,7 @@ public class TileDetailsView : WindowView
                     // At most eight rows are shown. With nine or more actions, row index 7 becomes
                     // "..." instead of the eighth description.
                     var text = i == 7 && this.CurrentTile.TileActions.Count > 8 ? "..." : this.CurrentTile.TileActions[i].Description;
-                    Vector2 actionCursor = requirementsTextCursor.ToVector2() + new Vector2(0, (Constants.TextHeight + 3) * i);
+                    Vector2 actionCursor = requirementsTextCursor.ToVector2() + new Vector2(0, (Constants.TextHeight + Constants.Padding) * i);
 
                     spriteBatch.DrawString(Defaults.TextFont, $"- {text}", new Vector2(selectedTileLabelLocation.X, actionCursor.Y), Color.White);
 
