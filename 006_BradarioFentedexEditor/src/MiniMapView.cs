@@ -73,7 +73,7 @@ namespace Bradario.Fentedex.Editor
             var miniMapSize = new Point((World.Map.Width + 2) * miniMapTileSize, (World.Map.Height + 2) * miniMapTileSize);
             var startingOffset = new Point((Bounds.Width - miniMapSize.X) / 2 + Bounds.X, (Bounds.Height - miniMapSize.Y) / 2 + Bounds.Y);
 
-            var miniMapYOffset = World.Map.Height;
+            var bottomFrameRow = World.Map.Height;
             var miniMapSourceRectangle = new Rectangle(0, 0, World.TileSize, World.TileSize);
 
             // Rows run from -1 to Height to include the top and bottom frame rows; drawn positions
@@ -81,7 +81,7 @@ namespace Bradario.Fentedex.Editor
             for (var y = -1; y <= World.Map.Height; y++)
             {
                 var yLocation = ((y + 1) * miniMapTileSize) + startingOffset.Y;
-                if ((y == -1) || (y == miniMapYOffset))
+                if ((y == -1) || (y == bottomFrameRow))
                 {
                     for (var x = -1; x <= World.Map.Width; x++)
                     {

@@ -155,18 +155,18 @@ public class TileSelectionView : WindowView
                 group = TileGroups[i];
 
             // draw white outline rectangle onto spritebatch
-            var sourceRectanglePos = sectionCursor + new Point(FullTileSize * i, 0);
+            var cellPosition = sectionCursor + new Point(FullTileSize * i, 0);
 
             // if current item in a row, draw a red outline and draw the actual name
             string outlineColor = SectionCursorPosition.X == i ? "red" : "white";
 
             // The "red", "white" and "black" textures must be in GlobalObjects.Tiles. Every empty
             // slot or cell draws "black".
-            spriteBatch.Draw(GlobalObjects.Tiles[outlineColor], new Rectangle(sourceRectanglePos.X, sourceRectanglePos.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
+            spriteBatch.Draw(GlobalObjects.Tiles[outlineColor], new Rectangle(cellPosition.X, cellPosition.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
 
             // draw the actual tile
             var tileName = !string.IsNullOrEmpty(group?.ModelTile) ? group.ModelTile : "black";
-            spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
+            spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(cellPosition.X + Constants.TileSpacing, cellPosition.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
         }
 
         var tileLabelCursor = new Point(textCursor.X, sectionCursor.Y + FullTileSize + Constants.SectionSpacing * 2);
@@ -181,11 +181,11 @@ public class TileSelectionView : WindowView
                 // flatten x,y coordinates into a 1D array index (16 columns per row)
                 var tileIndex = y * Constants.TileColumnCount + x;
 
-                var sourceRectanglePos = new Point(x * FullTileSize + tileCursor.X, y * FullTileSize + tileCursor.Y);
+                var cellPosition = new Point(x * FullTileSize + tileCursor.X, y * FullTileSize + tileCursor.Y);
 
                 var cursorColor = TileCursorPosition.X == x && TileCursorPosition.Y == y ? "red" : "white";
 
-                spriteBatch.Draw(GlobalObjects.Tiles[cursorColor], new Rectangle(sourceRectanglePos.X, sourceRectanglePos.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
+                spriteBatch.Draw(GlobalObjects.Tiles[cursorColor], new Rectangle(cellPosition.X, cellPosition.Y, FullTileSize, FullTileSize), TileSourceRectangle, Color.White);
 
                 var tileName = "black";
                 if (SelectedTileGroup != null)
@@ -194,7 +194,7 @@ public class TileSelectionView : WindowView
                     if (tileIndex > -1 && tileIndex < SelectedTileGroup.Tiles.Count && !string.IsNullOrEmpty(SelectedTileGroup.Tiles[tileIndex]))
                         tileName = SelectedTileGroup.Tiles[tileIndex];
                 }
-                spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(sourceRectanglePos.X + Constants.TileSpacing, sourceRectanglePos.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
+                spriteBatch.Draw(GlobalObjects.Tiles[tileName], new Rectangle(cellPosition.X + Constants.TileSpacing, cellPosition.Y + Constants.TileSpacing, TileSize, TileSize), TileSourceRectangle, Color.White);
             }
         }
 
