@@ -263,9 +263,9 @@ namespace Bradario.Fentedex.Game.Views
                                     SpriteFont font = GlobalObjects.Fonts["MenuFont"];
                                     Rectangle windowDimensions = new Rectangle(5, 380, 470, 93);
                                     Microsoft.Xna.Framework.Color windowBorderColor = Microsoft.Xna.Framework.Color.LightBlue;
-                                    Microsoft.Xna.Framework.Color windowColor = Microsoft.Xna.Framework.Color.White;
-                                    Microsoft.Xna.Framework.Color windowBackgroundColor = new Microsoft.Xna.Framework.Color(0, 0, 102);
-                                    WindowedTextView windowedTextView = new WindowedTextView(font, windowDimensions, windowBorderColor, windowColor, windowBackgroundColor);
+                                    Microsoft.Xna.Framework.Color windowBackgroundColor = Microsoft.Xna.Framework.Color.White;
+                                    Microsoft.Xna.Framework.Color windowTextColor = new Microsoft.Xna.Framework.Color(0, 0, 102);
+                                    WindowedTextView windowedTextView = new WindowedTextView(font, windowDimensions, windowBorderColor, windowBackgroundColor, windowTextColor);
                                     windowedTextView.CharacterDelay = actionObject.CharacterDelay;
                                     windowedTextView.DisplayText(script.Content);
                                     this.Game.ActiveViews.Add(windowedTextView);

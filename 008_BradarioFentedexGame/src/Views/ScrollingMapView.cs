@@ -330,10 +330,10 @@ namespace Bradario.Fentedex.Game.Views
                             {
                                 var windowFont = GlobalObjects.Fonts["MenuFont"];
                                 var dimensions = new Rectangle(5, 380, 470, 93);
-                                var backgroundColor = Color.LightBlue;
-                                var textColor = Color.White;
-                                var borderColor = new Color(0, 0, 102);
-                                var view = new WindowedTextView(windowFont, dimensions, backgroundColor, textColor, borderColor)
+                                var borderColor = Color.LightBlue;
+                                var backgroundColor = Color.White;
+                                var textColor = new Color(0, 0, 102);
+                                var view = new WindowedTextView(windowFont, dimensions, borderColor, backgroundColor, textColor)
                                 {
                                     CharacterDelay = actionObject.CharacterDelay
                                 };

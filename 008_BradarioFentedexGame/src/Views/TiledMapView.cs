@@ -221,10 +221,10 @@ namespace Bradario.Fentedex.Game.Views
               {
                 var textFont = GlobalObjects.Fonts["MenuFont"];
                 var textBounds = new Rectangle(5, 380, 470, 93);
-                var backgroundColor = Color.LightBlue;
-                var textColor = Color.White;
-                var selectedTextColor = new Color(0, 0, 102);
-                WindowedTextView textView = new WindowedTextView(textFont, textBounds, backgroundColor, textColor, selectedTextColor);
+                var borderColor = Color.LightBlue;
+                var backgroundColor = Color.White;
+                var textColor = new Color(0, 0, 102);
+                WindowedTextView textView = new WindowedTextView(textFont, textBounds, borderColor, backgroundColor, textColor);
                 textView.CharacterDelay=showTextAction.CharacterDelay;
                 textView.DisplayText(textScript.Content);
                 this.Game.ActiveViews.Add(textView);
