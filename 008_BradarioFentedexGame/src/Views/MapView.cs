@@ -338,8 +338,7 @@ namespace Bradario.Fentedex.Game.Views
                     // using local coordinates.
                     if (row == this.CurrentLocation.Y && column == this.CurrentLocation.X)
                     {
-                        Rectangle r = new Rectangle(destinationX, destinationY, this.World.TileSize, this.World.TileSize);
-                        Rectangle positionRectangle = new Rectangle(r.X, r.Y, r.Width, r.Height);
+                        Rectangle positionRectangle = new Rectangle(destinationX, destinationY, this.World.TileSize, this.World.TileSize);
                         spriteBatch.Draw(this.PartyTexture, positionRectangle,
                             this.TileSourceRectangle, Color.White, 0, Vector2.Zero,
                             SpriteEffects.None, 1);

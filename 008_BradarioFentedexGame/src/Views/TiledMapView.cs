@@ -281,11 +281,10 @@ namespace Bradario.Fentedex.Game.Views
 
           if (y == this.CurrentLocation.Y && x == this.CurrentLocation.X)
           {
-            Rectangle sourceRectangle = new Rectangle(drawLocationX, drawLocationY, World.TileSize, World.TileSize);
-            var sourceUpdate = new Rectangle(sourceRectangle.X, sourceRectangle.Y, sourceRectangle.Width, sourceRectangle.Height);
+            Rectangle partyRectangle = new Rectangle(drawLocationX, drawLocationY, World.TileSize, World.TileSize);
             // The party sprite is drawn at the tile's top-left corner with no rotation, using the
             // same source rectangle as the tiles.
-            spriteBatch.Draw(this.PartyTexture, sourceUpdate, this.TileSourceRectangle, Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f);
+            spriteBatch.Draw(this.PartyTexture, partyRectangle, this.TileSourceRectangle, Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f);
           }
         }
       }
