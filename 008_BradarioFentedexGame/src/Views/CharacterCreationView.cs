@@ -54,7 +54,7 @@ namespace Bradario.Fentedex.Game.Views
             int maxHp = GlobalObjects.Rand.Next(1, 100);
             int maxMp = GlobalObjects.Rand.Next(1, 100);
 
-            var character = new PartyMember
+            return new PartyMember
             {
                 Name = Properties[0].Text,
                 Race = World.Races[Properties[1].Value],
@@ -62,9 +62,7 @@ namespace Bradario.Fentedex.Game.Views
                 MaxHP = maxHp,
                 MP = maxMp,
                 MaxMP = maxMp
-             };
-
-            return character;
+            };
         }
     }
 }
