@@ -418,7 +418,7 @@ namespace Bradario.Fentedex.Game.Views
             Point firstTile = new Point(CurrentLocation.X - textureOffset, CurrentLocation.Y - textureOffset);
             // Example: with WalkingSpeed 8, 32px tiles and 4 frames left, the offset is 16px,
             // which is half a tile still to scroll.
-            var offset = (int)((WaitFramesRemaning / (double)World.WalkingSpeed) * (double)World.TileSize);
+            var offset = (int)((WaitFramesRemaning / (double)World.WalkingSpeed) * World.TileSize);
             var middle = textureOffset * 2;
             // North or West steps shift tiles up or left, so one extra row or column is drawn to
             // cover the far edge.

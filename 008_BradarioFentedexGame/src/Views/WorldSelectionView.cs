@@ -223,7 +223,7 @@ namespace Bradario.Fentedex.Game.Views
             base.Draw(spriteBatch);
             if (SelectedWorld != null)
             {
-                var stringsStart = new Point((int)Defaults.MapDetailsBounds.X, (int)Defaults.MapDetailsBounds.Y);
+                var stringsStart = new Point(Defaults.MapDetailsBounds.X, Defaults.MapDetailsBounds.Y);
                 var stringSize = Defaults.Font.MeasureString("Description:  ");
                 spriteBatch.DrawString(Defaults.Font, "Name: ", stringsStart.ToVector2(), Defaults.TextColor);
                 spriteBatch.DrawString(Defaults.Font, SelectedWorld.Name, stringsStart.Add((int)stringSize.X, 0).ToVector2(), Defaults.TextColor);
