@@ -120,11 +120,11 @@ namespace Bradario.Fentedex.Game.Views
             // The minimap is square, taking the smaller of the panel width and the height left
             // under six text rows plus 4 pixels. With rows 20 high, 600 - (0 + 120 + 4) = 476,
             // which is more than the width of 350, so the side is 350.
-            var mmlDims = Defaults.MapDetailsBounds.Width < (Defaults.MapDetailsBounds.Height - (Defaults.MapDetailsBounds.Y + (int)(stringSize.Y * 6) + 4)) ? Defaults.MapDetailsBounds.Width : (Defaults.MapDetailsBounds.Height - (Defaults.MapDetailsBounds.Y + (int)(stringSize.Y * 6) + 4));
+            var miniMapSide = Defaults.MapDetailsBounds.Width < (Defaults.MapDetailsBounds.Height - (Defaults.MapDetailsBounds.Y + (int)(stringSize.Y * 6) + 4)) ? Defaults.MapDetailsBounds.Width : (Defaults.MapDetailsBounds.Height - (Defaults.MapDetailsBounds.Y + (int)(stringSize.Y * 6) + 4));
             MiniMapBounds = new Rectangle(Defaults.MapDetailsBounds.X,
                                      Defaults.MapDetailsBounds.Y + ((int)(stringSize.Y * 6) + 4),
-                                     mmlDims,
-                                     mmlDims);
+                                     miniMapSide,
+                                     miniMapSide);
 
             WorldDescriptionLines = SelectedWorld.Description.FitToSpace(Defaults.Font, new Rectangle(0, 0, stringsWidth, 50), "...");
             Rectangle mapBounds = Rectangle.Empty;
@@ -152,7 +152,7 @@ namespace Bradario.Fentedex.Game.Views
                                               (SelectedWorld.Maps[0].Width + 2)* SelectedWorld.TileSize,
                                               (SelectedWorld.Maps[0].Height + 2) * SelectedWorld.TileSize);
             }
-            var mapMinalMapView = new MiniMapView(new MiniMapView.MiniMapViewOptions()
+            var miniMapView = new MiniMapView(new MiniMapView.MiniMapViewOptions()
             {
                 Bounds = miniMapBounds,
                 Tiles = GlobalObjects.TileTextures,
@@ -161,7 +161,7 @@ namespace Bradario.Fentedex.Game.Views
                 DisplayedRegion = mapBounds
             });
 
-            mapMinalMapView.Activate();
+            miniMapView.Activate();
             // The previous texture is disposed before it is replaced, because a new one is made
             // each time the selection changes.
             if (MiniMapTexture != null)
@@ -169,7 +169,7 @@ namespace Bradario.Fentedex.Game.Views
                 MiniMapTexture.Dispose();
                 MiniMapTexture = null;
             }
-            MiniMapTexture = mapMinalMapView.GetTexture(GraphicsDevice);
+            MiniMapTexture = miniMapView.GetTexture(GraphicsDevice);
         }
 
 
@@ -239,11 +239,11 @@ namespace Bradario.Fentedex.Game.Views
                 spriteBatch.DrawString(Defaults.Font, "Description:  ", descStart.ToVector2(), Defaults.TextColor);
                 var descDims = Defaults.MapDetailsBounds.Width - (int)stringSize.X;
                 List<string> descLines = SelectedWorld.Description.FitToSpace(Defaults.Font, new Rectangle(0, 0, descDims, 50), "...");
-                var descStart1 = descStart.Add(stringSize.X, 0);
+                var descLinesStart = descStart.Add(stringSize.X, 0);
                 for (int i = 0; i < descLines.Count; ++i)
                 {
                     string desc = descLines[i];
-                    spriteBatch.DrawString(Defaults.Font, desc, new Vector2(descStart1.X, descStart1.Y + (int)(i * stringSize.Y)), Defaults.TextColor);
+                    spriteBatch.DrawString(Defaults.Font, desc, new Vector2(descLinesStart.X, descLinesStart.Y + (int)(i * stringSize.Y)), Defaults.TextColor);
                 }
 
                 // The whole minimap is drawn, its longer side fitted to the square MiniMapBounds.
