@@ -74,8 +74,8 @@ namespace Bradario.Fentedex.Game.Views
             this.GameScreenSize = new Point(this.Game.ScreenWidth, this.Game.ScreenHeight);
             // Sizes the virtual screen to exactly the visible tile square. Example: 32px tiles
             // with radius 4 gives 288x288.
-            var tileSize = World.TileSize * ((TileRadius * 2) + 1);
-            this.Game.SetScreenSize(this.Game.ScreenWidth, this.Game.ScreenHeight, tileSize, tileSize);
+            var screenSize = World.TileSize * ((TileRadius * 2) + 1);
+            this.Game.SetScreenSize(this.Game.ScreenWidth, this.Game.ScreenHeight, screenSize, screenSize);
             var offset = (float)World.TileSize;
             // Moves the camera back one tile on both axes, because Draw starts one tile before the
             // visible area so that scrolling tiles slide in from the edge.
@@ -294,8 +294,8 @@ namespace Bradario.Fentedex.Game.Views
                             break;
                         case TileActionType.MoveTo:
                             {
-                                var moveTileAction = (MoveToTileAction)tileAction;
-                                var newPosition = new Point(moveTileAction.NewX, moveTileAction.NewY);
+                                var moveToTileAction = (MoveToTileAction)tileAction;
+                                var newPosition = new Point(moveToTileAction.NewX, moveToTileAction.NewY);
                                 if (newPosition.Y < 0)
                                 {
                                     newPosition.Y += CurrentMap.Tiles.Count;
@@ -317,8 +317,8 @@ namespace Bradario.Fentedex.Game.Views
                             break;
                         case TileActionType.Wait:
                             {
-                                var commandTileAction = (WaitTileAction)tileAction;
-                                WaitFramesRemaning = commandTileAction.Duration;
+                                var waitTileAction = (WaitTileAction)tileAction;
+                                WaitFramesRemaning = waitTileAction.Duration;
                             }
                             break;
                         case TileActionType.ShowText:
@@ -427,30 +427,30 @@ namespace Bradario.Fentedex.Game.Views
 
             for (var verticalIndex = 0; verticalIndex < upperBound; verticalIndex++)
             {
-                var inSpriteVerticalIndex = firstTile.Y + verticalIndex;
-                if (inSpriteVerticalIndex < 0)
+                var mapVerticalIndex = firstTile.Y + verticalIndex;
+                if (mapVerticalIndex < 0)
                 {
-                    inSpriteVerticalIndex += CurrentMap.Tiles.Count;
+                    mapVerticalIndex += CurrentMap.Tiles.Count;
                 }
-                else if (inSpriteVerticalIndex >= CurrentMap.Tiles.Count)
+                else if (mapVerticalIndex >= CurrentMap.Tiles.Count)
                 {
-                    inSpriteVerticalIndex -= CurrentMap.Tiles.Count;
+                    mapVerticalIndex -= CurrentMap.Tiles.Count;
                 }
                 var vertical = (verticalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.Down) ? offset : (WalkingDirection.HasFlag(Direction.Up) ? -offset : 0));
 
                 for (var horizontalIndex = 0; horizontalIndex < upperBound; horizontalIndex++)
                 {
-                    var inSpriteHorizontalIndex = firstTile.X + horizontalIndex;
-                    if (inSpriteHorizontalIndex < 0)
+                    var mapHorizontalIndex = firstTile.X + horizontalIndex;
+                    if (mapHorizontalIndex < 0)
                     {
-                        inSpriteHorizontalIndex += CurrentMap.Tiles[inSpriteVerticalIndex].Count;
+                        mapHorizontalIndex += CurrentMap.Tiles[mapVerticalIndex].Count;
                     }
-                    else if (inSpriteHorizontalIndex >= CurrentMap.Tiles[inSpriteVerticalIndex].Count)
+                    else if (mapHorizontalIndex >= CurrentMap.Tiles[mapVerticalIndex].Count)
                     {
-                        inSpriteHorizontalIndex -= CurrentMap.Tiles[inSpriteVerticalIndex].Count;
+                        mapHorizontalIndex -= CurrentMap.Tiles[mapVerticalIndex].Count;
                     }
                     var horizontal = (horizontalIndex * World.TileSize) + (WalkingDirection.HasFlag(Direction.Right) ? offset : (WalkingDirection.HasFlag(Direction.Left) ? -offset : 0));
-                    var tile = CurrentMap.Tiles[inSpriteVerticalIndex][inSpriteHorizontalIndex];
+                    var tile = CurrentMap.Tiles[mapVerticalIndex][mapHorizontalIndex];
                     // The tile is drawn at its centre with a centre origin, so rotation turns it
                     // in place; the destination is moved by half a tile to match.
                     spriteBatch.Draw(GlobalObjects.TileTextures[tile.FloorTextureName], new Rectangle(horizontal + (World.TileSize / 2), vertical + (World.TileSize / 2), World.TileSize, World.TileSize), TileSourceRectangle, Color.White, RotationAdapter.ToRadians(tile.RotationAmount.Value), new Vector2(World.TileSize / 2, World.TileSize / 2), SpriteEffects.None, 1f);
