@@ -253,18 +253,18 @@ namespace Bradario.Fentedex.Game.Views
                 {
                     // These are the row and column offsets of the cell from PartyPosition; cells
                     // within one step in both directions show the matching menu option.
-                    int directionalOffset = y - PartyPosition.Y;
-                    int directionalOffset2 = x - PartyPosition.X;
-                    if (directionalOffset >= -1 && directionalOffset <= 1 && directionalOffset2 >= -1 && directionalOffset2 <= 1)
+                    int rowOffset = y - PartyPosition.Y;
+                    int columnOffset = x - PartyPosition.X;
+                    if (rowOffset >= -1 && rowOffset <= 1 && columnOffset >= -1 && columnOffset <= 1)
                     {
-                        var (texture, action) = menuOptions[directionalOffset + 1][directionalOffset2 + 1];
+                        var (texture, action) = menuOptions[rowOffset + 1][columnOffset + 1];
                         if (texture != null)
                         {
                             spriteBatch.Draw(texture, new Vector2(x * TileSize, y * TileSize), new Rectangle(0, 0, this.TileSize, this.TileSize), Color.White);
                         }
                         // The highlight needs a held direction, so the centre cell is never
                         // highlighted even though Enter picks it when nothing is held.
-                        if (this.CurrentlyHeldDirection != Direction.None && directionalOffset == northSouthOffset && directionalOffset2 == eastWestOffset)
+                        if (this.CurrentlyHeldDirection != Direction.None && rowOffset == northSouthOffset && columnOffset == eastWestOffset)
                         {
                             spriteBatch.Draw(GlobalObjects.TileTextures["selection"], new Vector2(x * TileSize, y * TileSize), new Rectangle(0, 0, this.TileSize, this.TileSize), Color.White);
                         }
