@@ -221,10 +221,10 @@ namespace Bradario.Fentedex.Game.Views
               {
                 var textFont = GlobalObjects.Fonts["MenuFont"];
                 var textBounds = new Rectangle(5, 380, 470, 93);
-                var backgroundColor = Color.LightBlue;
-                var textColor = Color.White;
-                var selectedTextColor = new Color(0, 0, 102);
-                WindowedTextView textView = new WindowedTextView(textFont, textBounds, backgroundColor, textColor, selectedTextColor);
+                var borderColor = Color.LightBlue;
+                var backgroundColor = Color.White;
+                var textColor = new Color(0, 0, 102);
+                WindowedTextView textView = new WindowedTextView(textFont, textBounds, borderColor, backgroundColor, textColor);
                 textView.CharacterDelay=showTextAction.CharacterDelay;
                 textView.DisplayText(textScript.Content);
                 this.Game.ActiveViews.Add(textView);
@@ -281,11 +281,10 @@ namespace Bradario.Fentedex.Game.Views
 
           if (y == this.CurrentLocation.Y && x == this.CurrentLocation.X)
           {
-            Rectangle sourceRectangle = new Rectangle(drawLocationX, drawLocationY, World.TileSize, World.TileSize);
-            var sourceUpdate = new Rectangle(sourceRectangle.X, sourceRectangle.Y, sourceRectangle.Width, sourceRectangle.Height);
+            Rectangle partyRectangle = new Rectangle(drawLocationX, drawLocationY, World.TileSize, World.TileSize);
             // The party sprite is drawn at the tile's top-left corner with no rotation, using the
             // same source rectangle as the tiles.
-            spriteBatch.Draw(this.PartyTexture, sourceUpdate, this.TileSourceRectangle, Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f);
+            spriteBatch.Draw(this.PartyTexture, partyRectangle, this.TileSourceRectangle, Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f);
           }
         }
       }
